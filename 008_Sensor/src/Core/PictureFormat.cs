@@ -1,0 +1,18 @@
+namespace Sensor.Core
+{
+    /// <summary>
+    /// Picture media format.
+    /// </summary>
+    public enum PictureFormat : int
+    {
+        /// <summary>
+        /// 8bit/pixel indexed grayscale PNG.
+        /// </summary>
+        IndexedGray8Bpp = 1,
+
+        /// <summary>
+        /// Baseline JFIF stream.
+        /// </summary>
+        JpegGray8Bpp = 2,
+    };
+}
