@@ -20,7 +20,9 @@ namespace Foundation.IO.Ports
         /// </summary>
         public enum DeviceType
         {
-            none, manual, dynamic, hybrid
+            none, manual, dynamic, hybrid,
+            Manual = manual, Nonmanual = dynamic, Bothmatch = hybrid,
+            Hardcoded = manual, Dynamic = dynamic, Hybrid = hybrid
         }
 
         public enum StatusType
@@ -28,7 +30,9 @@ namespace Foundation.IO.Ports
             unknown,
             online,
             offline,
-            onlineButUnreachable
+            onlineButUnreachable,
+            Online = online, Offline = offline, OtherInterface = onlineButUnreachable,
+            Unavailable = offline
         }
 
         /// <summary>

@@ -1,0 +1,9 @@
+namespace Viewer.Services
+{
+  /// <summary>
+  /// The common base of the services that a viewer offers.
+  /// </summary>
+  public interface IViewerService
+  {
+  }
+}
