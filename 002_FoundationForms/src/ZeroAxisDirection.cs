@@ -8,6 +8,8 @@ namespace Foundation.Forms
         Up = 0,
         Right,
         Down,
-        Left
+        Left,
+        /// <summary>Another name for Up.</summary>
+        North = Up
     }
 }

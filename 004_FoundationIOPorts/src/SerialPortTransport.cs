@@ -73,8 +73,8 @@ namespace Foundation.IO.Ports
       /// </summary>
       public override void RefreshDevices()
       {
-         // This only adds devices. Entries already in Devices are not removed here, so repeated
-         // refreshes may list a port more than once.
+         // This only adds ports that are not listed yet. Entries already in Devices are not
+         // removed here.
          performColdStart();
       }
 
@@ -100,6 +100,10 @@ namespace Foundation.IO.Ports
             // Run through serial port names host provides.
             foreach ( string portName in SerialPort.GetPortNames() )
             {
+               if ( DeviceDeviceWithID( portName ) != null )
+               {
+                  continue;
+               }
                // Each device starts with the transport's default parameters, which the constructor
                // sets to "115200,8,N,1,N".
                Device aSerialPort = new Device( this, portName, DefaultConnectionParameters );

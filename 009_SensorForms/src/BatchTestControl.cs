@@ -10,18 +10,6 @@ using System.Drawing;
 
 namespace Sensor.Forms
 {
-	/// <summary>
-	/// Each value is a separate bit, so adding the checked flags in startButton_Click gives the
-	/// same result as OR-ing them, and each one is tested with &amp;.
-	/// </summary>
-	public enum BatchTestStopReason : byte
-	{
-		none = 0,
-		failure = 1,
-		type = 2,
-		targetTypeFailure = 4
-	}
-
 	public class BatchTestControl : SessionUserControl
 	{
 		ResultControl resultControl;

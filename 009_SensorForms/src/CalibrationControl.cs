@@ -69,7 +69,7 @@ namespace Sensor.Forms
                             }
                         }
 
-                        for(int i = 0; i < universalFunctionsList.Count; ++i)
+                        for(int i = 0; i < universalFunctionsList.Length; ++i)
                         {
                             if(universalFunctionsList[i] == calibrationFunctionTupeCode)
                             {

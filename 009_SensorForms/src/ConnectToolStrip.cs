@@ -10,8 +10,6 @@ using Foundation.Forms;
 using Sensor;
 using Sensor.Session;
 using Sensor.Properties;
-using Sensor.Commands;
-using Foundation.Transmission;
 using Sensor.IO;
 using System.Net;
 using System.IO;

@@ -225,20 +225,20 @@ namespace Sensor.Forms {
 			}
 			// Only these categories are shown, and only when they hold at least one type.
 			this.functionTypesTreeView.Nodes.Clear();
-			if (nodes[(int)FunctionClass.ObjectVerification].Nodes.Count > 0) {
-				this.functionTypesTreeView.Nodes.Add(nodes[(int)FunctionClass.ObjectVerification]);
+			if (nodes[(int)FunctionClass.objectVerification].Nodes.Count > 0) {
+				this.functionTypesTreeView.Nodes.Add(nodes[(int)FunctionClass.objectVerification]);
 			}
-			if (nodes[(int)FunctionClass.SurfaceInspection].Nodes.Count > 0) {
-				this.functionTypesTreeView.Nodes.Add(nodes[(int)FunctionClass.SurfaceInspection]);
+			if (nodes[(int)FunctionClass.surfaceInspection].Nodes.Count > 0) {
+				this.functionTypesTreeView.Nodes.Add(nodes[(int)FunctionClass.surfaceInspection]);
 			}
-			if (nodes[(int)FunctionClass.CompletenessInspection].Nodes.Count > 0) {
-				this.functionTypesTreeView.Nodes.Add(nodes[(int)FunctionClass.CompletenessInspection]);
+			if (nodes[(int)FunctionClass.completenessInspection].Nodes.Count > 0) {
+				this.functionTypesTreeView.Nodes.Add(nodes[(int)FunctionClass.completenessInspection]);
 			}
-			if (nodes[(int)FunctionClass.Measurement].Nodes.Count > 0) {
-				this.functionTypesTreeView.Nodes.Add(nodes[(int)FunctionClass.Measurement]);
+			if (nodes[(int)FunctionClass.measurement].Nodes.Count > 0) {
+				this.functionTypesTreeView.Nodes.Add(nodes[(int)FunctionClass.measurement]);
 			}
-			if (nodes[(int)FunctionClass.Custom].Nodes.Count > 0) {
-				this.functionTypesTreeView.Nodes.Add(nodes[(int)FunctionClass.Custom]);
+			if (nodes[(int)FunctionClass.custom].Nodes.Count > 0) {
+				this.functionTypesTreeView.Nodes.Add(nodes[(int)FunctionClass.custom]);
 			}
 			this.functionTypesTreeView.ExpandAll();
 			// Setting the selection raises AfterSelect, which may replace the name with a numbered
@@ -255,7 +255,7 @@ namespace Sensor.Forms {
 			// number is generated; otherwise the user's text is kept. A selected node is required.
 			bool isAutomatic = false;
 			foreach (string name in _functionTypeNames) {
-				if (Regex.IsMatch(functionNameTextBox.Text, "^" + name)) {
+				if (Regex.IsMatch(functionNameTextBox.Text, "^" + Regex.Escape(name))) {
 					isAutomatic = true;
 				}
 			}
@@ -266,7 +266,7 @@ namespace Sensor.Forms {
 						// Strips the selected type name and parses the rest, with surrounding
 						// whitespace accepted. Names that don't parse are skipped. Example:
 						// "Caliper 1" and "Caliper 3" give "Caliper 4".
-						int i = int.Parse(Regex.Replace(f.Name, "^" + functionTypesTreeView.SelectedNode.Text, ""));
+						int i = int.Parse(Regex.Replace(f.Name, "^" + Regex.Escape(functionTypesTreeView.SelectedNode.Text), ""));
 						if (i > index) {
 							index = i;
 						}

@@ -20,7 +20,7 @@ namespace Sensor.Forms {
 
 		/// <summary>
 		/// One editor instance per type code, reused across selections. Add overwrites an existing
-		/// key, so the second CalibrationFieldOfViewControl replaces the first.
+		/// key.
 		/// </summary>
 		private IDictionary<short, FunctionControl> roster = new Dictionary<short,FunctionControl>();
 
@@ -43,7 +43,6 @@ namespace Sensor.Forms {
 			Add(new CalibrationCaliperControl());
 			Add(new CalibrationEdgePositionControl());
 			Add(new CalibrationCircleControl());
-			Add(new CalibrationFieldOfViewControl());
 			Add(new UniversalFunctionControl());
 		}
 		

@@ -161,7 +161,7 @@ namespace Sensor.Forms
                     Sensor.Model.Functions.ZeroTracking tracking = program.TrackingFunction as Sensor.Model.Functions.ZeroTracking;
                     if (tracking != null)
                     {
-                     tracking.CycleCompleted += new FunctionEventHandler(program_TrackingChanged);
+                     tracking.CycleCompleted += new FunctionEventHandler(PreviewChanged);
                     }
                     SensorGlobal sensor = program.Parent as SensorGlobal;
                     if(sensor!=null)
@@ -207,7 +207,7 @@ namespace Sensor.Forms
                     Sensor.Model.Functions.ZeroTracking tracking = program.TrackingFunction as Sensor.Model.Functions.ZeroTracking;
                     if (tracking != null)
                     {
-                     tracking.CycleCompleted -= new FunctionEventHandler(program_TrackingChanged);
+                     tracking.CycleCompleted -= new FunctionEventHandler(PreviewChanged);
                     }
                     SensorGlobal sensor = program.Parent as SensorGlobal;
                     if(sensor!=null)
@@ -599,11 +599,11 @@ namespace Sensor.Forms
 
                         // handle outer or inner
                         int position;
-                        // Radial index within the input segment. OuterPositive counts outward from
+                        // Radial index within the input segment. insideToOutside counts outward from
                         // the inner edge (Size.Width − RingWidth); otherwise it counts inward from
                         // the outer edge. With radius 100, ring width 20 and distance 85, this
                         // gives 5 and 15.
-                        if (element.Direction == ArrowDirection.OuterPositive)
+                        if (element.Direction == Sensor.Core.ArrowDirection.insideToOutside)
                         {
                             position = dis - (element.Size.Width - element.RingWidth);
                         }

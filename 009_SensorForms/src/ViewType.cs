@@ -33,6 +33,17 @@ namespace Sensor.Forms
         /// <summary>
         /// Vom Benutzer impelmentiert.
         /// </summary>
-        User = 255
+        User = 255,
+
+        // The names under which the main window and the view files know these types.
+        Offline = None,
+        Image = None,
+        Online = Default,
+        UserDefined = User,
+
+        /// <summary>
+        /// Monitoring and calibration in one view.
+        /// </summary>
+        MonitoringCalibration = 5
     }
 }

@@ -121,6 +121,16 @@ namespace Sensor.IO {
                     // iterations until the buffer is full.
                     total = this.target.Read(bytes, bytesRead, bytes.Length - bytesRead);
                     timeOut = 0;
+
+                    // A read of no bytes means that the peer has closed the connection: it is
+                    // reported (unless this side is closing) and the loop ends instead of reading
+                    // again.
+                    if (total == 0) {
+                        if (!this.ShouldShutDown && this.IOError != null) {
+                            this.IOError(this, new IOErrorEventArgs(new System.IO.EndOfStreamException()));
+                        }
+                        break;
+                    }
                     bytesRead += total;
 
                     // Two zero bytes read at once as a length mark a lost frame, so the
@@ -193,7 +203,9 @@ namespace Sensor.IO {
                     // do nothing.  we are done the thread is shutting down
                 }
                 catch (Exception e) {
-                    if (this.IOError != null) {
+                    // A failing read while this side closes the channel is the normal close, not
+                    // an error.
+                    if (!this.ShouldShutDown && this.IOError != null) {
                         this.IOError(this, new IOErrorEventArgs(e));
                     }
                 }

@@ -41,6 +41,8 @@ namespace Sensor.IO
 			sink.BlockCompleted += new BlockIOEventHandler(transmitter.HandleBlock);
 			receiver.BlockReceived += new BlockIOEventHandler(source.HandleBlock);
             receiver.IOError += new IOErrorEventHandler(handleFatalIOError);
+            // The transmitter reports a failed write through its event instead of throwing.
+            transmitter.IOError += new IOErrorEventHandler(handleFatalIOError);
 		}
 		#endregion constructors
 
@@ -131,7 +133,7 @@ namespace Sensor.IO
 				}
 				catch (Exception ex)
 				{
-					throw new System.IO.IOException(Resources.ErrorCanNotOpenDevice, ex);
+					throw new System.IO.IOException(string.Format(Resources.ErrorCanNotOpenDevice, Target, ex.Message), ex);
 				}
 			}
 
@@ -164,6 +166,12 @@ namespace Sensor.IO
 			if (receiverThread != null && receiverThread.IsAlive)
 			{
 				receiver.ShouldShutDown = true;
+				// Closing the device first ends a read that waits without time-out, so the
+				// receiver stops by itself instead of being aborted.
+				if (Target != null)
+				{
+					Target.Close();
+				}
 				PacketTrace.Source.TraceEvent(TraceEventType.Information, (int)PacketTrace.EventID.WaitForReceiver, "Waiting for shutdown of receiver thread: {0}.", receiverThread);
 				// Waits up to one second for a cooperative shutdown before aborting the thread and
 				// resetting the receiver flags for a later restart.

@@ -302,7 +302,9 @@ namespace Sensor.IO
 
 		protected void ThrowTimeout(int elapsedTimeout)
 		{
-			throw new TimeoutException(string.Format(Resources.ErrorNoInputBlockWithinTimeout, elapsedTimeout));
+			// The message names the timeout and the block of the packet read so far (none when
+			// waiting for a packet to start).
+			throw new TimeoutException(string.Format(Resources.ErrorNoInputBlockWithinTimeout, elapsedTimeout, currentBlock));
 		}
 
 		private int timeout;

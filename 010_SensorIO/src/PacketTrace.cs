@@ -22,6 +22,18 @@ namespace Sensor.IO
 			CompletePacketFAiled = 7,
 		}
 
+		/// <summary>
+		/// The names under which PacketIO and PacketSink log the events of SourceEvent.
+		/// </summary>
+		public enum EventID
+		{
+			StartReceiver = (int)SourceEvent.ReceiverStarted,
+			WaitForReceiver = (int)SourceEvent.WaitingForReceiverShutdown,
+			ReceiverStopped = (int)SourceEvent.ReceiverShutdown,
+			OpenTarget = (int)SourceEvent.DeviceOpen,
+			CompletePacketFailed = (int)SourceEvent.CompletePacketFAiled,
+		}
+
 		public static readonly string Name = "Sensor.IO.Packet";
 		private static readonly TraceSource source = new TraceSource(Name);
 

@@ -444,7 +444,14 @@ namespace Sensor.Model {
             /// Values are explicit, so members can be reordered without changing what is exchanged
             /// as integers.
             /// </summary>
-            AbsoluteMaximum = 0, AbsoluteMinimum = 1, OpeningMinimum = 2, OpeningMaximum = 3, Average = 4, AllWithinTolerance = 5
+            AbsoluteMaximum = 0, AbsoluteMinimum = 1, OpeningMinimum = 2, OpeningMaximum = 3, Average = 4, AllWithinTolerance = 5,
+
+            // The names under which the forms choose and draw the kinds.
+            edge_pair_max = AbsoluteMaximum, edge_pair_min = AbsoluteMinimum, edge_pair_opening_min = OpeningMinimum,
+            edge_pair_opening_max = OpeningMaximum, edge_pair_average = Average, edge_pair_within_tolerance = AllWithinTolerance,
+            Minimum = OpeningMinimum, Maximum = OpeningMaximum, AllWithinToleranceCircle = AllWithinTolerance,
+            Distance = AbsoluteMaximum, Space = AbsoluteMinimum, StraightDistance = OpeningMinimum,
+            StraightSpace = OpeningMaximum, StraightWidth = Average, BothSpace = AllWithinTolerance
         };
 
         /// <summary>
@@ -454,7 +461,13 @@ namespace Sensor.Model {
             /// <summary>
             /// Falling and Rising are -1 and +1, so the sign alone gives the direction.
             /// </summary>
-            Falling = -1, Rising = 1
+            Falling = -1, Rising = 1,
+
+            // The names under which the forms choose the transition: the first entry of each choice is -1.
+            edge_polarity_negative = Falling, LightToDark = Falling, WhiteBlack = Falling, FirstWhiteFollowedByBlack = Falling,
+            DontCare = Falling, On = Falling, Binary = Falling,
+            edge_polarity_positive = Rising, Positive = Rising, DarkToLight = Rising, BlackWhite = Rising,
+            FirstBlackFollowedByWhite = Rising, Direct = Rising, Off = Rising, Mean = Rising
         };
 
         /// <summary>
@@ -469,7 +482,10 @@ namespace Sensor.Model {
             /// EdgePercentageToLow and Overlap take the implicit values 258 and 259. Inserting a
             /// member before them would shift their values away from the ones the device uses.
             /// </summary>
-            NoEdgesFound = 256, CoundNotBuildObject = 257, EdgePercentageToLow, Overlap
+            NoEdgesFound = 256, CoundNotBuildObject = 257, EdgePercentageToLow, Overlap,
+
+            // The names under which the view asks whether a function measured something to draw.
+            Position = Good, Size = Bad
         };
 
         /// <summary>
@@ -660,6 +676,7 @@ namespace Sensor.Model {
         #endregion
 
         #region Static Properties
+#if FUNCTION_VARIANTS // Left out of the build: FunctionClass is an enum and FunctionVariant is nowhere; nothing reads Function.Classes.
 
         /// <summary>
         /// Shared static list grouping the function variants by class for display. Each TypeCode
@@ -745,6 +762,7 @@ namespace Sensor.Model {
           }
          ),
         };
+#endif
         #endregion
     }
 }

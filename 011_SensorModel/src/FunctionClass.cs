@@ -39,6 +39,13 @@ namespace Sensor.Model
         /// Third-party, custom, or mixed-class functions that don’t match any of
         /// the other categories.
         /// </summary>
-        custom
+        custom,
+
+        // The names under which the forms list the classes.
+        ObjectVerification = objectVerification,
+        SurfaceInspection = surfaceInspection,
+        CompletenessInspection = completenessInspection,
+        Measurement = measurement,
+        Custom = custom
     }
 }

@@ -16,6 +16,11 @@ namespace Sensor.Model
         /// <summary>
         /// Let the program decide when to use internal Lighting
         /// </summary>
-        Auto
+        Auto,
+
+        // The names under which the forms list the modes, in the same order.
+        Manual = Off,
+        Strobe = On,
+        Live = Auto
     };
 }

@@ -67,7 +67,17 @@ namespace Sensor.Model
             ResetToFactorySettingsFailed,
             ChangeUserName,
             ChangeUserNameFailed,
-            ChangePlcId
+            ChangePlcId,
+
+            // The names under which Program traces these events.
+            ProgramAddingFunction = AddFunction,
+            ProgramCouldNotAddFunction = AddFunctionFailed,
+            ProgramRemovingFunction = RemoveFunction,
+            ProgramCouldNotRemoveFunction = RemoveFunctionFailed,
+            TestStartingByUser = StartTestUser,
+            TestStarting = StartTestRemote,
+            TestComplete = CompleteTest,
+            TestStartError = StartTestUserFailed
         }
 
 

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using System.Threading;
 
 using Foundation;
-using Foundation.Core;
 using Foundation.Collections;
-using Foundation.Assertions;
 using Foundation.IO;
 using Foundation.Threading;
 
@@ -14,6 +12,7 @@ using Sensor.Core;
 using Sensor.IO;
 using Sensor.IO.Properties;
 using Sensor.Properties;
+using ModelTraceCode = Sensor.Model.ModelTrace.SourceEvent;
 
 namespace Sensor.Model {
 	/// <summary>
@@ -450,9 +449,7 @@ namespace Sensor.Model {
 			RemoveFunctionRequest request = new RemoveFunctionRequest(ID);
 			request.FunctionID = child.Key;
 
-			// The "as" cast yields null for any other response type, and the next line would then
-			// throw a NullReferenceException instead of returning false.
-			Response response = PerformRequest(request) as RemoveFunctionResponse;
+			Response response = PerformRequest(request);
 			if(!response.IsDataValid) {
 				ModelTrace.Source.TraceEvent(TraceEventType.Critical, (int) ModelTraceCode.ProgramCouldNotRemoveFunction,
 					"{0}: Could not remove function. Communications error: 0x{1:X}", this, response.Status);
@@ -473,7 +470,7 @@ namespace Sensor.Model {
 			Update();
 
 			OnFunctionRemoved(new FunctionEventArgs(child));
-			child.Dispose();
+			((IDisposable)child).Dispose();
 
 			Commit();
 			return true;
@@ -552,9 +549,11 @@ namespace Sensor.Model {
 			request.FunctionTypeID = functionType;
 
 			Response response = PerformRequest(request);
+			bool accepted = false;
 
 			if(response.IsDataValid) {
 				if(((NewFunctionResponse) response).ErrorCode == NewFunctionResponse.Success) {
+					accepted = true;
 					Properties["Sensor.Program.Functions.KeyList"].NeedsUpdate = true;
 					Properties["Sensor.Program.Functions.TypeCodeList"].NeedsUpdate = true;
 					Properties["Sensor.Program.Tracking.Position"].NeedsUpdate = true;
@@ -564,7 +563,7 @@ namespace Sensor.Model {
 					if(TrackingFunction != null) {
 						Function f = TrackingFunction;
 						Children.Remove(f);
-						f.Dispose();
+						((IDisposable)f).Dispose();
 					}
 
 					Update();
@@ -573,11 +572,11 @@ namespace Sensor.Model {
 				}
 			}
 
-			// Changed and Commit run, and true is returned, even when the request failed; the
-			// event then carries the unchanged tracking function.
+			// Changed and Commit run even when the request failed; the event then carries the
+			// unchanged tracking function.
 			OnTrackingChanged(new FunctionEventArgs(TrackingFunction));
 			Commit();
-			return true;
+			return accepted;
 		}
 
 		#endregion

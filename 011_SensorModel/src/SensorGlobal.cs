@@ -55,7 +55,10 @@ namespace Sensor.Model
             ASCII = 7,
             SercosFspIO = 8,
             WebSocket = 9,
-            ModbusTcp = 10
+            ModbusTcp = 10,
+
+            Protocol3964R = P3964R,
+            CANOpen = CanOpen
         }
 
         public enum SystemOfUnitsTypes
@@ -69,6 +72,9 @@ namespace Sensor.Model
             INT_MICROMETER = 6,
             INT_MICROGRAD = 7,
             INT_MICROINCH = 8,
+
+            mm = FLOAT_MILIMETER,
+            microm = INT_MICROMETER
         }
 
         public enum SystemTypeCodes
@@ -84,6 +90,10 @@ namespace Sensor.Model
             DhcpZeroconf = 1,
             DhcpStatic = 2,
             Static = 3,
+
+            Static_autoriteAllowed = None,
+            DHCP_Zeroconf = DhcpZeroconf,
+            DHCP_Static = DhcpStatic
         }
 
         public enum UpdateErrorCodes : int
@@ -98,7 +108,18 @@ namespace Sensor.Model
             SystemVersionToBig = 6,
             SystemVersionToSmall = 7,
 
-            ScriptError = 100
+            ScriptError = 100,
+
+            // The names under which the main window reports the result of an update.
+            OK = NoUpdate,
+            LastUpdateOK = Ok,
+            CouldNotOpenFile = CorruptFile,
+            WrongImageFormat = InvalidSignature,
+            OSPartNotValid = WrongChecksum,
+            SystemTypeMismatch = WrongSystemType,
+            VersionMismatch = SystemVersionToBig,
+            UpdateVersionToOld = SystemVersionToSmall,
+            PackageFormatUnknown = ScriptError
         }
 
         public enum ByteOrder
@@ -111,6 +132,17 @@ namespace Sensor.Model
         {
             DefectType = 0,
             PositionAnalog = 1,
+
+            DefectCode = DefectType,
+            AnalogOutput = PositionAnalog
+        }
+
+        /// <summary>
+        /// The user level that may change the design of the process communication.
+        /// </summary>
+        public enum UserLevelType
+        {
+            Design = (int)UserEntry.UserLevelType.Root
         }
 
         /// <summary>
@@ -590,7 +622,7 @@ namespace Sensor.Model
             {
                 ModelTrace.Source.TraceEvent(TraceEventType.Critical, 20, "{0}: Could not upload program. Communications error: 0x{1:X}", this, response.Status);
             }
-            if (((UploadProgramResponse)response).ErrorCode != 0)
+            else if (((UploadProgramResponse)response).ErrorCode != 0)
             {
                 ModelTrace.Source.TraceEvent(TraceEventType.Critical, 20, "{0}: Could not upload program. Request error: 0x{1:X}", this, ((UploadProgramResponse)response).ErrorCode);
             }
@@ -605,7 +637,7 @@ namespace Sensor.Model
                 Update();
 
                 Children.Remove(oldProgram);
-                oldProgram.Dispose();
+                ((IDisposable)oldProgram).Dispose();
                 new Program(ActiveProgramKey, this).Initialize();
                 PostActiveProgramChanged(new ProgramEventArgs(ActiveProgram));
             }
@@ -645,8 +677,7 @@ namespace Sensor.Model
             {
                 ModelTrace.Source.TraceEvent(TraceEventType.Critical, 7, "{0}: Could not activate program: Communications error: 0x{1:X}", this, response.Status);
             }
-
-            if (((LoadProgramResponse)response).ErrorCode != 0)
+            else if (((LoadProgramResponse)response).ErrorCode != 0)
             {
                 ModelTrace.Source.TraceEvent(TraceEventType.Critical, 7, "{0}: Could not activate program: Request error: 0x{1:X}", this, ((LoadProgramResponse)response).ErrorCode);
             }
@@ -657,7 +688,7 @@ namespace Sensor.Model
             Update();
 
             Children.Remove(oldProgram);
-            oldProgram.Dispose();
+            ((IDisposable)oldProgram).Dispose();
             new Program(ActiveProgramKey, this).Initialize();
             OnUnlock(EventArgs.Empty);
             PostActiveProgramChanged(new ProgramEventArgs(ActiveProgram));
@@ -698,8 +729,7 @@ namespace Sensor.Model
                 // device's own code.
                 error = 1;
             }
-
-            if (((LoadProgramResponse)response).ErrorCode != 0)
+            else if (((LoadProgramResponse)response).ErrorCode != 0)
             {
                 ModelTrace.Source.TraceEvent(TraceEventType.Critical, 7, "{0}: Could not activate program: Request error: 0x{1:X}", this, ((LoadProgramResponse)response).ErrorCode);
                 error = ((LoadProgramResponse)response).ErrorCode;
@@ -722,7 +752,7 @@ namespace Sensor.Model
             // The old Program object is always discarded and rebuilt from whatever key the device
             // now reports, even if that is the same key.
             Children.Remove(oldProgram);
-            oldProgram.Dispose();
+            ((IDisposable)oldProgram).Dispose();
             new Program(ActiveProgramKey, this).Initialize();
 
             // The outcome is reported back through the device properties. ChangeProgramRequest
@@ -772,7 +802,7 @@ namespace Sensor.Model
             Properties["Sensor.Core.Programs.CurrentKey"].NeedsUpdate = true;
             Update();
             Children.Remove(oldProgram);
-            oldProgram.Dispose();
+            ((IDisposable)oldProgram).Dispose();
 
             Program program = new Program(ActiveProgramKey, this);
             program.Initialize();
@@ -1129,8 +1159,7 @@ namespace Sensor.Model
             {
                 ModelTrace.Source.TraceEvent(TraceEventType.Critical, 43, "{0}: Could not update device. Communications error: 0x{1:X}", this, response.Status);
             }
-
-            if (((UpdateDeviceResponse)response).ErrorCode != 0)
+            else if (((UpdateDeviceResponse)response).ErrorCode != 0)
             {
                 ModelTrace.Source.TraceEvent(TraceEventType.Critical, 43, "{0}: Could not update device. Request error: 0x{1:X}", this, ((UpdateDeviceResponse)response).ErrorCode);
             }
@@ -1183,7 +1212,7 @@ namespace Sensor.Model
                 return false;
             }
 
-            if (((ChangePlcIdResponse)response).ErrorCode != ChangePlcIdResponse.ErrorCodes.Success)
+            if (((ChangePlcIdResponse)response).ErrorCode != ChangePlcIdResponse.ErrorCodes.Ok)
             {
                 ModelTrace.Source.TraceEvent(TraceEventType.Error, 48, "{0}: Could not change PLC ID of the program. Request error: 0x{1:X}", this, ((ChangePlcIdResponse)response).ErrorCode);
                 return false;

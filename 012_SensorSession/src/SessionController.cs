@@ -943,15 +943,21 @@ namespace Sensor.Session
         {
             // Cancellation is checked only between frames, so a stop request waits for the current
             // capture and update to finish.
-            while (!liveVideoWorker.CancellationPending)
+            try
             {
-                ConnectedSensor.CaptureImage();
-                ConnectedSensor.Update();
-                OnLiveVideoFrame(EventArgs.Empty);
+                while (!liveVideoWorker.CancellationPending)
+                {
+                    ConnectedSensor.CaptureImage();
+                    ConnectedSensor.Update();
+                    OnLiveVideoFrame(EventArgs.Empty);
+                }
             }
-            // The exit event is set only when the loop ends through cancellation.
-            // SetLiveVideo(false) waits on it without a timeout.
-            liveVideoExitEvent.Set();
+            finally
+            {
+                // Set however the loop ends, a failed capture included: SetLiveVideo(false) waits
+                // on it without a timeout.
+                liveVideoExitEvent.Set();
+            }
         }
 
         private void liveVideoStopped(object sender,

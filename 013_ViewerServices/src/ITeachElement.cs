@@ -21,7 +21,13 @@ namespace Viewer.Services
   {
     none = 0,
     angle = 1,
-    corner = 2
+    corner = 2,
+    Angle = angle,
+    Corner = corner,
+    /// <summary>
+    /// The end of this element lies on the center of the connected one
+    /// </summary>
+    End2Center = 3
   }
 
   /// <summary>
@@ -97,7 +103,11 @@ namespace Viewer.Services
     /// <summary>
     /// Element's text is centered
     /// </summary>
-    CenterText            = 0x800
+    CenterText            = 0x800,
+    /// <summary>
+    /// Element is distributed to the cycle
+    /// </summary>
+    DistributeToCycle     = 0x1000
   };
 
   /// <summary>

@@ -20,7 +20,8 @@ namespace Viewer.Services
       /// <summary>
       /// The user finished an operation
       /// </summary>
-      End
+      End,
+      Ended = End
     }
     /// <summary>
     /// Informs which operation the user started or finished

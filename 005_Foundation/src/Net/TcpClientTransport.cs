@@ -526,8 +526,8 @@ namespace Foundation.Net
                 return false;
             }
 
-            if ((bytes[2] != 0x30) && (bytes[3] != 0x00) && (bytes[4] != 0x01) &&
-                (bytes[5] != 0x00) && (bytes[6] != 0x00)) {
+            if ((bytes[2] != 0x30) || (bytes[3] != 0x00) || (bytes[4] != 0x01) ||
+                (bytes[5] != 0x00) || (bytes[6] != 0x00)) {
                 Transport.TraceReadFailed (new Exception ("NO SENSOR PACKET (not 0x30, 0x00, 0x01, 0x00, 0x00)"));
                 return false;
             }
@@ -544,27 +544,27 @@ namespace Foundation.Net
 
             GUID = bitconverter.ToInt64(bytes, 9);
 
-            if ((bytes[17] != 0x00) && (bytes[18] != 0x00)) {
+            if ((bytes[17] != 0x00) || (bytes[18] != 0x00)) {
                 Transport.TraceReadFailed (new Exception ("RESPONSE ERROR CODE NOT 0"));
                 return false;
             }
 
-            if ((bytes[19] != 0x00) && (bytes[20] != 0x02)) {
+            if ((bytes[19] != 0x00) || (bytes[20] != 0x02)) {
                 Transport.TraceReadFailed (new Exception ("NO GET PROPERTY"));
                 return false;
             }
 
-            if ((bytes[21] != 0x00) && (bytes[22] != 0x03)) {
+            if ((bytes[21] != 0x00) || (bytes[22] != 0x03)) {
                 Transport.TraceReadFailed (new Exception ("NOT 3 PROPERTIES"));
                 return false;
             }
 
-            if ((bytes[23] != 0x00) && (bytes[24] != 0x61)) {
+            if ((bytes[23] != 0x00) || (bytes[24] != 0x61)) {
                 Transport.TraceReadFailed (new Exception ("WRONG PROPERTY NUMBER"));
                 return false;
             }
 
-            if ((bytes[25] != 0x00) && (bytes[26] != 0x00)) {
+            if ((bytes[25] != 0x00) || (bytes[26] != 0x00)) {
                 Transport.TraceReadFailed (new Exception ("PROPERTY ERROR CODE NOT 0"));
                 return false;
             }
@@ -574,19 +574,19 @@ namespace Foundation.Net
                 return false;
             }
 
-            if ((bytes[28] != 0x00) && (bytes[29] != 0x00) && (bytes[30] != 0x00) && (bytes[31] != 0x04)) {
+            if ((bytes[28] != 0x00) || (bytes[29] != 0x00) || (bytes[30] != 0x00) || (bytes[31] != 0x04)) {
                 Transport.TraceReadFailed (new Exception ("WRONG LENGTH FOR INT32"));
                 return false;
             }
 
             noAuthUserLevel = bitconverter.ToInt32(bytes, 32);
 
-            if ((bytes[36] != 0x00) && (bytes[37] != 0x62)) {
+            if ((bytes[36] != 0x00) || (bytes[37] != 0x62)) {
                 Transport.TraceReadFailed (new Exception ("WRONG PROPERTY NUMBER"));
                 return false;
             }
 
-            if ((bytes[38] != 0x00) && (bytes[39] != 0x00)) {
+            if ((bytes[38] != 0x00) || (bytes[39] != 0x00)) {
                 Transport.TraceReadFailed (new Exception ("PROPERTY ERROR CODE NOT 0"));
                 return false;
             }
@@ -596,19 +596,19 @@ namespace Foundation.Net
                 return false;
             }
 
-            if ((bytes[41] != 0x00) && (bytes[42] != 0x00) && (bytes[43] != 0x00) && (bytes[44] != 0x04)) {
+            if ((bytes[41] != 0x00) || (bytes[42] != 0x00) || (bytes[43] != 0x00) || (bytes[44] != 0x04)) {
                 Transport.TraceReadFailed (new Exception ("WRONG LENGTH FOR INT32"));
                 return false;
             }
 
             guiConnected = BoolConverter.ToBool(bitconverter.ToInt32(bytes, 45));
 
-            if ((bytes[49] != 0x50) && (bytes[50] != 0x30)) {
+            if ((bytes[49] != 0x50) || (bytes[50] != 0x30)) {
                 Transport.TraceReadFailed (new Exception ("WRONG PROPERTY NUMBER"));
                 return false;
             }
 
-            if ((bytes[51] != 0x00) && (bytes[52] != 0x00)) {
+            if ((bytes[51] != 0x00) || (bytes[52] != 0x00)) {
                 Transport.TraceReadFailed (new Exception ("PROPERTY ERROR CODE NOT 0"));
                 return false;
             }

@@ -26,10 +26,9 @@ namespace Sensor.Core
         public static readonly Int16 AngleTypeCode = 6;
 
         /// <summary>
-        /// Bytes added beyond the base header length; kept separate from the fields actually
-        /// written by WriteData.
+        /// Bytes added beyond the base header length: the ten Int16 values written by WriteData.
         /// </summary>
-        protected internal static readonly int AngleElementAdditionalByteLength = 6;
+        protected internal static readonly int AngleElementAdditionalByteLength = 2*10;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="AngleElement"/> class.

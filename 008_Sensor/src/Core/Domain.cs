@@ -423,9 +423,9 @@ namespace Sensor.Core
                   // answered.
                   setResponse.Results.Add(new KeyValuePair<Int16, Int16>(toSet.Key, (Int16)PropertyError.Success));
                }
-
-               requestInfo.Response = setResponse;
             }
+
+            requestInfo.Response = setResponse;
          }
          else
          {

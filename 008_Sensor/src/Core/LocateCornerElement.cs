@@ -14,10 +14,10 @@ namespace Sensor.Core
    {
       public static readonly short LocateCornerTypeCode = 10;
       /// <summary>
-      /// Declared extra length beyond the four-byte header, although ReadData and WriteData move
-      /// ten Int16 values.
+      /// Extra length beyond the four-byte header: the ten Int16 values that ReadData and
+      /// WriteData move.
       /// </summary>
-      protected internal static readonly int LocateCornerElementAdditionalByteLength = 6;
+      protected internal static readonly int LocateCornerElementAdditionalByteLength = 2*10;
       Position location1 = Position.Empty;
       Size size1 = Size.Empty;
       Position location2 = Position.Empty;

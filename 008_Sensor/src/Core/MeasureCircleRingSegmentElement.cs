@@ -13,7 +13,7 @@ namespace Sensor.Core
    public class MeasureCircleRingSegmentElement : GeometryElement
    {
       public static readonly short MeasureCircleRingSegmentTypeCode = 9;
-      protected internal static readonly int MeasureCircleRingSegmentAdditionalByteLength = 4;
+      protected internal static readonly int MeasureCircleRingSegmentAdditionalByteLength = 2*8; // the eight Int16 values of WriteData
       int ringWidth;
       int segmentStart;
       int segmentEnd;

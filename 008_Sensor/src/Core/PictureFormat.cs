@@ -14,5 +14,11 @@ namespace Sensor.Core
         /// Baseline JFIF stream.
         /// </summary>
         JpegGray8Bpp = 2,
+
+        // The names under which the forms know the two formats.
+        BMP = IndexedGray8Bpp,
+        Bitmap = IndexedGray8Bpp,
+        JPG = JpegGray8Bpp,
+        JPEG = JpegGray8Bpp,
     };
 }

@@ -15,7 +15,7 @@ namespace Sensor.Core {
 
         public static readonly Int16 RotationTypeCode = 8;
 
-        protected internal static readonly int RotationElementAdditionalByteLength = 4;
+        protected internal static readonly int RotationElementAdditionalByteLength = 2*8; // the eight Int16 values of WriteData
 
         /// <summary>
         /// Initializes a new instance of the <see cref="RotationElement"/> class.

@@ -180,6 +180,23 @@ namespace Sensor.Core
             return new UserEntry(userID, userLevel, userName, salt, hasPassword, 9 + userNameLength +
                             saltLength);
         }
+
+        /// <summary>
+        /// Writes the user entry to the stream in the layout that ReadThrough reads.
+        /// </summary>
+        /// <param name="writer">The stream to write the user entry to.</param>
+        internal void WriteThrough(BinaryWriter writer)
+        {
+            byte[] name = new UTF8Encoding().GetBytes(userName);
+
+            writer.Write(userID);
+            writer.Write(userLevel);
+            writer.Write((Int16)name.Length);
+            writer.Write(name);
+            writer.Write((Int16)salt.Length);
+            writer.Write(salt);
+            writer.Write((byte)(hasPassword ? 1 : 0));
+        }
         
         /// <summary>
         /// User level identifier.

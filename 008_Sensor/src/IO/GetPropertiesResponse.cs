@@ -20,6 +20,8 @@ namespace Sensor.IO
         public enum PropertyStatusCode : short
         {
             Success = 0x0000,
+            // The name under which the model asks whether the device answered a key.
+            Supported = Success,
             InvalidNumber = 0x1000,
             NoWritePermission,
             InvalidType,

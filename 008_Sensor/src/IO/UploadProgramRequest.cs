@@ -14,7 +14,12 @@ namespace Sensor.IO
         public enum UploadDestination : byte
         {
             Ram = 0,
-            Flash = 1
+            Flash = 1,
+            // The names under which the model and the forms choose the destination; the RAM
+            // program is the active one.
+            Active = Ram,
+            ramDestination = Ram,
+            flashDestination = Flash
         }
 
         public static readonly short UploadProgramCommand = 53;

@@ -89,7 +89,7 @@ namespace Sensor.Forms.Functions
 
         private void EdgeThresholdNumericUpDown_ValueChanged(object sender, EventArgs e)
         {
-            if (function == null)
+            if (function == null || updating)
                 return;
 
             if (((Sensor.Model.Functions.Angle) function).EdgeThreshold != EdgeThresholdNumericUpDown.Value)
@@ -103,7 +103,7 @@ namespace Sensor.Forms.Functions
 
         private void RequiredEdgePercentageNumericUpDown_ValueChanged(object sender, EventArgs e)
         {
-            if (function == null)
+            if (function == null || updating)
                 return;
 
             // The model keeps the percentage scaled by 1000, so 75 in the field is stored as
@@ -159,7 +159,7 @@ namespace Sensor.Forms.Functions
             if (startAngleEdit.Value >= 360)
                 startAngleEdit.Value -= 360;
 
-            if (function == null)
+            if (function == null || updating)
                 return;
 
             Sensor.Model.Functions.Angle angle = function as Sensor.Model.Functions.Angle;
@@ -186,7 +186,7 @@ namespace Sensor.Forms.Functions
             if (endAngleEdit.Value >= 360)
                 endAngleEdit.Value -= 360;
 
-            if (function == null)
+            if (function == null || updating)
                 return;
 
             Sensor.Model.Functions.Angle angle = function as Sensor.Model.Functions.Angle;

@@ -66,7 +66,7 @@ namespace Sensor.Forms.Functions
 
 		private void histogramControl_LowerValueChanged( object sender, EventArgs e )
 		{
-			if ( function == null )
+			if ( function == null || updating )
 				return;			
 			(function as BrightnessPercentage).Threshold = histogramControl.LowerValue;
             function.Commit();

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 using Foundation.Forms;
 
-using Sensor.Model.Function;
+using static Sensor.Model.Function;
 using Sensor.Model.Functions;
 using Sensor.Properties;
 
@@ -149,7 +149,7 @@ namespace Sensor.Forms.Functions
 
         private void EdgeThresholdNumericUpDown_ValueChanged(object sender, EventArgs e)
         {
-            if (function == null)
+            if (function == null || updating)
                 return;
             if ((decimal) (function as CalibrationCaliper).EdgeThreshold != EdgeThresholdNumericUpDown.Value)
             {
@@ -161,7 +161,7 @@ namespace Sensor.Forms.Functions
 
         private void RequiredEdgePercentageNumericUpDown_ValueChanged(object sender, EventArgs e)
         {
-            if (function == null)
+            if (function == null || updating)
                 return;
             // The model stores the percentage scaled by 1000, so an entry of 50 is stored as
             // 50000.

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 using Foundation.Forms;
 
 using Sensor.Core;
-using Sensor.Model.Function;
+using static Sensor.Model.Function;
 using Sensor.Model.Functions;
 
 
@@ -138,7 +138,7 @@ namespace Sensor.Forms.Functions
 
         private void EdgeThresholdNumericUpDown_ValueChanged(object sender, EventArgs e)
         {
-            if (function == null)
+            if (function == null || updating)
                 return;
 
             // The range is 1 to 255 in the designer. The value is stored as an int, so a
@@ -154,7 +154,7 @@ namespace Sensor.Forms.Functions
 
         private void RequiredEdgePercentageNumericUpDown_ValueChanged(object sender, EventArgs e)
         {
-            if (function == null)
+            if (function == null || updating)
                 return;
 
             // The model stores this value scaled by 1000, and the cast truncates: 12.3456 becomes
@@ -417,8 +417,8 @@ namespace Sensor.Forms.Functions
             }
             else
             {
-                // The fallback to Minimum (1 in the designer) raises ValueChanged, and the handler
-                // then commits that minimum back to the function.
+                // The fallback to Minimum (1 in the designer) is only shown; while a function is
+                // being shown the handler writes nothing back.
                 EdgeThresholdNumericUpDown.Value = EdgeThresholdNumericUpDown.Minimum;
             }
           

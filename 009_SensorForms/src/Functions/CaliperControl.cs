@@ -133,7 +133,7 @@ namespace Sensor.Forms.Functions
 		}
 		private void EdgeThresholdNumericUpDown_ValueChanged(object sender, EventArgs e)
 		{
-			if (function == null)
+			if (function == null || updating)
 			{
 				return;
 			}
@@ -149,7 +149,7 @@ namespace Sensor.Forms.Functions
 
 		private void RequiredEdgePercentageNumericUpDown_ValueChanged(object sender, EventArgs e)
 		{
-			if (function == null)
+			if (function == null || updating)
 			{
 				return;
 			}

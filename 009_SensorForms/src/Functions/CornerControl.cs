@@ -91,7 +91,7 @@ namespace Sensor.Forms.Functions
 
     private void EdgeThresholdNumericUpDown_ValueChanged(object sender, EventArgs e)
     {
-      if (function == null)
+      if (function == null || updating)
       {
         return;
       }
@@ -106,7 +106,7 @@ namespace Sensor.Forms.Functions
 
     private void RequiredEdgePercentageNumericUpDown_ValueChanged(object sender, EventArgs e)
     {
-      if (function == null)
+      if (function == null || updating)
       {
         return;
       }

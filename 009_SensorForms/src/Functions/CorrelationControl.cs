@@ -330,7 +330,7 @@ namespace Sensor.Forms.Functions
 		private void searchEndAngleChanged(object sender, EventArgs e)
 		{
 			// do nothing if the correlation function is not yet selected
-			if (function == null)
+			if (function == null || updating)
 				return;
 
 			// convert into centi-degrees
@@ -351,7 +351,7 @@ namespace Sensor.Forms.Functions
 		private void searchStartAngleChanged(object sender, EventArgs e)
 		{
 			// do nothing if the correlation function is not yet selected
-			if (function == null)
+			if (function == null || updating)
 				return;
 
 			// convert into centi-degrees
@@ -427,11 +427,12 @@ namespace Sensor.Forms.Functions
 			matchPercentageTextBox.Text = ((function as Correlation).MinimumMatch / 1000).ToString();
 
 			// Maximum must be set before Value, or assigning Value may fall outside the old range
-			// and throw.
-			searchAccuracyTrackBar.Maximum = (function as Correlation).ParameterSetCount - 1;
+			// and throw. A device with no parameter sets gives a single position at 0.
+			searchAccuracyTrackBar.Maximum = Math.Max(0, (function as Correlation).ParameterSetCount - 1);
 
 			// Korrelation: 0: most accurate, high maximum .... so turn the values around
-			searchAccuracyTrackBar.Value = searchAccuracyTrackBar.Maximum - (function as Correlation).ParameterSet;
+			searchAccuracyTrackBar.Value = Math.Max(0, Math.Min(searchAccuracyTrackBar.Maximum,
+				searchAccuracyTrackBar.Maximum - (function as Correlation).ParameterSet));
 
 			startAngleEdit.Value	= (decimal)NormalizeAngle((function as Correlation).StartAngle/100.0);
 			endAngleEdit.Value		=	(decimal)NormalizeAngle((function as Correlation).EndAngle/100.0);

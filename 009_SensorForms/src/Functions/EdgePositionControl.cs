@@ -132,7 +132,7 @@ namespace Sensor.Forms.Functions
 
 		private void EdgeThresholdNumericUpDown_ValueChanged(object sender, EventArgs e)
 		{
-			if (function == null)
+			if (function == null || updating)
 				return;
 
 			if (((Sensor.Model.Functions.EdgePosition)function).EdgeThreshold != EdgeThresholdNumericUpDown.Value)
@@ -146,7 +146,7 @@ namespace Sensor.Forms.Functions
 
 		private void RequiredEdgePercentageNumericUpDown_ValueChanged(object sender, EventArgs e)
 		{
-			if (function == null)
+			if (function == null || updating)
 				return;
 
 			var pos = ((Sensor.Model.Functions.EdgePosition)function);

@@ -100,7 +100,7 @@ namespace Sensor.Forms.Functions
         private void EdgeThresholdNumericUpDown_ValueChanged(object sender, EventArgs e)
         {
             // change value
-            if (function == null) return;
+            if (function == null || updating) return;
 
             // Value-changed events also fire while UpdateFromData fills the controls; comparing
             // first keeps those from committing unchanged values.
@@ -115,7 +115,7 @@ namespace Sensor.Forms.Functions
         private void RequiredEdgePercentageNumericUpDown_ValueChanged(object sender, EventArgs e)
         {
             // change value
-            if (function == null) return;
+            if (function == null || updating) return;
 
             // Stored in thousandths of the displayed value, so 12.5 becomes 12500. Only this value
             // commits without redetermining the preview.
@@ -164,7 +164,7 @@ namespace Sensor.Forms.Functions
 
             // The wrap above runs even with no function so the field always stays within 0 to
             // 359.9.
-            if (function == null) return;
+            if (function == null || updating) return;
 
             var f = function as EdgeRotation;
             if ((float)f.MinAngle != (float)startAngleEdit.Value)
@@ -186,7 +186,7 @@ namespace Sensor.Forms.Functions
             if (endAngleEdit.Value < 0) endAngleEdit.Value += 360;
             if (endAngleEdit.Value >= 360) endAngleEdit.Value -= 360;
 
-            if (function == null) return;
+            if (function == null || updating) return;
 
             var f = function as EdgeRotation;
             if ((float)f.MaxAngle != (float)endAngleEdit.Value)

@@ -20,6 +20,12 @@ namespace Sensor.Forms.Functions
 	public class FunctionControl : UserControl
 	{
 		protected Sensor.Model.Function function;
+
+		/// <summary>
+		/// True while a newly set function is shown. The handlers of values that the controls
+		/// round or clamp write nothing then, so showing a function does not change it.
+		/// </summary>
+		protected bool updating;
 		
 		public Sensor.Model.Function Function
 		{
@@ -57,7 +63,15 @@ namespace Sensor.Forms.Functions
 						// With no function, the panel is detached but keeps its parameter control.
 						Detach(false);
 					}
-					UpdateFromData();
+					updating = true;
+					try
+					{
+						UpdateFromData();
+					}
+					finally
+					{
+						updating = false;
+					}
 				}
 			}
 		}
@@ -166,10 +180,16 @@ namespace Sensor.Forms.Functions
 				}
 				// The bounding box of all polygon points gives the new centre and size; e.g.
 				// points spanning X 10..30 and Y 0..40 give centre (20, 20) and size 20 x 40. With
-				// no points at all, the min/max values stay at their int extremes and the
-				// subtraction overflows.
-				newElement.Location = new Position(minX + (maxX - minX)/2, minY + (maxY - minY) / 2, 0);
-				newElement.Size = new Size(maxX - minX, maxY - minY);
+				// no points at all, the template's location is kept with the new element's own size.
+				if (minX > maxX)
+				{
+					newElement.Location = template.Location;
+				}
+				else
+				{
+					newElement.Location = new Position(minX + (maxX - minX)/2, minY + (maxY - minY) / 2, 0);
+					newElement.Size = new Size(maxX - minX, maxY - minY);
+				}
 			}
 			else
 			{
@@ -187,9 +207,9 @@ namespace Sensor.Forms.Functions
 				List<PolygonPoint> pointList = new List<PolygonPoint>();
 				// The triangle is built from the template's own location and size, so for a
 				// polygon template of empty size all three points fall on its location.
-				pointList.Add(new PolygonPoint(template.Location.X, template.Location.Y - template.Size.Height / 2));
-				pointList.Add(new PolygonPoint(template.Location.X + template.Size.Width / 2, template.Location.Y + template.Size.Height / 2));
-				pointList.Add(new PolygonPoint(template.Location.X - template.Size.Width / 2, template.Location.Y + template.Size.Height / 2));
+				pointList.Add(new PolygonPoint(template.Location.X, template.Location.Y - template.Size.Height / 2, PolygonPoint.ConnectionType.Straight, 0));
+				pointList.Add(new PolygonPoint(template.Location.X + template.Size.Width / 2, template.Location.Y + template.Size.Height / 2, PolygonPoint.ConnectionType.Straight, 0));
+				pointList.Add(new PolygonPoint(template.Location.X - template.Size.Width / 2, template.Location.Y + template.Size.Height / 2, PolygonPoint.ConnectionType.Straight, 0));
 				((PolygonElement) newElement).Polygons.Add(pointList);
 			}
 			return newElement;

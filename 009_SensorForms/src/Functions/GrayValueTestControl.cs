@@ -54,7 +54,7 @@ namespace Sensor.Forms.Functions {
 		private void histogramControl_UpperValueChanged(object sender, EventArgs e) {
 			// The histogram can change while no function is assigned, and then there is nothing to
 			// write the value to.
-			if(function == null) {
+			if(function == null || updating) {
 				return;
 			}
 
@@ -64,7 +64,7 @@ namespace Sensor.Forms.Functions {
 		}
 
 		private void histogramControl_LowerValueChanged(object sender, EventArgs e) {
-			if(function == null) {
+			if(function == null || updating) {
 				return;
 			}
 
@@ -197,7 +197,7 @@ namespace Sensor.Forms.Functions {
 			this.histogramControl.LowerValue = 0;
 			this.histogramControl.Name = "histogramControl";
 			this.histogramControl.UpperValue = 255;
-			this.histogramControl.ValuePattern = HistogramControl.ValueInterpretations.Gray;
+			this.histogramControl.ValuePattern = 3;
 			this.histogramControl.LowerValueChanged += new System.EventHandler(this.histogramControl_LowerValueChanged);
 			this.histogramControl.UpperValueChanged += new System.EventHandler(this.histogramControl_UpperValueChanged);
 			// 

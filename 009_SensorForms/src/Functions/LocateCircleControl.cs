@@ -71,7 +71,7 @@ namespace Sensor.Forms.Functions {
 		}
 		
 		private void EdgeThresholdNumericUpDown_ValueChanged(object sender, EventArgs e) {
-			if (base.function == null) {
+			if (base.function == null || updating) {
 				return;
 			}
 			
@@ -83,7 +83,7 @@ namespace Sensor.Forms.Functions {
 		}
 		
 		private void RequiredEdgePercentageNumericUpDown_ValueChanged(object sender, EventArgs e) {
-			if (base.function == null) {
+			if (base.function == null || updating) {
 				return;
 			}
 			

@@ -137,7 +137,7 @@ namespace Sensor.Forms.Functions {
         }
 
         private void EdgeThresholdNumericUpDown_ValueChanged(object sender, EventArgs e) {
-            if (function == null) {
+            if (function == null || updating) {
                 return;
             }
             // The control's range is 1 to 255 (set in the designer). The cast to int drops any
@@ -150,7 +150,7 @@ namespace Sensor.Forms.Functions {
         }
 
         private void RequiredEdgePercentageNumericUpDown_ValueChanged(object sender, EventArgs e) {
-            if (function == null) {
+            if (function == null || updating) {
                 return;
             }
             // ex:
@@ -382,8 +382,8 @@ namespace Sensor.Forms.Functions {
                 EdgeThresholdNumericUpDown.Value = measureCircle.EdgeThreshold;
             }
             else {
-                // Unlike the track bar, this raises ValueChanged, so an out-of-range threshold is
-                // replaced by the minimum and committed.
+                // Unlike the track bar, this raises ValueChanged; while a function is being shown
+                // the handler writes nothing, so the stored threshold stays.
                 EdgeThresholdNumericUpDown.Value = EdgeThresholdNumericUpDown.Minimum;
             }
 
@@ -391,10 +391,9 @@ namespace Sensor.Forms.Functions {
             // internal store contains value of 17000
             // show percentage in user interface as 17
             decimal newValue = (decimal)Math.Round((double)measureCircle.RequiredEdgePercentage / 1000);
-            // A stored value that is not a multiple of 1000 is rewritten once shown. Math.Round
-            // rounds halves to even, so 17500 shows as 18 and the handler then stores 18000, while
-            // 16500 shows as 16 and becomes 16000. An out-of-range result falls back to the
-            // minimum and is likewise committed.
+            // Math.Round rounds halves to even, so 17500 shows as 18 and 16500 as 16. An
+            // out-of-range result falls back to the minimum. Neither is written back while the
+            // function is being shown.
             if (newValue >= RequiredEdgePercentageNumericUpDown.Minimum && newValue <= RequiredEdgePercentageNumericUpDown.Maximum) {
                 RequiredEdgePercentageNumericUpDown.Value = newValue;
             }
@@ -458,7 +457,7 @@ namespace Sensor.Forms.Functions {
             this.rangeLabel = new System.Windows.Forms.Label();
             this.label1 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
-            this.previewControl = new Sensor.Forms.Functions.PreviewControl();
+            this.previewControl = new PreviewControl();
             this.distanceLabel = new System.Windows.Forms.Label();
             this.DistanceTypeLabel = new System.Windows.Forms.Label();
             this.distanceTypeComboBox = new System.Windows.Forms.ComboBox();

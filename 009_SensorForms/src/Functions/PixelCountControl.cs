@@ -141,7 +141,7 @@ namespace Sensor.Forms.Functions
         private void histogramControl_LowerValueChanged(object sender, EventArgs e)
         {
             // Bar events can arrive before a function is assigned; they are ignored then.
-            if (this.function == null)
+            if (this.function == null || updating)
             {
                 return;
             }
@@ -152,7 +152,7 @@ namespace Sensor.Forms.Functions
 
         private void histogramControl_UpperValueChanged(object sender, EventArgs e)
         {
-            if (this.function == null)
+            if (this.function == null || updating)
             {
                 return;
             }
@@ -461,7 +461,7 @@ namespace Sensor.Forms.Functions
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources =
                 new System.ComponentModel.ComponentResourceManager(typeof(PixelCountControl));
-            this.histogramControl = new Sensor.Forms.Functions.HistogramControl();
+            this.histogramControl = new HistogramControl();
             this.label1 = new System.Windows.Forms.Label();
             this.autoAdjustButton = new System.Windows.Forms.Button();
             this.rangeLabel = new System.Windows.Forms.Label();
@@ -490,7 +490,7 @@ namespace Sensor.Forms.Functions
             this.histogramControl.LowerValue = 0;
             this.histogramControl.Name = "histogramControl";
             this.histogramControl.UpperValue = 255;
-            this.histogramControl.ValuePattern = Sensor.Forms.ValuePattern.ForAssign;
+            this.histogramControl.ValuePattern = 3;
             this.histogramControl.LowerValueChanged += new System.EventHandler(this.histogramControl_LowerValueChanged);
             this.histogramControl.UpperValueChanged += new System.EventHandler(this.histogramControl_UpperValueChanged);
             // 

@@ -78,8 +78,8 @@ namespace Sensor.Forms.Functions {
 					parameterTextBoxes[i].Visible = false;
 				} else {
 					parameterLabels[i].Text = names[i] + " :";
-					// Setting Text raises TextChanged, which parses this value and commits it
-					// back.
+					// Setting Text raises TextChanged, which writes nothing while the function
+					// is being shown.
 					parameterTextBoxes[i].Text = universalFunction.getParameter(i).ToString();
 					parameterTextBoxes[i].Visible = true;
 				}
@@ -88,7 +88,7 @@ namespace Sensor.Forms.Functions {
 		
 		private void parameterTextBox_TextChanged(object sender, EventArgs e) {
 			TextBox textBox = sender as TextBox;
-			if (textBox == null || base.function == null) { return; }
+			if (textBox == null || base.function == null || updating) { return; }
 			
 			try {
 				// Cleared first so an earlier error disappears once the text parses.

@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 using Sensor.Model;
 
@@ -57,7 +58,7 @@ namespace Sensor.Forms.ProcessCommunication
         }
 
         /// <summary>
-        /// Out-of-range values are clamped in the sensor object itself, before any Commit.
+        /// Shows the sensor's values; nothing is written before Commit.
         /// </summary>
         private void updateFromData()
         {
@@ -75,49 +76,17 @@ namespace Sensor.Forms.ProcessCommunication
                 sensor.ProcessCommunicationCoordinateSystem == SensorGlobal.CoordinateSystem.World;
 
             // The stored value is 1000 times what the up-down shows; 500000 maps to its Maximum of
-            // 500, so the displayed value never exceeds the control's range.
-            if (sensor.P3964RCharackterTimeout < 0)
-            {
-                sensor.P3964RCharackterTimeout = 0;
-            }
-            if (sensor.P3964RCharackterTimeout > 500000)
-            {
-                sensor.P3964RCharackterTimeout = 500000;
-            }
+            // 500, so the displayed value never exceeds the control's range. Out-of-range values
+            // are shown clamped, and only Commit writes them to the sensor.
             // Integer division truncates: 1500 shows as 1 and is saved back as 1000 on Commit.
-            CharacterTimeoutUpDown.Value = sensor.P3964RCharackterTimeout / 1000;
+            CharacterTimeoutUpDown.Value = Math.Min(Math.Max(sensor.P3964RCharackterTimeout, 0), 500000) / 1000;
 
-            if (sensor.P3964RReplyTimeout < 0)
-            {
-                sensor.P3964RReplyTimeout = 0;
-            }
             // 5000000 maps to the up-down Maximum of 5000.
-            if (sensor.P3964RReplyTimeout > 5000000)
-            {
-                sensor.P3964RReplyTimeout = 5000000;
-            }
-            ReplyTimeoutUpDown.Value = sensor.P3964RReplyTimeout / 1000;
+            ReplyTimeoutUpDown.Value = Math.Min(Math.Max(sensor.P3964RReplyTimeout, 0), 5000000) / 1000;
 
             // Retries are stored as 0..9 but shown as 1..10, the up-down's Minimum and Maximum.
-            if (sensor.P3964RConnectRetry < 0)
-            {
-                sensor.P3964RConnectRetry = 0;
-            }
-            if (sensor.P3964RConnectRetry > 9)
-            {
-                sensor.P3964RConnectRetry = 9;
-            }
-            ConnectRetryUpDown.Value = sensor.P3964RConnectRetry + 1;
-
-            if (sensor.P3964RDataRetry < 0)
-            {
-                sensor.P3964RDataRetry = 0;
-            }
-            if (sensor.P3964RDataRetry > 9)
-            {
-                sensor.P3964RDataRetry = 9;
-            }
-            DataRetryUpDown.Value = sensor.P3964RDataRetry + 1;
+            ConnectRetryUpDown.Value = Math.Min(Math.Max(sensor.P3964RConnectRetry, 0), 9) + 1;
+            DataRetryUpDown.Value = Math.Min(Math.Max(sensor.P3964RDataRetry, 0), 9) + 1;
         }
 
         public override bool Commit()

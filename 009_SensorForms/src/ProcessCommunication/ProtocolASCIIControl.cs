@@ -105,9 +105,15 @@ namespace Sensor.Forms.ProcessCommunication
             }
 
             // Uses the last accepted values rather than the text boxes, so an entry still flagged
-            // as invalid is never written.
-            sensor.AsciiNumberEnd = lastValidNumberEndCharacter[0];
-            sensor.AsciiBlockEnd = lastValidBlockEnd;
+            // as invalid is never written. With none accepted yet, the stored value stays.
+            if (lastValidNumberEndCharacter != null)
+            {
+                sensor.AsciiNumberEnd = lastValidNumberEndCharacter[0];
+            }
+            if (lastValidBlockEnd != null)
+            {
+                sensor.AsciiBlockEnd = lastValidBlockEnd;
+            }
 
             sensor.Commit();
 

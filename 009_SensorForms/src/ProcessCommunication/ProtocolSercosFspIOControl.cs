@@ -1,3 +1,4 @@
+using System;
 using Sensor.Core;
 using Sensor.Model;
 using System.Drawing;
@@ -71,9 +72,9 @@ namespace Sensor.Forms.ProcessCommunication
             // Module
             ModuleNumericUpDown.Maximum = sensor.SercosMaxMeassurementModules;
             // Maximum must be set before Value, since NumericUpDown throws when Value lies outside
-            // Minimum..Maximum. Minimum is 1 from the designer, so a stored count of 0 throws as
-            // well.
-            ModuleNumericUpDown.Value = sensor.SercosMeassurementModules;
+            // Minimum..Maximum. A stored count outside that range, such as 0 below the designer's
+            // Minimum of 1, is shown clamped.
+            ModuleNumericUpDown.Value = Math.Max(ModuleNumericUpDown.Minimum, Math.Min(ModuleNumericUpDown.Maximum, sensor.SercosMeassurementModules));
 
             // Koordinatensystem
             ImageRadioButton.Checked = (sensor.ProcessCommunicationCoordinateSystem == SensorGlobal.CoordinateSystem.Image);

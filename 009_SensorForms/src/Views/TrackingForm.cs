@@ -1,10 +1,7 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 using Sensor.Model;
-using Sensor.Forms.Controllers;
-using Sensor.Forms.Tasks;
 using Sensor.Properties;
-using Viewer.Drawing;
 using Foundation;
 
 namespace Sensor.Forms.Views
@@ -88,7 +85,7 @@ namespace Sensor.Forms.Views
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(TrackingForm));
 			this.trackingPanel = new Sensor.Forms.FunctionPanel();
 			this.trackingParameterGroup = new System.Windows.Forms.GroupBox();
-			this.trackingControl = new Sensor.Forms.Views.TrackingControl();
+			this.trackingControl = new Sensor.Forms.TrackingControl();
 			this.trackingControlGroup = new System.Windows.Forms.GroupBox();
 			this.trackingParameterGroup.SuspendLayout();
 			this.trackingControlGroup.SuspendLayout();

@@ -1,8 +1,6 @@
 using System.ComponentModel;
-using Sensor.Forms.Controllers;
 using System.Windows.Forms;
 using Viewer.Services;
-using Sensor.Forms.Tasks;
 using System.Drawing;
 using Sensor.Properties;
 using Foundation;
@@ -48,7 +46,7 @@ namespace Sensor.Forms.Views
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ViewerForm));
-			this.viewControl = new Sensor.Forms.Views.ViewControl();
+			this.viewControl = new Sensor.Forms.ViewControl();
 			this.SuspendLayout();
 			// 
 			// viewControl

@@ -1,7 +1,9 @@
+using Foundation;
 using Sensor.Core;
 using Sensor.IO.Properties;
 using Sensor.Properties;
 using System.Collections.Generic;
+using System.Drawing;
 
 namespace Sensor.Model.Functions
 {

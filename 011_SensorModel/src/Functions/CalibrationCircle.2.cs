@@ -20,7 +20,7 @@ namespace Sensor.Model.Functions
         /// <summary>
         /// A new context is created on every read.
         /// </summary>
-        public override Sensor.Model.Functions.FunctionContext Context
+        public override FunctionContext Context
         {
             get { return new CalibrationCircleContext(this); }
         }
@@ -254,6 +254,6 @@ namespace Sensor.Model.Functions
         /// Circle type code, separate from the edge type code 11.
         /// </summary>
         public static readonly short CalibrationCircleTypeCode = 14;
-        public static readonly List<Functions.FunctionClass> Classes = new List<FunctionClass>() { FunctionClass.calibration };
+        public static readonly List<FunctionClass> Classes = new List<FunctionClass>() { FunctionClass.calibration };
     }
 }

@@ -24,7 +24,7 @@ namespace Sensor.Model.Functions
         /// Each read builds a new context, so callers holding one see the function's current values
         /// rather than a cached snapshot.
         /// </summary>
-        public override Sensor.Model.Functions.FunctionContext Context
+        public override FunctionContext Context
         {
             get { return new CalibrationEdgePositionContext(this); }
         }
@@ -268,7 +268,7 @@ namespace Sensor.Model.Functions
         /// in result-file lines.
         /// </summary>
         public static readonly short CalibrationEdgePositionTypeCode = 11;
-        public static readonly List<Functions.FunctionClass> Classes = new List<FunctionClass>() { FunctionClass.calibration };
+        public static readonly List<FunctionClass> Classes = new List<FunctionClass>() { FunctionClass.calibration };
     }
 
     /// <summary>
@@ -329,7 +329,7 @@ namespace Sensor.Model.Functions
 
                 // Called after the entries are filled so that it can change the finished
                 // dictionary for the function's result type.
-                CalibrationEdgePositionContext.ErrorTest(this.Function.ResultType, ref results);
+                this.ErrorTest(this.Function.ResultType, ref results);
 
                 return results;
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using Sensor.IO.Properties;
 using Sensor.Model;
@@ -16,6 +17,10 @@ namespace Sensor.Model.Functions
 		/// Stores the unique type code.
 		/// </summary>
 		public static readonly short CalibrationFieldOfViewTypeCode = 0x7fe;
+		/// <summary>
+		/// The classes this tool is listed in.
+		/// </summary>
+		public static readonly List<FunctionClass> Classes = new List<FunctionClass>() { FunctionClass.calibration };
 		/// <summary>
 		/// Stores the measured field of view width.
 		/// </summary>

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Foundation;
-using Foundation.Collections.Generic;
 using Foundation.Threading;
 using Sensor.Core;
 using Sensor.IO;
 using Sensor.IO.Properties;
-using Sensor.IO.Protocol;
 using Sensor.Properties;
 
 namespace Sensor.Model.Functions
@@ -149,11 +147,11 @@ namespace Sensor.Model.Functions
 			{
 				// The device stores this flag as an Int32, so it is converted with ToBool on read
 				// and ToInt32 on write.
-				return Properties["Sensor.Function.Correlation.Angle.Periodic"].ValueAsInt32.ToBool();
+				return BoolConverter.ToBool(Properties["Sensor.Function.Correlation.Angle.Periodic"].ValueAsInt32);
 			}
 			set
 			{
-				Properties["Sensor.Function.Correlation.Angle.Periodic"].Value = new Int32Value(value.ToInt32());
+				Properties["Sensor.Function.Correlation.Angle.Periodic"].Value = new Int32Value(BoolConverter.ToInt32(value));
 			}
 		}
 		/// <summary>
@@ -323,11 +321,11 @@ namespace Sensor.Model.Functions
 		{
 			get
 			{
-				return Properties["Sensor.Function.Correlation.RematchFullResolution"].ValueAsInt32.ToBool();
+				return BoolConverter.ToBool(Properties["Sensor.Function.Correlation.RematchFullResolution"].ValueAsInt32);
 			}
 			set
 			{
-				Properties["Sensor.Function.Correlation.RematchFullResolution"].Value = new Int32Value(value.ToInt32());
+				Properties["Sensor.Function.Correlation.RematchFullResolution"].Value = new Int32Value(BoolConverter.ToInt32(value));
 			}
 		}
 		/// <summary>
@@ -337,11 +335,11 @@ namespace Sensor.Model.Functions
 		{
 			get
 			{
-				return Properties["Sensor.Function.Correlation.MatchPatternParts"].ValueAsInt32.ToBool();
+				return BoolConverter.ToBool(Properties["Sensor.Function.Correlation.MatchPatternParts"].ValueAsInt32);
 			}
 			set
 			{
-				Properties["Sensor.Function.Correlation.MatchPatternParts"].Value = new Int32Value(value.ToInt32());
+				Properties["Sensor.Function.Correlation.MatchPatternParts"].Value = new Int32Value(BoolConverter.ToInt32(value));
 			}
 		}
 

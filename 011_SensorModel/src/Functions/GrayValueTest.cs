@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Foundation;
-using Foundation.Collections.Generic;
 using Foundation.Threading;
 using Sensor.Core;
 using Sensor.IO;
 using Sensor.IO.Properties;
-using Sensor.IO.Protocol;
 using Sensor.Properties;
 
 namespace Sensor.Model.Functions

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Sensor.Core;
 using Sensor.Model;
 using Sensor.Properties;
+using static Sensor.Model.Function;
 
 namespace Sensor.Model.Functions {
 	/// <summary>

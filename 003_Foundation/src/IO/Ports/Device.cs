@@ -22,7 +22,9 @@ namespace Foundation.IO.Ports
         {
             none, manual, dynamic, hybrid,
             Manual = manual, Nonmanual = dynamic, Bothmatch = hybrid,
-            Hardcoded = manual, Dynamic = dynamic, Hybrid = hybrid
+            Hardcoded = manual, Dynamic = dynamic, Hybrid = hybrid,
+            Unknown = none, Broadcast = none, NetworkDevice = manual, NetworkAddress = dynamic,
+            Ethernet = dynamic, Ethernet_Manual = hybrid, CognitiveEngine = hybrid
         }
 
         public enum StatusType
@@ -32,7 +34,9 @@ namespace Foundation.IO.Ports
             offline,
             onlineButUnreachable,
             Online = online, Offline = offline, OtherInterface = onlineButUnreachable,
-            Unavailable = offline
+            Unavailable = offline,
+            Unknown = unknown, Ok = online, Available = online,
+            IP_Conflict = onlineButUnreachable, RightServerWrongCredentials = onlineButUnreachable
         }
 
         /// <summary>

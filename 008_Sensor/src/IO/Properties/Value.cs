@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Diagnostics;
+using Sensor.Core;
 
 namespace Sensor.IO.Properties
 {
