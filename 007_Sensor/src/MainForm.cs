@@ -1663,6 +1663,8 @@ namespace Sensor
 
                     foreach (ToolStripItem tsi in ts.Items)
                         tsi.DisplayStyle = displayStyle;
+                    // Mono keeps the strip at the width it had before the change.
+                    ts.Width = ts.GetPreferredSize(Size.Empty).Width;
                     // Location is set again after the display style changes, because a change in
                     // strip width can shift the other strips in the row.
                     ts.Location = tsd.Location;
@@ -2156,18 +2158,16 @@ namespace Sensor
                 {
                     dockContent.CloseButtonVisible = activeView.EditAllowed;
                     dockContent.CloseButton = activeView.EditAllowed;
-                    dockContent.AutoHideButtonVisible = activeView.EditAllowed;
                     if (activeView.EditAllowed)
                         dockContent.DockAreas = DockAreas.DockLeft | DockAreas.DockRight | DockAreas.DockTop | DockAreas.DockBottom | DockAreas.Document | DockAreas.Float;
                     else
                         dockContent.DockAreas = DockAreas.DockLeft | DockAreas.DockRight | DockAreas.DockTop | DockAreas.DockBottom | DockAreas.Document;
                 }
             }
-            dockPanel.AllowEndUserDocking = activeView.EditAllowed;
-            dockPanel.AllowEndUserNestedDocking = activeView.EditAllowed;
-            // The panes are refreshed so the button changes show up at once.
-            foreach (DockPane pane in dockPanel.Panes)
-                pane.RefreshChanges();
+            // The dock panel refuses end-user docking under Mono.
+            bool onMono = Type.GetType("Mono.Runtime") != null;
+            dockPanel.AllowEndUserDocking = activeView.EditAllowed && !onMono;
+            dockPanel.AllowEndUserNestedDocking = activeView.EditAllowed && !onMono;
             foreach (ToolStrip ts in toolStripList)
                 if (activeView.EditAllowed)
                     ts.GripStyle = ToolStripGripStyle.Visible;
@@ -3804,7 +3804,7 @@ namespace Sensor
             dockPaneStripToolWindowGradient1.InactiveTabGradient = tabGradient7;
             dockPaneStripSkin1.ToolWindowGradient = dockPaneStripToolWindowGradient1;
             dockPanelSkin1.DockPaneStripSkin = dockPaneStripSkin1;
-            this.dockPanel.Skin = dockPanelSkin1;
+            this.dockPanel.Theme = new DockTheme.PlainTheme();
             // 
             // statusBar
             // 

@@ -129,7 +129,7 @@ namespace Sensor.Forms
             // The save question appears only when the device cannot switch programs on its own,
             // the active program has unsaved changes, and the user has at least User level. Cancel
             // aborts. No continues without saving.
-            if (!sessionController.ConnectedSensor.SensorCanChangeProgram && sessionController.ConnectedSensor.ActiveProgram.IsModified && sessionController.ConnectedSensor.CurrentUserLevel >= UserEntry.UserLevel.User)
+            if (!sessionController.ConnectedSensor.SensorCanChangeProgram && sessionController.ConnectedSensor.ActiveProgram.IsModified && sessionController.ConnectedSensor.CurrentUserLevel >= (int)UserEntry.UserLevelType.ProcessEdit)
             {
                 switch (MessageBox.Show(string.Format(Properties.Resources.OpenProgramQuestion, sessionController.ConnectedSensor.ActiveProgram.Name), Properties.Resources.ActivateProgramTitle, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1))
                 {
@@ -325,7 +325,7 @@ namespace Sensor.Forms
             }
             else
             {
-                if (sessionController.ConnectedSensor.ActiveProgram.IsModified && sessionController.ConnectedSensor.CurrentUserLevel >= UserEntry.UserLevel.User)
+                if (sessionController.ConnectedSensor.ActiveProgram.IsModified && sessionController.ConnectedSensor.CurrentUserLevel >= (int)UserEntry.UserLevelType.ProcessEdit)
                 {
                     DialogResult question = MessageBox.Show(string.Format(Properties.Resources.OpenProgramQuestion, sessionController.ConnectedSensor.ActiveProgram.Name), Properties.Resources.OpenProgramFromPCTitle, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
                     switch (question)

@@ -56,7 +56,11 @@ namespace Sensor.Forms
             // 
             // imageList
             // 
-            this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList.ImageStream")));
+            // The images in the order of StateLED.
+            this.imageList.Images.AddRange(new System.Drawing.Image[] {
+            global::Sensor.Properties.Resources.Blue, global::Sensor.Properties.Resources.Gray, global::Sensor.Properties.Resources.Green,
+            global::Sensor.Properties.Resources.Red, global::Sensor.Properties.Resources.Yellow, global::Sensor.Properties.Resources.Green,
+            global::Sensor.Properties.Resources.Green, global::Sensor.Properties.Resources.Yellow, global::Sensor.Properties.Resources.Blue});
             this.imageList.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList.Images.SetKeyName(0, "Blue.png");
             this.imageList.Images.SetKeyName(1, "Gray.png");

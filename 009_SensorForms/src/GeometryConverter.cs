@@ -66,7 +66,7 @@ namespace Sensor.Forms
                         // Height are copied unchanged.
                         Sensor.Core.PositionF abs = GeometryConverter.ToAbsolute(new Sensor.Core.PositionF(point.Point.X, point.Point.Y, 0), reference, tracked);
                         Viewer.Services.PolygonPoint poin = new Viewer.Services.PolygonPoint();
-                        poin.Connection = point.Connection;
+                        poin.Connection = (Viewer.Services.PolygonPoint.ConnectionType)point.Connection;
                         poin.Height = point.Height;
                         poin.X = abs.X;
                         poin.Y = abs.Y;
@@ -121,8 +121,8 @@ namespace Sensor.Forms
                 elem = new Viewer.Drawing.Caliper(
                     abs.X,
                     abs.Y,
-                    direction1,
-                    direction2,
+                    (Viewer.Services.ArrowDirection)direction1,
+                    (Viewer.Services.ArrowDirection)direction2,
                     offset,
                     ((Sensor.Core.CaliperElement)element).Size1.Width / 2,
                     ((Sensor.Core.CaliperElement)element).Size1.Height / 2,
@@ -158,7 +158,7 @@ namespace Sensor.Forms
                 elem = new Viewer.Drawing.EdgePosition(
                     abs.X,
                     abs.Y,
-                    direction1,
+                    (Viewer.Services.ArrowDirection)direction1,
                     offset,
                     ((Sensor.Core.PositionElement)element).Size1.Width / 2,
                     ((Sensor.Core.PositionElement)element).Size1.Height / 2,
@@ -178,7 +178,7 @@ namespace Sensor.Forms
                     ((Sensor.Core.MeasureCircleRingSegmentElement)element).RingWidth,
                     ((Sensor.Core.MeasureCircleRingSegmentElement)element).SegmentStart,
                     ((Sensor.Core.MeasureCircleRingSegmentElement)element).SegmentEnd,
-                    ((Sensor.Core.MeasureCircleRingSegmentElement)element).Direction
+                    (Viewer.Services.ArrowDirection)((Sensor.Core.MeasureCircleRingSegmentElement)element).Direction
                     );
             }
             else
@@ -239,7 +239,7 @@ namespace Sensor.Forms
                     {
                         Sensor.Core.PositionF rel = GeometryConverter.ToRelative(new Sensor.Core.PositionF((float)point.X, (float)point.Y, 0), reference, tracked);
                         Sensor.Core.PolygonPoint poin = new Sensor.Core.PolygonPoint();
-                        poin.Connection = point.Connection;
+                        poin.Connection = (Sensor.Core.PolygonPoint.ConnectionType)point.Connection;
                         poin.Height = point.Height;
                         poin.Point = new System.Drawing.PointF(rel.X, rel.Y);
                         pol.Add(poin);
@@ -260,8 +260,8 @@ namespace Sensor.Forms
                 ((Sensor.Core.CaliperElement)result as Sensor.Core.CaliperElement).Size1 = new System.Drawing.Size(elem.DeltaX1 * 2, elem.DeltaY1 * 2);
                 ((Sensor.Core.CaliperElement)result as Sensor.Core.CaliperElement).Size2 = new System.Drawing.Size(elem.DeltaX2 * 2, elem.DeltaY2 * 2);
                 ((Sensor.Core.CaliperElement)result as Sensor.Core.CaliperElement).Offset = (short)elem.Offset;
-                ((Sensor.Core.CaliperElement)result as Sensor.Core.CaliperElement).Direction1 = elem.Direction1;
-                ((Sensor.Core.CaliperElement)result as Sensor.Core.CaliperElement).Direction2 = elem.Direction2;
+                ((Sensor.Core.CaliperElement)result as Sensor.Core.CaliperElement).Direction1 = (Sensor.Core.ArrowDirection)elem.Direction1;
+                ((Sensor.Core.CaliperElement)result as Sensor.Core.CaliperElement).Direction2 = (Sensor.Core.ArrowDirection)elem.Direction2;
             }
             else if (element is Viewer.Drawing.EdgePosition)
             {
@@ -270,7 +270,7 @@ namespace Sensor.Forms
                 result.Location = GeometryConverter.ToRelative(new Sensor.Core.Position(element.Center.X, element.Center.Y, element.Rotation), reference, tracked);
                 ((Sensor.Core.PositionElement)result as Sensor.Core.PositionElement).Size1 = new System.Drawing.Size(elem.DeltaX1 * 2, elem.DeltaY1 * 2);
                 ((Sensor.Core.PositionElement)result as Sensor.Core.PositionElement).Offset = (short)elem.Offset;
-                ((Sensor.Core.PositionElement)result as Sensor.Core.PositionElement).Direction1 = elem.Direction1;
+                ((Sensor.Core.PositionElement)result as Sensor.Core.PositionElement).Direction1 = (Sensor.Core.ArrowDirection)elem.Direction1;
             }
             else if (element is Viewer.Drawing.RectangleArrow || element is Viewer.Drawing.Line || element is Viewer.Drawing.Ray)
             {

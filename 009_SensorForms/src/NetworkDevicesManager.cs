@@ -496,6 +496,8 @@ namespace Sensor.Forms
 			// 
 			statusImageList.ColorDepth = ColorDepth.Depth32Bit;
 			resources.ApplyResources(statusImageList, "statusImageList");
+			// The images in the order of StateLED.
+			statusImageList.Images.AddRange(new Image[] { Resources.Green, Resources.Red, Resources.Yellow, Resources.Green, Resources.Yellow, Resources.Green, Resources.Yellow });
 			statusImageList.TransparentColor = Color.Transparent;
 			// 
 			// closeButton

@@ -17,6 +17,8 @@ using Viewer.Controls;
 using Viewer.Drawing;
 using Viewer.Services;
 using Rectangle = Viewer.Drawing.Rectangle;
+using Caliper = Sensor.Model.Functions.Caliper;
+using EdgePosition = Sensor.Model.Functions.EdgePosition;
 
 namespace Sensor.Forms
 {

@@ -647,7 +647,7 @@ namespace Sensor.IO
 		private PacketIO packetIO;
 		private RequestQueue requestQueue;
 		private Thread processingThread;
-		private CommunicationsMode mode = CommunicationsMode.Disconnected;
+		private volatile CommunicationsMode mode = CommunicationsMode.Disconnected;
 		private bool processing;
 		private volatile bool linkFailed;
 		private volatile bool closing;

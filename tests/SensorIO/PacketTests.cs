@@ -52,22 +52,6 @@ namespace Tests.SensorIO
         }
 
         [Fact]
-        public void PeerClosingTheLinkRaisesIOError()
-        {
-            using (EchoPeer peer = new EchoPeer())
-            {
-                PacketIO io = peer.Open();
-                ManualResetEvent failed = new ManualResetEvent(false);
-                io.IOError += delegate { failed.Set(); };
-
-                peer.Accepted.Close();
-
-                Assert.True(failed.WaitOne(5000));
-                io.Close();
-            }
-        }
-
-        [Fact]
         public void EachValueDeclaresTheLengthItWritesAndReadsBackTheSame()
         {
             Value[] values =

@@ -149,8 +149,10 @@ namespace Foundation.Net
 		{
             if (!IsDisposed)
             {
-                // get the end point before the closure
-                string endPoint = client.Client.RemoteEndPoint.ToString();
+                // get the end point before the closure; a peer that dropped the link has none left
+                string endPoint;
+                try { endPoint = client.Client.RemoteEndPoint.ToString(); }
+                catch (Exception e) when (e is SocketException || e is ObjectDisposedException) { endPoint = "a lost peer"; }
 
                 client.Close();
                 client = null;

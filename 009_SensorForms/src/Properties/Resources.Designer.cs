@@ -1657,6 +1657,12 @@ namespace Sensor.Properties {
             }
         }
         
+        internal static global::System.Drawing.Bitmap Yellow {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("Yellow", resourceCulture)));
+            }
+        }
+        
         internal static global::System.Drawing.Bitmap calibration {
             get {
                 return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("calibration", resourceCulture)));

@@ -68,7 +68,7 @@ namespace Sensor.Properties {
         }
         
         [UserScopedSetting()]
-        [DefaultSettingValue("1024, 768")]
+        [DefaultSettingValue("1200, 850")]
         public Size WindowSize {
             get { return ((Size)(this["WindowSize"])); }
             set { this["WindowSize"] = value; }

@@ -1,0 +1,202 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using Foundation.Forms;
+using Foundation.IO.Ports;
+using Sensor;
+using Sensor.Forms;
+using Sensor.Session;
+using SensorStandIn;
+using Tests.Tools;
+
+namespace Tests.Setup
+{
+    /// <summary>
+    /// The program's main window, created in-process on a thread of its own (MainForm names its
+    /// thread, which can be done once per thread), with the sensor stand-in started in-process on
+    /// the sensor's port. Modal dialogs go to <see cref="Dialog"/>; the others, and message boxes,
+    /// are answered with <see cref="Answer"/>. The progress window of a running command is left open.
+    /// </summary>
+    public sealed class ProgramSession : IDisposable
+    {
+        public const string DeviceName = "Stand-in under test";
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "program-" + Guid.NewGuid().ToString("N"));
+        public readonly StandInSensor StandIn;
+        public readonly MainForm Form;
+        public readonly List<string> Messages = new List<string>();
+        public Func<Form, bool> Dialog;
+        public DialogResult Answer = DialogResult.OK;
+        private readonly System.Windows.Forms.Timer dialogTimer = new System.Windows.Forms.Timer();
+        private readonly HashSet<Form> handled = new HashSet<Form>();
+
+        private ProgramSession(bool standIn, string[] args)
+        {
+            Directory.CreateDirectory(Folder);
+            // The simulator entry, as the program's build places it next to the program.
+            string simulator = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "simulator");
+            foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../009_SensorForms/bin/Debug/simulator")))
+                File.Copy(file, Path.Combine(simulator, Path.GetFileName(file)), true);
+            File.WriteAllText(Path.Combine(Folder, "sensor.cfg"), "GUISensorName = \"" + DeviceName + "\"\n");
+            if (standIn)
+            {
+                StandIn = new StandInSensor(Folder);
+                StandIn.Start();
+            }
+            dialogTimer.Interval = 50;
+            dialogTimer.Tick += delegate
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (open == Form || !open.Modal || open is ProgressBar2kForm || !open.Visible || !handled.Add(open)) continue;
+                    Messages.Add(open.GetType().Name + ": " + open.Text);
+                    if (Dialog == null || !Dialog(open))
+                        open.DialogResult = open.GetType().Name == "MessageBoxForm" ? Answer : DialogResult.OK;
+                }
+            };
+            dialogTimer.Start();
+            Form = new MainForm(args);
+            Form.Show();
+            Pump(() => ActiveView != null);
+        }
+
+        /// <summary>
+        /// Runs the test on a new thread with a new session and passes its failure on.
+        /// </summary>
+        public static void Run(Action<ProgramSession> test, bool standIn = true, params string[] args)
+        {
+            Exception error = null;
+            // Windows Forms under Mono needs more stack than a new thread gets by default.
+            Thread thread = new Thread(delegate()
+            {
+                try
+                {
+                    using (ProgramSession session = new ProgramSession(standIn, args))
+                        test(session);
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                }
+            }, 16 * 1024 * 1024);
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (error != null)
+                ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        public SessionController SessionController { get { return Field<SessionController>("sessionController"); } }
+        public CommandController CommandController { get { return Field<CommandController>("commandController"); } }
+        public ConnectToolStrip ConnectToolStrip { get { return Field<ConnectToolStrip>("connectToolStrip"); } }
+        public Sensor.Forms.Views.View ActiveView { get { return Field<Sensor.Forms.Views.View>("activeView"); } }
+
+        /// <summary>
+        /// Dialogs of type T go to the given action (which fills them and presses a button).
+        /// </summary>
+        public void On<T>(Action<T> fill) where T : Form
+        {
+            Dialog = open =>
+            {
+                T dialog = open as T;
+                if (dialog == null) return false;
+                fill(dialog);
+                return true;
+            };
+        }
+
+        /// <summary>
+        /// Presses the named button of a dialog.
+        /// </summary>
+        public static void Press(Form dialog, string button)
+        {
+            ToolSession.Field<Button>(dialog, button).PerformClick();
+        }
+
+        public T Field<T>(string name)
+        {
+            return ToolSession.Field<T>(Form, name);
+        }
+
+        /// <summary>
+        /// Clicks a menu item or tool strip button of the main window.
+        /// </summary>
+        public void Click(string item)
+        {
+            Field<ToolStripItem>(item).PerformClick();
+            Pump(50);
+        }
+
+        /// <summary>
+        /// The entry of the connect strip's device list whose text starts with the given one,
+        /// once it is listed.
+        /// </summary>
+        public ImageComboItem Device(string text)
+        {
+            ToolStripImageComboBox devices = ToolSession.Field<ToolStripImageComboBox>(ConnectToolStrip, "deviceToolStripComboBox");
+            ImageComboItem found = null;
+            Pump(() => (found = devices.Items.OfType<ImageComboItem>().FirstOrDefault(i => i.Text.StartsWith(text))) != null);
+            return found;
+        }
+
+        /// <summary>
+        /// Picks the entry in the connect strip and presses Connect; returns once the session is
+        /// online (or the connect failed).
+        /// </summary>
+        public void Connect(object entry)
+        {
+            ToolStripImageComboBox devices = ToolSession.Field<ToolStripImageComboBox>(ConnectToolStrip, "deviceToolStripComboBox");
+            devices.SelectedItem = entry;
+            ToolSession.Field<ToolStripButton>(ConnectToolStrip, "connectToolStripButton").PerformClick();
+            Pump(200);
+        }
+
+        public void Connect()
+        {
+            Connect(Device(DeviceName));
+            Assert(SessionController.IsOnline, "not connected");
+        }
+
+        private static void Assert(bool condition, string message)
+        {
+            if (!condition) throw new Exception(message);
+        }
+
+        public static void Pump(Func<bool> until, int timeout = 20000)
+        {
+            ToolSession.Pump(until, timeout);
+        }
+
+        public static void Pump(int milliseconds)
+        {
+            ToolSession.Pump(milliseconds);
+        }
+
+        public void Dispose()
+        {
+            Answer = DialogResult.No;
+            try
+            {
+                if (!Form.IsDisposed)
+                    Form.Close();
+                Pump(200);
+            }
+            finally
+            {
+                dialogTimer.Stop();
+                if (StandIn != null)
+                    StandIn.Dispose();
+                try
+                {
+                    Directory.Delete(Folder, true);
+                }
+                catch
+                {
+                }
+            }
+        }
+    }
+}
