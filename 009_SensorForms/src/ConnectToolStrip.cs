@@ -487,6 +487,19 @@ namespace Sensor.Forms
                             // ahead. Its error then reaches SessionConnectCompleted, which calls
                             // killSimulator and releases the mutex.
                             simulatorProcess.Start();
+                            // The simulator takes a moment before it listens; its port is tried
+                            // for up to ten seconds.
+                            for (int i = 0; i < 100 && !simulatorProcess.HasExited; i++)
+                            {
+                                try
+                                {
+                                    using (new System.Net.Sockets.TcpClient("127.0.0.1", 57005)) break;
+                                }
+                                catch (System.Net.Sockets.SocketException)
+                                {
+                                    Thread.Sleep(100);
+                                }
+                            }
                         }
                         catch
                         { }

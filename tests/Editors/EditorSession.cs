@@ -24,18 +24,18 @@ namespace Tests.Editors
         public readonly SessionController SessionController = new SessionController();
         public readonly Form Host = new Form();
         public readonly List<string> Questions = new List<string>();
+        public readonly WindowsFormsSynchronizationContext Window = new WindowsFormsSynchronizationContext();
         private readonly System.Windows.Forms.Timer answerer = new System.Windows.Forms.Timer();
 
         public EditorSession()
         {
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            CustomizedThread.SynchronizationContext = SynchronizationContext.Current;
-            Console.WriteLine("T1");StandIn.Start(0);Console.WriteLine("T2");
+            CustomizedThread.SynchronizationContext = Window;
+            Enter();
+            StandIn.Start(0);
             Host.Size = new System.Drawing.Size(800, 700);
-            Host.Show();Console.WriteLine("T3");
+            Host.Show();
             SessionController.Connect(new Device(new TcpClientTransport(), "sensor", "127.0.0.1:" + StandIn.Port));
-            for (int i = 0; i < 1000 && !SessionController.IsOnline; i++)
-                Pump(10);
+            Pump();
             answerer.Interval = 20;
             answerer.Tick += delegate
             {
@@ -47,7 +47,17 @@ namespace Tests.Editors
                         break;
                     }
             };
-            answerer.Start();Console.WriteLine("T4");
+            answerer.Start();
+        }
+
+        /// <summary>
+        /// Makes the window's context the thread's, for the workers that the editors start. The
+        /// test runner's own context would wait for their ends after the test, which are posted to
+        /// the window's message loop.
+        /// </summary>
+        public void Enter()
+        {
+            SynchronizationContext.SetSynchronizationContext(Window);
         }
 
         public SensorGlobal Sensor
@@ -55,13 +65,16 @@ namespace Tests.Editors
             get { return SessionController.ConnectedSensor; }
         }
 
-        /// <summary>Drops what the model holds of the domain (or of the named properties) and reads it again from the sensor.</summary>
-        public static void Reread(Domain domain, params string[] names)
+        /// <summary>
+        /// Drops what the model holds of the domain (or of the properties whose names start with
+        /// the given one) and reads it again from the sensor.
+        /// </summary>
+        public static void Reread(Domain domain, string name = "")
         {
             foreach (Property property in domain.Properties)
-                if (names.Length == 0 || Array.IndexOf(names, domain.Properties.NameOf(property.Key)) >= 0)
+                if (domain.Properties.NameOf(property.Key).StartsWith(name))
                     property.NeedsUpdate = true;
-            Console.WriteLine("U1");domain.Update();Console.WriteLine("U2");
+            domain.Update();
         }
 
         /// <summary>Runs the message loop for a while, so that posted work and layout happen.</summary>
@@ -95,7 +108,7 @@ namespace Tests.Editors
 
         public void Dispose()
         {
-            answerer.Stop();Console.WriteLine("D1");
+            answerer.Stop();
             try
             {
                 if (SessionController.IsOnline)
@@ -104,8 +117,8 @@ namespace Tests.Editors
             catch
             {
             }
-            Console.WriteLine("D2");Host.Dispose();Console.WriteLine("D3");
-            StandIn.Dispose();Console.WriteLine("D4");
+            Host.Dispose();
+            StandIn.Dispose();
         }
     }
 }

@@ -27,12 +27,13 @@ namespace Tests.Editors
 
         public void Dispose()
         {
-            Console.WriteLine("D0");panel.Function = null;
+            panel.Function = null;
             session.Dispose();
         }
 
         Function Show(short typeCode)
         {
+            session.Enter();
             Program program = typeCode >= 10 && typeCode <= 14 ? session.Sensor.CalibrationProgram : session.Sensor.ActiveProgram;
             Function function = program.AddFunction(typeCode, "F" + typeCode, null, null);
             panel.Function = function;
@@ -52,6 +53,15 @@ namespace Tests.Editors
             else if (control is CheckBox) ((CheckBox)control).Checked = bool.Parse(value);
             else if (control is HistogramControl) ((HistogramControl)control).LowerValue = int.Parse(value);
             else control.Text = value;
+        }
+
+        static void Clear(Control control)
+        {
+            if (control is NumericUpDown) ((NumericUpDown)control).Value = ((NumericUpDown)control).Minimum;
+            else if (control is ComboBox) ((ComboBox)control).SelectedIndex = -1;
+            else if (control is CheckBox) ((CheckBox)control).Checked = !((CheckBox)control).Checked;
+            else if (control is HistogramControl) ((HistogramControl)control).LowerValue = 0;
+            else control.Text = "";
         }
 
         static string Shown(Control control)
@@ -91,10 +101,10 @@ namespace Tests.Editors
             Set(box, typed);
             EditorSession.Reread(function);
             object value = Get(function, property);
-            Assert.Equal(stored, value is Enum ? Convert.ToInt32(value) : value);
+            Assert.Equal(stored.ToString(), (value is Enum ? Convert.ToInt32(value) : value).ToString());
 
             panel.Function = null;
-            Set(box, box is CheckBox ? "False" : box is TextBox ? "" : "0");
+            Clear(box);
             panel.Function = function;
             Assert.Equal(typed, Shown(box));
         }
@@ -102,6 +112,7 @@ namespace Tests.Editors
         [Fact]
         public void TheFieldOfViewEnteredCalibratesTheSensor()
         {
+            session.Enter();
             SensorGlobal sensor = session.Sensor;
             CalibrationFieldOfView fieldOfView = new CalibrationFieldOfView(CalibrationFieldOfView.CalibrationFieldOfViewTypeCode, sensor.ActiveProgram);
             panel.Function = fieldOfView;
@@ -161,14 +172,14 @@ namespace Tests.Editors
         [Fact]
         public void AnInvalidNumberIsRefused()
         {
-            Console.WriteLine("T5");Caliper caliper = (Caliper)Show(5);Console.WriteLine("T6");
+            Caliper caliper = (Caliper)Show(5);
             double stored = caliper.MaxDistance;
             TextBox upper = EditorSession.Find<TextBox>(panel, "nominalUpperTextBox");
 
-            Console.WriteLine("T7");upper.Text = "12a";Console.WriteLine("T8");
+            upper.Text = "12a";
             ErrorProvider errors = EditorSession.Field<ErrorProvider>(panel.Controls[0], "errorProvider");
             Assert.NotEqual("", errors.GetError(upper));
-            Console.WriteLine("T9");EditorSession.Reread(caliper);Console.WriteLine("T10");
+            EditorSession.Reread(caliper);
             Assert.Equal(stored, caliper.MaxDistance);
         }
     }

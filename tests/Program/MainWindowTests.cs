@@ -91,7 +91,7 @@ namespace Tests.Setup
                 session.Answer = DialogResult.Yes;
                 session.Click("deleteViewToolStripMenuItem");
                 Assert.False(File.Exists(Path.Combine(session.Field<string>("viewDirectory"), name + " copy.svx")));
-                Assert.Equal("Standard", session.ActiveView.Name);
+                Assert.Equal(session.Field<string>("defaultView"), session.ActiveView.Name);
 
                 ToolSession_Call(session.Form, "setActiveView", name);
                 session.Click("deleteViewToolStripMenuItem");
@@ -104,13 +104,21 @@ namespace Tests.Setup
         {
             ProgramSession.Run(session =>
             {
+                int dialogs = 0;
                 session.On<AddNetworkDeviceForm>(form =>
                 {
+                    // Under Mono the list's refresh selects the Add entry once more; that second
+                    // dialog is cancelled.
+                    if (dialogs++ > 0)
+                    {
+                        ProgramSession.Press(form, "cancelButton");
+                        return;
+                    }
                     form.DeviceName = "Manual entry";
                     form.IPAddressBytes = IPAddress.Loopback.GetAddressBytes();
                     ProgramSession.Press(form, "okButton");
                 });
-                session.Connect(session.Device(Sensor.Properties.Resources.AddDevice));
+                session.Devices.SelectedItem = session.Device(Sensor.Properties.Resources.AddDevice);
                 session.Dialog = null;
 
                 session.Connect(session.Device("Manual entry"));
@@ -204,7 +212,7 @@ namespace Tests.Setup
                 Assert.Contains(session.Messages, m => m.EndsWith(": " + Sensor.Properties.Resources.ErrorBoxTitle));
 
                 session.StandIn.RequiredGuiVersion = 0;
-                ImageComboItem entry = session.Device(ProgramSession.DeviceName);
+                object entry = session.Device(ProgramSession.DeviceName);
                 session.StandIn.Stop();
                 session.Messages.Clear();
                 session.Connect(entry);

@@ -30,6 +30,8 @@ namespace Tests.Setup
         public readonly List<string> Messages = new List<string>();
         public Func<Form, bool> Dialog;
         public DialogResult Answer = DialogResult.OK;
+        /// <summary>The file that a file dialog picks, if set (else its preset).</summary>
+        public string FilePath;
         private readonly System.Windows.Forms.Timer dialogTimer = new System.Windows.Forms.Timer();
         private readonly HashSet<Form> handled = new HashSet<Form>();
 
@@ -53,11 +55,16 @@ namespace Tests.Setup
                 {
                     if (open == Form || !open.Modal || open is ProgressBar2kForm || !open.Visible || !handled.Add(open)) continue;
                     Messages.Add(open.GetType().Name + ": " + open.Text);
-                    if (Dialog == null || !Dialog(open))
-                        open.DialogResult = open.GetType().Name == "MessageBoxForm" ? Answer : DialogResult.OK;
+                    // Answered after this tick, so that a dialog it opens is answered by the next.
+                    Form dialog = open;
+                    dialog.BeginInvoke(new MethodInvoker(() => answer(dialog)));
                 }
             };
             dialogTimer.Start();
+            // The main window stores these when it closes; each session starts from the defaults.
+            Sensor.Properties.Settings.Default.NetworkDevices = "";
+            Sensor.Properties.Settings.Default.LastDevice = "";
+            Sensor.Properties.Settings.Default.LastView = "Standard";
             Form = new MainForm(args);
             Form.Show();
             Pump(() => ActiveView != null);
@@ -134,12 +141,16 @@ namespace Tests.Setup
         /// The entry of the connect strip's device list whose text starts with the given one,
         /// once it is listed.
         /// </summary>
-        public ImageComboItem Device(string text)
+        public object Device(string text)
         {
-            ToolStripImageComboBox devices = ToolSession.Field<ToolStripImageComboBox>(ConnectToolStrip, "deviceToolStripComboBox");
-            ImageComboItem found = null;
-            Pump(() => (found = devices.Items.OfType<ImageComboItem>().FirstOrDefault(i => i.Text.StartsWith(text))) != null);
+            object found = null;
+            Pump(() => (found = Devices.Items.Cast<object>().FirstOrDefault(i => i.ToString().StartsWith(text))) != null);
             return found;
+        }
+
+        public ToolStripImageComboBox Devices
+        {
+            get { return ToolSession.Field<ToolStripImageComboBox>(ConnectToolStrip, "deviceToolStripComboBox"); }
         }
 
         /// <summary>
@@ -148,8 +159,7 @@ namespace Tests.Setup
         /// </summary>
         public void Connect(object entry)
         {
-            ToolStripImageComboBox devices = ToolSession.Field<ToolStripImageComboBox>(ConnectToolStrip, "deviceToolStripComboBox");
-            devices.SelectedItem = entry;
+            Devices.SelectedItem = entry;
             ToolSession.Field<ToolStripButton>(ConnectToolStrip, "connectToolStripButton").PerformClick();
             Pump(200);
         }
@@ -163,6 +173,33 @@ namespace Tests.Setup
         private static void Assert(bool condition, string message)
         {
             if (!condition) throw new Exception(message);
+        }
+
+        private void answer(Form open)
+        {
+            if (Dialog != null && Dialog(open)) return;
+            // Mono's file dialog is answered with its Open or Save button.
+            Button accept = Controls(open).OfType<Button>().FirstOrDefault(b => b.Text == "Open" || b.Text == "Save");
+            if (open.GetType().Name == "DialogForm" && accept != null)
+            {
+                if (FilePath != null)
+                    Controls(open).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = FilePath;
+                accept.PerformClick();
+                // Tried again on the next tick if it is not done yet.
+                handled.Remove(open);
+            }
+            else
+                open.DialogResult = open.GetType().Name == "MessageBoxForm" ? Answer : DialogResult.OK;
+        }
+
+        private static IEnumerable<Control> Controls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in Controls(child))
+                    yield return grandChild;
+            }
         }
 
         public static void Pump(Func<bool> until, int timeout = 20000)

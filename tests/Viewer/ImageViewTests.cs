@@ -88,6 +88,11 @@ namespace Tests.Viewer
             Assert.Equal(new Point(50, 26), area.Center);
             Assert.Equal(10, area.DeltaX);
 
+            // the edited area reaches the sensor's geometry at its new place, with its full size
+            var sensorArea = (global::Sensor.Core.RectangleElement)global::Sensor.Forms.GeometryConverter.ToSensor(area, global::Sensor.Core.Position.Empty, false);
+            Assert.Equal(new global::Sensor.Core.Position(50, 26, 0), sensorArea.Location);
+            Assert.Equal(new Size(20, 10), sensorArea.Size);
+
             // a disabled view lets nothing be edited
             view.Enabled = false;
             view.Drag(50, 26, 60, 30);
