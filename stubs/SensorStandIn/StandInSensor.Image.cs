@@ -156,7 +156,7 @@ namespace SensorStandIn
 			push(link, DomainID.Root, new KeyValuePair<short, Value>(0x4000, get(root, 0x4000)), new KeyValuePair<short, Value>(0x4001, get(root, 0x4001)));
 			foreach (Node function in functions)
 			{
-				List<KeyValuePair<short, Value>> results = function.P.Where(p => p.Key == 0x11 || p.Key == 0x13 || (p.Key >= 0x100 && p.Key < 0x200)).ToList();
+				List<KeyValuePair<short, Value>> results = function.P.Where(p => p.Key == 0x11 || p.Key == 0x13 || (function.Kind == Universal && p.Key >= 0x60 && p.Key <= 0x64) || (p.Key >= 0x100 && p.Key < 0x200)).ToList();
 				if (only != null) results.Add(new KeyValuePair<short, Value>(inCycle, new Int32Value(0)));
 				push(link, new DomainID(new[] { program.Key, function.Key }), results.ToArray());
 			}
@@ -179,7 +179,7 @@ namespace SensorStandIn
 		{
 			Stopwatch watch = Stopwatch.StartNew();
 			int result = 0;
-			if (function.Kind != ZeroTracking && function.Kind != 2045)
+			if (function.Kind != ZeroTracking)
 			{
 				Scan found = scan(function, 0x5010, marks);
 				result = found.Count == 0 ? 3 : measure(function, found);
@@ -213,6 +213,8 @@ namespace SensorStandIn
 					return within(f, number(f, 0x100));
 				case 4:
 					return correlate(f);
+				case Universal:
+					return statistics(f, s);
 			}
 			return edges(f, s);
 		}
@@ -220,6 +222,25 @@ namespace SensorStandIn
 		private int within(Node f, double value)
 		{
 			return value >= integer(f, 0x5110) && value <= integer(f, 0x5111) ? 0 : 1;
+		}
+
+		/// <summary>The universal function: mean, deviation, contrast, share between the grey values and pixels to 0x60..0x64.</summary>
+		private int statistics(Node f, Scan s)
+		{
+			double mean = (double)s.Sum / s.Count;
+			double deviation = Math.Sqrt(Enumerable.Range(0, 256).Sum(g => s.Histogram[g] * (g - mean) * (g - mean)) / s.Count);
+			int lower = (int)Math.Max(0, number(f, 0x5050)), upper = (int)Math.Min(255, number(f, 0x5051));
+			double share = 100.0 * s.Histogram.Skip(lower).Take(Math.Max(0, upper - lower + 1)).Sum() / s.Count;
+			double[] results = { mean, deviation, Array.FindLastIndex(s.Histogram, c => c > 0) - Array.FindIndex(s.Histogram, c => c > 0), share, s.Count };
+			int result = 0;
+			for (short i = 0; i < results.Length; i++) put(f, (short)(0x60 + i), results[i]);
+			// Parameters 2..9: the minimum and maximum of the first four results.
+			for (short i = 0; i < 4; i++)
+			{
+				double low = number(f, (short)(0x5052 + 2 * i)), high = number(f, (short)(0x5053 + 2 * i));
+				if (high > low && (results[i] < low || results[i] > high)) result = 1;
+			}
+			return result;
 		}
 
 		/// <summary>Compares the taught pattern with the image where it was taught.</summary>
@@ -485,7 +506,7 @@ namespace SensorStandIn
 				put(f, 0x5111, value + margin);
 				response.Affected = new List<short> { 0x5110, 0x5111 };
 			}
-			else if (area.Count > 0 && f.Kind > 4)
+			else if (area.Count > 0 && f.Kind > 4 && f.Kind != Universal)
 			{
 				put(f, 0x5121, Math.Max(1, area.MaxStep / 2));
 				response.Affected = new List<short> { 0x5121 };

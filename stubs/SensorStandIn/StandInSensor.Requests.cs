@@ -61,10 +61,11 @@ namespace SensorStandIn
 			"5,6,7,8,9,10,11,13,14,15 5137:11",
 			"2045 50:4 51:4 60:11 61:11 62:11 63:11 64:11 5050:11 5051:11 5052:11 5053:11 5054:11 5055:11 5056:11 5057:11 5058:11 5059:11");
 
-		// Initial Int32 values, same layout: capacities, shutter range, I/O counts, IP settings
-		// (127.0.0.1/255.0.0.0, static), image transfer, and the parameters of new functions.
+		// Initial Int32 values, same layout: capacities, shutter range, I/O counts (8 Sercos modules at
+		// most), IP settings (127.0.0.1/255.0.0.0, static), RS232 at 9600 baud, image transfer, and the
+		// parameters of new functions.
 		private static readonly Dictionary<int, Dictionary<short, int>> defaults = table(
-			"-1 4:1 23:1 24:1 30:10 31:16 35:64 36:65536 37:1000 38:10000 3A:10 3C:10 3D:8 3E:32 3F:1 40:1 50:1 80:1 81:1 E0:2 E1:4 E5:1 4008:1 4010:1 4012:1 4021:-1 4030:1000 4050:3 4051:2130706433 4052:-16777216 52:2130706433 53:-16777216 5060:1",
+			"-1 4:1 23:1 24:1 30:10 31:16 35:64 36:65536 37:1000 38:10000 3A:10 3C:10 3D:8 3E:32 3F:1 40:1 50:1 7B:8 80:1 81:1 E0:2 E1:4 E5:1 4008:1 4010:1 4012:1 4021:-1 4030:1000 4050:3 4051:2130706433 4052:-16777216 52:2130706433 53:-16777216 5052:9600 5060:1 51A1:1",
 			"0 5010:1000",
 			"-2 2:1 1001:1 5030:1",
 			"1 5100:255 5101:128 5111:307200",
@@ -93,6 +94,16 @@ namespace SensorStandIn
 		};
 
 		private const int ZeroTracking = 2047;
+		private const int Universal = 2045;
+
+		// The one universal function type: grey statistics of the search area, each result checked
+		// against a range of two parameters once the range is set (maximum above minimum).
+		private static readonly string[] parameterNames =
+		{
+			"Lower grey value", "Upper grey value", "Minimum mean", "Maximum mean", "Minimum deviation",
+			"Maximum deviation", "Minimum contrast", "Maximum contrast", "Minimum share %", "Maximum share %"
+		};
+		private static readonly string[] resultNames = { "Mean", "Deviation", "Contrast", "Share %", "Pixels" };
 		private const short CalibrationProgramKey = -2;
 
 		private Node root;
@@ -124,7 +135,16 @@ namespace SensorStandIn
 			root.P[0x41] = new Int32ArrayValue(tracking.Select(f => 1).ToArray());
 			root.P[0x42] = new Int32ArrayValue(calibrations);
 			root.P[0x43] = new Int32ArrayValue(calibrations.Select(f => 1).ToArray());
+			root.P[0x4A] = new Int32ArrayValue(new[] { Universal });
+			root.P[0x4B] = new StringArrayValue(new[] { "Grey statistics" });
 			root.P[0x51] = new Int32ArrayValue(new[] { 1, 2, 3 });
+			// Interface and protocol pairs; Unknown/Unknown lets the program switch the process communication off.
+			root.P[0x71] = new Int32TupleArrayValue(new[,]
+			{
+				{ -1, -1 }, { 1, 1 }, { 1, 2 }, { 1, 3 }, { 1, 6 }, { 1, 7 }, { 2, 1 }, { 2, 3 }, { 2, 6 }, { 2, 7 }, { 2, 10 },
+				{ 3, 6 }, { 3, 7 }, { 4, 6 }, { 4, 7 }, { 5, 5 }, { 6, 8 }, { 7, 9 }, { 8, 6 }, { 8, 7 }
+			});
+			root.P[0x3B] = new Int32ArrayValue(new[] { 9600, 19200, 38400, 57600, 115200 });
 			root.P[0x90] = new Int32ArrayValue(new[] { 1 });
 			root.P[0x5043] = new DoubleValue(1.0);
 			root.P[0x5044] = new DoubleValue(1.0);
@@ -177,6 +197,13 @@ namespace SensorStandIn
 			int area;
 			function.P[0x5010] = newArea(areaOf.TryGetValue(type, out area) ? area : 1);
 			if (type == 4) function.P[0x5151] = newArea(1);
+			if (type == Universal)
+			{
+				function.P[0x50] = new StringArrayValue(parameterNames);
+				function.P[0x51] = new StringArrayValue(resultNames);
+				put(function, 0x5050, 128);
+				put(function, 0x5051, 255);
+			}
 			return function;
 		}
 

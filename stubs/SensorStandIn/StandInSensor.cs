@@ -36,7 +36,9 @@ namespace SensorStandIn
 	/// <item>State at start and after a factory reset: saved program 1 "Program 1" (active, with the
 	/// zero tracking function at key 0), calibration program -2, users 1 Guest (10), 2 Operator (20),
 	/// 3 Setter (30), 4 Administrator (100) without passwords; a connect logs in as the highest user
-	/// without a password (level 1 if there is none, so the program asks for a login). A test cycle
+	/// without a password (level 1 if there is none, so the program asks for a login). It reports
+	/// interface/protocol pairs, RS232 rates, 8 Sercos modules at most and one universal function
+	/// type (2045, grey statistics with ten parameters). A test cycle
 	/// is pushed to the program once it passes the token: InCycle, image and overlay, results.</item>
 	/// </list>
 	/// </summary>

@@ -11,8 +11,8 @@ namespace Tests.Editors
 {
     /// <summary>
     /// The interface and protocol editors in ProcessCommunicationForm as MainForm opens it, against
-    /// the sensor stand-in. The stand-in lists no supported pairs, so the pair is chosen as the
-    /// sensor's current one, which the dialog selects on opening.
+    /// the sensor stand-in. Each test makes its pair the sensor's current one, which the dialog
+    /// selects on opening.
     /// </summary>
     public class ProcessCommunicationTests : IDisposable
     {

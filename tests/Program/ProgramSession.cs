@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -65,6 +66,8 @@ namespace Tests.Setup
             Sensor.Properties.Settings.Default.NetworkDevices = "";
             Sensor.Properties.Settings.Default.LastDevice = "";
             Sensor.Properties.Settings.Default.LastView = "Standard";
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            SynchronizationContext.SetSynchronizationContext(new ThreadContext());
             Form = new MainForm(args);
             Form.Show();
             Pump(() => ActiveView != null);
@@ -90,8 +93,13 @@ namespace Tests.Setup
                 }
             }, 16 * 1024 * 1024);
             thread.SetApartmentState(ApartmentState.STA);
+            // Mono's WindowsFormsSynchronizationContext sends through one control of the process,
+            // made on the first thread that uses it: that is this thread (or an earlier test's),
+            // never the session's, which has a context of its own.
+            typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             thread.Start();
             thread.Join();
+            WindowsFormsSynchronizationContext.AutoInstall = true;
             if (error != null)
                 ExceptionDispatchInfo.Capture(error).Throw();
         }
@@ -190,6 +198,34 @@ namespace Tests.Setup
             }
             else
                 open.DialogResult = open.GetType().Name == "MessageBoxForm" ? Answer : DialogResult.OK;
+        }
+
+        private sealed class ThreadContext : SynchronizationContext
+        {
+            private readonly Control control = new Control();
+
+            public ThreadContext()
+            {
+                control.CreateControl();
+            }
+
+            public override void Send(SendOrPostCallback d, object state)
+            {
+                if (control.InvokeRequired)
+                    control.Invoke(d, state);
+                else
+                    d(state);
+            }
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                control.BeginInvoke(d, state);
+            }
+
+            public override SynchronizationContext CreateCopy()
+            {
+                return this;
+            }
         }
 
         private static IEnumerable<Control> Controls(Control parent)

@@ -35,7 +35,7 @@ namespace Tests.Setup
         }
 
         [Fact]
-        public void AViewWithoutANameHasNoNameAndANewViewNeedsAFreeName()
+        public void AViewWithoutANameHasNoName()
         {
             string folder = Path.Combine(Path.GetTempPath(), "views-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -45,21 +45,8 @@ namespace Tests.Setup
                 File.WriteAllText(nameless, "<View><ViewType>Online</ViewType></View>");
                 Assert.Null(View.Load(nameless).Name);
 
-                Dictionary<string, string> views = new Dictionary<string, string> { { "Standard", Path.Combine(Views, "Standard.svx") } };
-                using (ViewSaveAsForm form = new ViewSaveAsForm(views, folder))
-                {
-                    TextBox name = Tests.Tools.ToolSession.Field<TextBox>(form, "nameTextBox");
-                    Button ok = Tests.Tools.ToolSession.Field<Button>(form, "okButton");
-                    Assert.False(ok.Enabled);
-                    name.Text = "Standard";
-                    Assert.False(ok.Enabled);
-                    name.Text = "nameless";
-                    Assert.False(ok.Enabled);
-                    name.Text = "a/b";
-                    Assert.False(ok.Enabled);
-                    name.Text = "Mine";
-                    Assert.True(ok.Enabled);
-                }
+                // The main window skips such a view (LoadAndAddView); a new view's name is checked
+                // by ViewSaveAsForm, through the main window's Save view as (MainWindowTests).
             }
             finally
             {
@@ -67,16 +54,22 @@ namespace Tests.Setup
             }
         }
 
+        private static object Default(string name)
+        {
+            System.Configuration.SettingsProperty property = Sensor.Properties.Settings.Default.Properties[name];
+            return System.ComponentModel.TypeDescriptor.GetConverter(property.PropertyType).ConvertFromInvariantString((string)property.DefaultValue);
+        }
+
         [Fact]
         public void TheSettingsDefaultsServeTheStart()
         {
-            Sensor.Properties.Settings settings = new Sensor.Properties.Settings();
-            Assert.Equal(CultureInfo.InvariantCulture, settings.UICulture);
-            Assert.True(settings.WindowSize.Width > 0 && settings.WindowSize.Height > 0);
-            Assert.Equal(0, NetworkDeviceCollection.ReadDeviceString(settings.NetworkDevices).Count);
-            Assert.NotNull(settings.HelpDE);
-            Assert.NotNull(settings.HelpEN);
-            Assert.True(settings.ViewStatusBar);
+            Assert.Equal(CultureInfo.InvariantCulture, Default("UICulture"));
+            System.Drawing.Size size = (System.Drawing.Size)Default("WindowSize");
+            Assert.True(size.Width > 0 && size.Height > 0);
+            Assert.Equal(0, NetworkDeviceCollection.ReadDeviceString((string)Default("NetworkDevices")).Count);
+            Assert.NotNull(Default("HelpDE"));
+            Assert.NotNull(Default("HelpEN"));
+            Assert.True((bool)Default("ViewStatusBar"));
         }
     }
 }

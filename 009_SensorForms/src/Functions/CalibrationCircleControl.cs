@@ -11,7 +11,8 @@ using Sensor.Model.Functions;
 namespace Sensor.Forms.Functions
 {
     /// <summary>
-    /// A Control used to configure and view CalibrationCircles, laid out like CalibrationEdgePositionControl.
+    /// A Control used to configure and view CalibrationCircles, laid out like
+    /// CalibrationEdgePositionControl.
     /// </summary>
     public class CalibrationCircleControl : FunctionControl
     {
