@@ -1,24 +1,16 @@
-using System.Windows.Forms;
 using Sensor.Model;
 
 namespace Sensor.Forms.ProcessCommunication
 {
     /// <summary>
-    /// Panel for the Modbus TCP protocol; like the CANopen panel, only the coordinate system
-    /// for reported results is edited here. The panel's Text (from its resources) is the
-    /// protocol name.
+    /// Panel for the Modbus TCP protocol: as on the CANopen panel, only the coordinate system for
+    /// reported results is edited here. The protocol's name comes from the panel's own resources.
     /// </summary>
-    public class ProtocolModbusTcpControl : ProtocolControl
+    public class ProtocolModbusTcpControl : ProtocolCANopenControl
     {
-        private System.ComponentModel.IContainer components;
-        private SensorGlobal sensor;
-        private GroupBox CoordinateSystemGroupBox;
-        private RadioButton WorldRadioButton;
-        private RadioButton ImageRadioButton;
-
         public override string ProtocolName
         {
-            get { return Text; }
+            get { return new System.ComponentModel.ComponentResourceManager(typeof(ProtocolModbusTcpControl)).GetString("$this.Text"); }
         }
 
         public override SensorGlobal.ProtocolTypes ProtocolType
@@ -27,108 +19,8 @@ namespace Sensor.Forms.ProcessCommunication
         }
 
         public ProtocolModbusTcpControl(SensorGlobal sensor)
+            : base(sensor)
         {
-            InitializeComponent();
-
-            this.sensor = sensor;
-
-            updateFromData();
         }
-
-        private void updateFromData()
-        {
-            if (sensor == null)
-            {
-                return;
-            }
-
-            // A stored value other than Image or World leaves both buttons unchecked.
-            ImageRadioButton.Checked =
-                sensor.ProcessCommunicationCoordinateSystem == SensorGlobal.CoordinateSystem.Image;
-            WorldRadioButton.Checked =
-                sensor.ProcessCommunicationCoordinateSystem == SensorGlobal.CoordinateSystem.World;
-        }
-
-        public override bool Commit()
-        {
-            if (sensor == null)
-            {
-                return false;
-            }
-
-            // With neither button checked, World is saved.
-            if (ImageRadioButton.Checked)
-            {
-                sensor.ProcessCommunicationCoordinateSystem = SensorGlobal.CoordinateSystem.Image;
-            }
-            else
-            {
-                sensor.ProcessCommunicationCoordinateSystem = SensorGlobal.CoordinateSystem.World;
-            }
-
-            // Persist only after the property is set; returns false whether or not anything was
-            // saved.
-            sensor.Commit();
-            return false;
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
-        #region Vom Komponenten-Designer generierter Code
-
-        /// <summary>
-        /// Erforderliche Methode für die Designerunterstützung.
-        /// Der Inhalt der Methode darf nicht mit dem Code-Editor geändert werden.
-        /// </summary>
-        private void InitializeComponent()
-        {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ProtocolModbusTcpControl));
-            this.CoordinateSystemGroupBox = new System.Windows.Forms.GroupBox();
-            this.WorldRadioButton = new System.Windows.Forms.RadioButton();
-            this.ImageRadioButton = new System.Windows.Forms.RadioButton();
-            this.CoordinateSystemGroupBox.SuspendLayout();
-            this.SuspendLayout();
-            // 
-            // CoordinateSystemGroupBox
-            // 
-            this.CoordinateSystemGroupBox.Controls.Add(this.WorldRadioButton);
-            this.CoordinateSystemGroupBox.Controls.Add(this.ImageRadioButton);
-            resources.ApplyResources(this.CoordinateSystemGroupBox, "CoordinateSystemGroupBox");
-            this.CoordinateSystemGroupBox.Name = "CoordinateSystemGroupBox";
-            this.CoordinateSystemGroupBox.TabStop = false;
-            // 
-            // WorldRadioButton
-            // 
-            resources.ApplyResources(this.WorldRadioButton, "WorldRadioButton");
-            this.WorldRadioButton.Name = "WorldRadioButton";
-            this.WorldRadioButton.TabStop = true;
-            this.WorldRadioButton.UseVisualStyleBackColor = true;
-            // 
-            // ImageRadioButton
-            // 
-            resources.ApplyResources(this.ImageRadioButton, "ImageRadioButton");
-            this.ImageRadioButton.Name = "ImageRadioButton";
-            this.ImageRadioButton.TabStop = true;
-            this.ImageRadioButton.UseVisualStyleBackColor = true;
-            // 
-            // ProtocolModbusTcpControl
-            // 
-            resources.ApplyResources(this, "$this");
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.Controls.Add(this.CoordinateSystemGroupBox);
-            this.Name = "ProtocolModbusTcpControl";
-            this.CoordinateSystemGroupBox.ResumeLayout(false);
-            this.CoordinateSystemGroupBox.PerformLayout();
-            this.ResumeLayout(false);
-        }
-
-        #endregion
     }
 }
