@@ -177,7 +177,7 @@ namespace Tests.Editors
             TextBox upper = EditorSession.Find<TextBox>(panel, "nominalUpperTextBox");
 
             upper.Text = "12a";
-            ErrorProvider errors = EditorSession.Field<ErrorProvider>(panel.Controls[0], "errorProvider");
+            ErrorProvider errors = Tools.ToolSession.Field<ErrorProvider>(panel.Controls[0], "errorProvider");
             Assert.NotEqual("", errors.GetError(upper));
             EditorSession.Reread(caliper);
             Assert.Equal(stored, caliper.MaxDistance);

@@ -128,7 +128,7 @@ namespace Tests.Editors
             ProcessCommunicationForm form = Open(1, 1);
             TextBox id = EditorSession.Find<TextBox>(form, "ModulIDBox");
             id.Text = "300";
-            ErrorProvider errors = EditorSession.Field<ErrorProvider>(id.Parent, "errorProvider");
+            ErrorProvider errors = Tools.ToolSession.Field<ErrorProvider>(id.Parent, "errorProvider");
             Assert.NotEqual("", errors.GetError(id));
         }
     }
