@@ -1,7 +1,6 @@
 namespace Sensor.Forms
 {
     using System;
-    using System.Drawing;
     using System.Windows.Forms;
     using Sensor.Core;
 
@@ -10,15 +9,9 @@ namespace Sensor.Forms
     /// logged-in user authorizes the change. After a successful change the device stores its
     /// password file.
     /// </summary>
-    public class ChangePasswordForm : Form
+    public partial class ChangePasswordForm : Form
     {
         private CommandController commandController;
-        private ComboBox userComboBox;
-        private TextBox currentPasswordTextBox;
-        private TextBox userNameTextBox;
-        private TextBox newPasswordTextBox;
-        private TextBox confirmPasswordTextBox;
-        private Button okButton;
 
         public ChangePasswordForm(CommandController commandController)
         {
@@ -66,67 +59,6 @@ namespace Sensor.Forms
             }
             if (changed) commandController.SavePasswordFile();
             DialogResult = DialogResult.OK;
-        }
-
-        private TextBox addLine(string caption, int y, int tabIndex, bool password)
-        {
-            Label label = new Label();
-            label.Text = caption;
-            label.Location = new Point(12, y + 3);
-            label.AutoSize = true;
-            TextBox textBox = new TextBox();
-            textBox.Location = new Point(140, y);
-            textBox.Size = new Size(170, 20);
-            textBox.TabIndex = tabIndex;
-            textBox.UseSystemPasswordChar = password;
-            Controls.Add(label);
-            Controls.Add(textBox);
-            return textBox;
-        }
-
-        private void InitializeComponent()
-        {
-            Label userLabel = new Label();
-            userComboBox = new ComboBox();
-            okButton = new Button();
-            Button cancelButton = new Button();
-
-            userLabel.Text = "User:";
-            userLabel.Location = new Point(12, 15);
-            userLabel.AutoSize = true;
-            userComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
-            userComboBox.Location = new Point(140, 12);
-            userComboBox.Size = new Size(170, 21);
-            userComboBox.TabIndex = 0;
-            userComboBox.SelectedIndexChanged += userComboBox_SelectedIndexChanged;
-            Controls.Add(userLabel);
-            Controls.Add(userComboBox);
-            userNameTextBox = addLine("User name:", 42, 1, false);
-            newPasswordTextBox = addLine("New password:", 70, 2, true);
-            confirmPasswordTextBox = addLine("Confirm password:", 98, 3, true);
-            currentPasswordTextBox = addLine("Your password:", 136, 4, true);
-            newPasswordTextBox.TextChanged += passwordTextBox_TextChanged;
-            confirmPasswordTextBox.TextChanged += passwordTextBox_TextChanged;
-            okButton.Text = "OK";
-            okButton.Location = new Point(154, 175);
-            okButton.TabIndex = 5;
-            okButton.Click += okButton_Click;
-            cancelButton.Text = "Cancel";
-            cancelButton.Location = new Point(235, 175);
-            cancelButton.TabIndex = 6;
-            cancelButton.DialogResult = DialogResult.Cancel;
-
-            Text = "Change password";
-            ClientSize = new Size(322, 210);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
-            AcceptButton = okButton;
-            CancelButton = cancelButton;
-            Controls.Add(okButton);
-            Controls.Add(cancelButton);
         }
     }
 }

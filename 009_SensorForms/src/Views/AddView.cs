@@ -2,7 +2,6 @@ namespace Sensor.Forms.Views
 {
     using System;
     using System.Collections.Generic;
-    using System.Drawing;
     using System.IO;
     using System.Windows.Forms;
 
@@ -11,11 +10,10 @@ namespace Sensor.Forms.Views
     /// in the user's view folder. The copy can be edited and deleted, like a view saved with
     /// "Save view as".
     /// </summary>
-    public class AddView : ViewSaveAsForm
+    public partial class AddView : ViewSaveAsForm
     {
         private Dictionary<string, string> viewList;
         private string viewDirectory;
-        private ComboBox baseViewComboBox;
         private View newView;
 
         public AddView(Dictionary<string, string> viewList, string activeViewName, string viewDirectory)
@@ -24,24 +22,12 @@ namespace Sensor.Forms.Views
             this.viewList = viewList;
             this.viewDirectory = viewDirectory;
 
-            Label baseViewLabel = new Label();
-            baseViewLabel.Text = "Copy of:";
-            baseViewLabel.Location = new Point(12, 45);
-            baseViewLabel.AutoSize = true;
-            baseViewComboBox = new ComboBox();
-            baseViewComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
-            baseViewComboBox.Location = new Point(120, 42);
-            baseViewComboBox.Size = new Size(180, 21);
-            baseViewComboBox.TabIndex = 1;
+            InitializeComponent();
             foreach (string name in viewList.Keys)
                 baseViewComboBox.Items.Add(name);
             baseViewComboBox.SelectedItem = activeViewName;
             if (baseViewComboBox.SelectedIndex < 0 && baseViewComboBox.Items.Count > 0)
                 baseViewComboBox.SelectedIndex = 0;
-            Controls.Add(baseViewLabel);
-            Controls.Add(baseViewComboBox);
-            Text = "Add view";
-            okButton.Click += okButton_Click;
         }
 
         public View NewView
