@@ -26,6 +26,14 @@ namespace SensorStandIn
 			public readonly List<int[]> Rows = new List<int[]>();
 		}
 
+		/// <summary>One part of an area scanned along its arrow: its rows in its own frame, the first edge of each row there and in the image.</summary>
+		private class Strip
+		{
+			public readonly List<LineSegment> Rows = new List<LineSegment>();
+			public readonly List<Point> Edges = new List<Point>();
+			public readonly List<PointF> Points = new List<PointF>();
+		}
+
 		private byte[] scene;
 		private Size sceneSize;
 		private byte[] image;
@@ -154,6 +162,11 @@ namespace SensorStandIn
 				if (evaluate(function) != 0) result = 1;
 			}
 			push(link, DomainID.Root, new KeyValuePair<short, Value>(0x4000, get(root, 0x4000)), new KeyValuePair<short, Value>(0x4001, get(root, 0x4001)));
+			if (functions.Any(each => each.Kind == 10 || each.Kind == 11 || each.Kind == 14))
+			{
+				push(link, DomainID.Root, new KeyValuePair<short, Value>(0x5043, get(root, 0x5043)), new KeyValuePair<short, Value>(0x5044, get(root, 0x5044)));
+				push(link, new DomainID(new[] { active.Key }), new KeyValuePair<short, Value>(0x5053, get(active, 0x5053)), new KeyValuePair<short, Value>(0x5054, get(active, 0x5054)));
+			}
 			foreach (Node function in functions)
 			{
 				List<KeyValuePair<short, Value>> results = function.P.Where(p => p.Key == 0x11 || p.Key == 0x13 || (function.Kind == Universal && p.Key >= 0x60 && p.Key <= 0x64) || (p.Key >= 0x100 && p.Key < 0x200)).ToList();
@@ -243,27 +256,70 @@ namespace SensorStandIn
 			return result;
 		}
 
-		/// <summary>Compares the taught pattern with the image where it was taught.</summary>
+		/// <summary>
+		/// Searches the search area for the taught pattern by translation (every fourth place and
+		/// pixel first, then each place around the best) and reports where it matches best, with its
+		/// normalized correlation in thousandths of a percent.
+		/// </summary>
 		private int correlate(Node f)
 		{
-			PatternValue pattern = (PatternValue)get(f, 0x5150);
-			long difference = 0, count = 0;
-			foreach (LineSegment segment in pattern.Segments)
+			IList<LineSegment> pattern = ((PatternValue)get(f, 0x5150)).Segments;
+			Position taught = ((GeometryElementValue)get(f, 0x5151)).Value.Location;
+			Func<int, int, bool> inside = contains(((GeometryElementValue)get(f, 0x5010)).Value);
+			double match = 0;
+			int dx = 0, dy = 0;
+			if (pattern.Count > 0)
 			{
-				for (int i = 0; i < segment.Pixels.Length; i++, count++)
+				int left = pattern.Min(s => s.X), right = pattern.Max(s => s.X + s.Pixels.Length - 1), top = pattern.Min(s => s.Y), bottom = pattern.Max(s => s.Y);
+				Func<int, int, bool> fits = (x, y) => left + x >= 0 && right + x < width && top + y >= 0 && bottom + y < height &&
+					inside(left + x, top + y) && inside(right + x, top + y) && inside(left + x, bottom + y) && inside(right + x, bottom + y);
+				match = -1;
+				// Every fourth place (the taught one among them) with every fourth pixel, then each place around the best.
+				for (int step = 4; step > 0; step -= 3)
 				{
-					int x = segment.X + i, y = segment.Y;
-					difference += x < width && y < height ? Math.Abs(segment.Pixels[i] - image[y * width + x]) : 255;
+					int x0 = step == 4 ? left % 4 - left : dx - 3, x1 = step == 4 ? width - 1 - right : dx + 3;
+					int y0 = step == 4 ? top % 4 - top : dy - 3, y1 = step == 4 ? height - 1 - bottom : dy + 3;
+					for (int y = y0; y <= y1; y += step)
+					{
+						for (int x = x0; x <= x1; x += step)
+						{
+							if (!fits(x, y)) continue;
+							double score = similarity(pattern, x, y, step);
+							if (score > match) { match = score; dx = x; dy = y; }
+						}
+					}
+				}
+				match = Math.Max(0, match);
+			}
+			Position found = new Position(taught.X + dx, taught.Y + dy, 0);
+			put(f, 0x100, match * 1000);
+			f.P[0x101] = f.P[0x10A] = new PositionValue(found);
+			put(f, 0x103, found.X * number(root, 0x5043));
+			put(f, 0x104, found.Y * number(root, 0x5044));
+			put(f, 0x105, 0);
+			return match * 1000 >= integer(f, 0x5105) ? 0 : 1;
+		}
+
+		/// <summary>The normalized correlation in percent of the pattern moved by x, y with the image (every step-th row and pixel).</summary>
+		private double similarity(IList<LineSegment> pattern, int x, int y, int step)
+		{
+			double n = 0, sp = 0, sq = 0, spp = 0, sqq = 0, spq = 0;
+			for (int row = 0; row < pattern.Count; row += step)
+			{
+				LineSegment segment = pattern[row];
+				for (int i = 0; i < segment.Pixels.Length; i += step)
+				{
+					double p = segment.Pixels[i], q = image[(segment.Y + y) * width + segment.X + i + x];
+					n++;
+					sp += p;
+					sq += q;
+					spp += p * p;
+					sqq += q * q;
+					spq += p * q;
 				}
 			}
-			double match = count == 0 ? 0 : 100.0 - 100.0 * difference / (255.0 * count);
-			Position taught = ((GeometryElementValue)get(f, 0x5151)).Value.Location;
-			put(f, 0x100, match);
-			f.P[0x101] = f.P[0x10A] = new PositionValue(new Position(taught.X, taught.Y, 0));
-			put(f, 0x103, taught.X * number(root, 0x5043));
-			put(f, 0x104, taught.Y * number(root, 0x5044));
-			put(f, 0x105, 0);
-			return match >= integer(f, 0x5105) ? 0 : 1;
+			double spread = (n * spp - sp * sp) * (n * sqq - sq * sq);
+			return spread > 0 ? 100 * (n * spq - sp * sq) / Math.Sqrt(spread) : 0;
 		}
 
 		/// <summary>The edge functions: distances, lines and circles from the edges found row by row.</summary>
@@ -287,7 +343,7 @@ namespace SensorStandIn
 				case 10: // CalibrationCaliper
 					if (widths.Length == 0) return 0x101;
 					f.P[0x105] = line;
-					f.P[0x106] = new LineValue(new Position((int)both.Average(r => r[4]), (int)ym, 9000));
+					f.P[0x106] = lineValue(fit(both.Select(r => new PointF(r[4], r[0])).ToList()));
 					f.P[0x107] = point(left.First(r => r[3] == left.Min(m => m[3])), 3);
 					f.P[0x108] = point(left.First(r => r[3] == left.Max(m => m[3])), 3);
 					if (f.Kind == 10) return calibrate(f, widths.Average());
@@ -303,20 +359,28 @@ namespace SensorStandIn
 				case 11: // CalibrationEdgePosition
 					f.P[0x107] = point(left.First(), 3);
 					return calibrate(f, offsets.Average());
-				case 6: // Angle
+				case 6: // Angle: the angle between the edge lines of its legs, seen from where they cross.
 				case 9: // EdgeRotation
-					f.P[0x105] = line;
-					if (f.Kind == 6) f.P[0x106] = line;
+				{
+					PointF crossing;
+					int code = f.Kind == 6 ? cross(f, out crossing, out angle) : 0;
+					if (code != 0) return code;
+					if (f.Kind == 9) f.P[0x105] = line;
 					put(f, 0x100, angle);
 					result = number(f, 0x5161) > number(f, 0x5160) && (angle < number(f, 0x5160) || angle > number(f, 0x5161)) ? 1 : 0;
 					break;
-				case 7: // Corner: the topmost edge point.
-					f.P[0x105] = f.P[0x106] = line;
-					put(f, 0x100, left[0][3]);
-					put(f, 0x101, left[0][0]);
+				}
+				case 7: // Corner: where the edge lines of its two regions cross, and the angle between them.
+				{
+					PointF corner;
+					int code = cross(f, out corner, out angle);
+					if (code != 0) return code;
+					put(f, 0x100, corner.X);
+					put(f, 0x101, corner.Y);
 					put(f, 0x102, angle);
-					f.P[0x10A] = new PositionValue(new Position(left[0][3], left[0][0], (int)Math.Round(angle * 100)));
+					f.P[0x10A] = new PositionValue(new Position((int)Math.Round(corner.X), (int)Math.Round(corner.Y), (int)Math.Round(angle * 100)));
 					break;
+				}
 				default: // MeasureCircle, CalibrationCircle, LocateCircle: the circle between the edges.
 				{
 					if (widths.Length == 0) return 0x101;
@@ -341,6 +405,45 @@ namespace SensorStandIn
 			return percent < integer(f, 0x5124) ? 0x102 : result;
 		}
 
+		/// <summary>
+		/// Fits the edge line of each of the two parts of an angle or corner area from the part's own
+		/// edges and sets them, each pointing from where they cross to its part; gives the crossing
+		/// and the angle between them, and returns the result code.
+		/// </summary>
+		private int cross(Node f, out PointF crossing, out double between)
+		{
+			crossing = PointF.Empty;
+			between = 0;
+			List<Strip> parts = strips(f, ((GeometryElementValue)get(f, 0x5010)).Value);
+			if (parts.Count < 2 || parts.Any(p => p.Points.Count == 0)) return 0x100;
+			double[] a = fit(parts[0].Points), b = fit(parts[1].Points);
+			double det = Math.Cos(a[2]) * Math.Sin(b[2]) - Math.Sin(a[2]) * Math.Cos(b[2]);
+			if (Math.Abs(det) < 1e-6) return 0x101;
+			double s = ((b[0] - a[0]) * Math.Sin(b[2]) - (b[1] - a[1]) * Math.Cos(b[2])) / det;
+			crossing = new PointF((float)(a[0] + s * Math.Cos(a[2])), (float)(a[1] + s * Math.Sin(a[2])));
+			foreach (double[] line in new[] { a, b })
+			{
+				if ((line[0] - crossing.X) * Math.Cos(line[2]) + (line[1] - crossing.Y) * Math.Sin(line[2]) < 0) line[2] += Math.PI;
+			}
+			f.P[0x105] = lineValue(a);
+			f.P[0x106] = lineValue(b);
+			between = Math.Abs(Math.IEEERemainder(a[2] - b[2], 2 * Math.PI)) * 180 / Math.PI;
+			return 0;
+		}
+
+		/// <summary>The line through the points (least squares across it): x and y of their centre and its direction in radians.</summary>
+		private static double[] fit(ICollection<PointF> points)
+		{
+			double xm = points.Average(p => p.X), ym = points.Average(p => p.Y);
+			double sxx = points.Sum(p => (p.X - xm) * (p.X - xm)), syy = points.Sum(p => (p.Y - ym) * (p.Y - ym)), sxy = points.Sum(p => (p.X - xm) * (p.Y - ym));
+			return new[] { xm, ym, sxx + syy == 0 ? Math.PI / 2 : Math.Atan2(2 * sxy, sxx - syy) / 2 };
+		}
+
+		private static Value lineValue(double[] line)
+		{
+			return new LineValue(new Position((int)Math.Round(line[0]), (int)Math.Round(line[1]), (int)Math.Round(line[2] * 18000 / Math.PI)));
+		}
+
 		private static Value point(int[] row, int column)
 		{
 			return new PointValue(new Point(row[column], row[0]));
@@ -356,14 +459,20 @@ namespace SensorStandIn
 			return high > low && (values.Average() < low || values.Average() > high) ? 1 : 0;
 		}
 
-		/// <summary>The pixel size that maps the measured length to the target length of the calibration function.</summary>
+		/// <summary>
+		/// The pixel size that maps the measured length to the target length of the calibration
+		/// function; it becomes the sensor's calibration and the active program's recommended one, as
+		/// the field of view sets them.
+		/// </summary>
 		private int calibrate(Node f, double measured)
 		{
 			double target = number(f, 0x5160);
 			put(f, 0x102, measured);
 			put(f, 0x100, measured > 0 ? target / measured : 0);
 			put(f, 0x101, measured > 0 ? target / measured : 0);
-			return target > 0 && measured > 0 ? 0 : 4;
+			if (target <= 0 || measured <= 0) return 4;
+			root.P[0x5043] = root.P[0x5044] = active.P[0x5053] = active.P[0x5054] = new DoubleValue(target / measured);
+			return 0;
 		}
 
 		/// <summary>Looks at the pixels of an area of the function; marks its outline and edges when asked.</summary>
@@ -514,29 +623,118 @@ namespace SensorStandIn
 			return response;
 		}
 
-		/// <summary>One sample: the rows of the search area, the left edges as used and the right edges as filtered points.</summary>
+		/// <summary>One sample for each part of the search area scanned on its own: its rows, the first edge of each row as used points, none filtered.</summary>
 		private Response preview(Node f)
 		{
-			Scan area = scan(f, 0x5010, null);
+			GeometryElement area = ((GeometryElementValue)get(f, 0x5010)).Value;
+			List<Strip> samples = area is MeasureCircleRingSegmentElement ? new List<Strip> { ring(f, (MeasureCircleRingSegmentElement)area) } : strips(f, area);
 			int result = integer(f, 0x11);
 			return new Reply(0, DeterminePreviewRequest.DeterminePreviewCommand, delegate(BinaryWriter w)
 			{
 				w.Write((short)0);
-				w.Write((short)1);
-				w.Write(area.Rows.Count);
-				foreach (int[] row in area.Rows) segment(row).WriteThrough(w);
-				foreach (int column in new[] { 3, 4 })
+				w.Write((short)samples.Count);
+				foreach (Strip sample in samples)
 				{
-					int[][] points = area.Rows.Where(r => r[column] >= 0).ToArray();
-					w.Write(points.Length);
-					foreach (int[] row in points)
+					w.Write(sample.Rows.Count);
+					foreach (LineSegment row in sample.Rows) row.WriteThrough(w);
+					w.Write(sample.Edges.Count);
+					foreach (Point edge in sample.Edges)
 					{
-						w.Write(row[column]);
-						w.Write(row[0]);
+						w.Write(edge.X);
+						w.Write(edge.Y);
 					}
+					w.Write(0);
+					w.Write(result);
 				}
-				w.Write(result);
 			});
+		}
+
+		/// <summary>
+		/// The parts of an area that are scanned each on its own: the arrows of a caliper, the legs of
+		/// an angle, the regions of a corner, else the area's rectangle; each along its arrow, the
+		/// direction by which the program turns its preview.
+		/// </summary>
+		private List<Strip> strips(Node f, GeometryElement area)
+		{
+			int[] turns = area.AngleArray(new Position(0, 0, 0), false);
+			CaliperElement caliper = area as CaliperElement;
+			AngleElement angle = area as AngleElement;
+			LocateCornerElement corner = area as LocateCornerElement;
+			PositionElement position = area as PositionElement;
+			if (caliper != null)
+			{
+				double rotation = caliper.Location.Rotation * Math.PI / 18000;
+				int dx = (int)Math.Round(caliper.Offset * Math.Cos(rotation)), dy = (int)Math.Round(caliper.Offset * Math.Sin(rotation));
+				return new List<Strip> { strip(f, new Point(caliper.Location.X - dx, caliper.Location.Y - dy), caliper.Size1, turns[0]), strip(f, new Point(caliper.Location.X + dx, caliper.Location.Y + dy), caliper.Size2, turns[1]) };
+			}
+			if (angle != null) return new List<Strip> { strip(f, angle.Location1.Point, angle.Size1, turns[0]), strip(f, angle.Location2.Point, angle.Size2, turns[1]) };
+			if (corner != null) return new List<Strip> { strip(f, corner.Location1.Point, corner.Size1, turns[0]), strip(f, corner.Location2.Point, corner.Size2, turns[1]) };
+			return new List<Strip> { strip(f, area.Location.Point, position != null ? position.Size1 : area.Size, turns[0]) };
+		}
+
+		/// <summary>
+		/// Scans a rectangle turned by the angle (hundredths of a degree) row by row along its turned
+		/// x axis, with the pixels outside the image taken from its border.
+		/// </summary>
+		private Strip strip(Node f, Point centre, Size size, int turn)
+		{
+			double angle = turn * Math.PI / 18000, cos = Math.Cos(angle), sin = Math.Sin(angle);
+			int threshold = Math.Max(1, integer(f, 0x5121)), transition = integer(f, 0x5122);
+			Strip result = new Strip();
+			for (int v = 0; v < size.Height; v++)
+			{
+				byte[] pixels = new byte[Math.Max(1, size.Width)];
+				double dv = v - (size.Height - 1) / 2.0;
+				int edge = -1;
+				for (int u = 0; u < pixels.Length; u++)
+				{
+					double du = u - (pixels.Length - 1) / 2.0;
+					int x = (int)Math.Round(centre.X + du * cos - dv * sin), y = (int)Math.Round(centre.Y + du * sin + dv * cos);
+					pixels[u] = image[Math.Max(0, Math.Min(height - 1, y)) * width + Math.Max(0, Math.Min(width - 1, x))];
+					if (edge < 0 && u > 0 && isEdge(pixels[u] - pixels[u - 1], threshold, transition)) edge = u;
+				}
+				result.Rows.Add(new LineSegment(0, v, pixels));
+				if (edge < 0) continue;
+				double de = edge - 0.5 - (pixels.Length - 1) / 2.0;
+				result.Edges.Add(new Point(edge, v));
+				result.Points.Add(new PointF((float)(centre.X + de * cos - dv * sin), (float)(centre.Y + de * sin + dv * cos)));
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Scans a ring segment along its rays, one row a step along its outer circle as the program
+		/// unrolls it: from the outer circle inwards, or from the inner one outwards; the edges in the image.
+		/// </summary>
+		private Strip ring(Node f, MeasureCircleRingSegmentElement area)
+		{
+			int threshold = Math.Max(1, integer(f, 0x5121)), transition = integer(f, 0x5122), radius = area.Size.Width;
+			Func<int, double> radians = a => Math.IEEERemainder((a + area.Location.Rotation) * Math.PI / 18000, 2 * Math.PI);
+			double start = radians(area.SegmentStart), end = radians(area.SegmentEnd);
+			while (end <= start) end += 2 * Math.PI;
+			List<Point> steps = new List<Point>();
+			for (double a = start; a <= end; a += 0.25 / Math.Max(1, radius))
+			{
+				Point step = new Point((int)Math.Round(area.Location.X + radius * Math.Cos(a)), (int)Math.Round(area.Location.Y + radius * Math.Sin(a)));
+				if (steps.Count == 0 || steps[steps.Count - 1] != step) steps.Add(step);
+			}
+			Strip result = new Strip();
+			for (int i = 0; i < steps.Count; i++)
+			{
+				double a = Math.Atan2(steps[i].Y - area.Location.Y, steps[i].X - area.Location.X);
+				byte[] pixels = new byte[area.RingWidth + 1];
+				int edge = -1;
+				for (int k = 0; k < pixels.Length; k++)
+				{
+					int r = area.Direction == ArrowDirection.outsideToInside ? radius - k : radius - area.RingWidth + k;
+					int x = (int)Math.Round(area.Location.X + r * Math.Cos(a)), y = (int)Math.Round(area.Location.Y + r * Math.Sin(a));
+					pixels[k] = image[Math.Max(0, Math.Min(height - 1, y)) * width + Math.Max(0, Math.Min(width - 1, x))];
+					if (edge < 0 && k > 0 && isEdge(pixels[k] - pixels[k - 1], threshold, transition)) edge = r;
+				}
+				result.Rows.Add(new LineSegment(0, i, pixels));
+				if (edge >= 0) result.Edges.Add(new Point((int)Math.Round(area.Location.X + edge * Math.Cos(a)), (int)Math.Round(area.Location.Y + edge * Math.Sin(a))));
+			}
+			return result;
 		}
 
 		#endregion teach, parameters, preview

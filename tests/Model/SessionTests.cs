@@ -249,6 +249,15 @@ namespace Tests.Model
             Assert.Empty(correlation.Pattern.Segments);
             Assert.Equal(0, correlation.Teach().ErrorCode);
             Assert.NotEmpty(correlation.Pattern.Segments);
+
+            // A test finds the pattern where it was taught, a full match in thousandths of a percent.
+            ManualResetEvent done = new ManualResetEvent(false);
+            correlation.CycleCompleted += delegate { done.Set(); };
+            Assert.True(correlation.StartTestCycle());
+            WaitFor(done);
+            Assert.Equal(100000, correlation.Match);
+            Assert.Equal(correlation.TeachArea.Location.Point, correlation.MatchedAt.Point);
+            Assert.True(correlation.Result);
         }
 
         [Fact]
