@@ -412,12 +412,11 @@ namespace Sensor.Forms
 
 				durationMin = Math.Min(durationMin, executionTime);
 				durationMax = Math.Max(durationMax, executionTime);
-				// Dividing ExecutionTime by 1000 gives ms. For example, 2500 becomes 2.5 ms.
-				durationSum += (double)(executionTime / 1000d); // convert to ms	
+				durationSum += (double)executionTime;
                 
 				// Only real tests add to durationSum, so the average divides by tests minus
 				// image-less entries. Since the current entry is real, the divisor is at least 1.
-				durationValueLabel.Text = String.Format("{0:N1} / {1:N1} / {2:N1} ms", ((double)durationMin) / 1000d, durationSum / (double)(testNumber - batchTestFailures), ((double)durationMax) / 1000d);
+				durationValueLabel.Text = String.Format("{0:N1} / {1:N1} / {2:N1} ms", (double)durationMin, durationSum / (double)(testNumber - batchTestFailures), (double)durationMax);
 
 				typeStatisticControl.addResult(resultControl.Results[resultControl.BatchTestResult].MatchedType, resultControl.Results[resultControl.BatchTestResult].TargetType);
 			}

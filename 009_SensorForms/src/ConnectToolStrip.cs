@@ -114,6 +114,7 @@ namespace Sensor.Forms
         }
 
         private string lastSelectedDevice = null;
+        private bool choosingDevice = false;
 
         private bool isStarted = false;
         /// <summary>
@@ -911,10 +912,13 @@ namespace Sensor.Forms
         private void deviceToolStripComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
 
-            if (deviceToolStripComboBox.SelectedItem == null)
+            // The list's refresh and the selections set below raise this event again while a
+            // dialog of this handler is open; those calls leave the choice to this one.
+            if (deviceToolStripComboBox.SelectedItem == null || choosingDevice)
             {
                 return;
             }
+            choosingDevice = true;
             if (deviceToolStripComboBox.SelectedItem.ToString() == Resources.AddDevice)
             {
                 AddNetworkDeviceForm f = new AddNetworkDeviceForm();
@@ -936,8 +940,6 @@ namespace Sensor.Forms
                     deviceController.NetworkDevices.Add(new Foundation.IO.NetworkDevice(ipAddr, 57005, name));
                     UpdatedeviceToolStripComboBox();
                     int selectionIndexToSet = 0;
-                    // Setting SelectedIndex fires SelectedIndexChanged again. On that pass the
-                    // chosen device is no longer the Add entry, so lastSelectedDevice is updated.
                     // If no device has this ManualName, index 0 is selected.
                     foreach (Object o in deviceToolStripComboBox.Items)
                     {
@@ -958,7 +960,7 @@ namespace Sensor.Forms
                 {
                     // Add and Manage are actions, not connection targets. Afterwards the previous
                     // selection is restored by its stored text.
-                    deviceToolStripComboBox.SelectedIndex = deviceToolStripComboBox.Items.IndexOf(lastSelectedDevice);
+                    deviceToolStripComboBox.SelectedIndex = deviceToolStripComboBox.FindStringExact(lastSelectedDevice);
                 }
             }
             else if (deviceToolStripComboBox.SelectedItem.ToString() == Resources.ManageDevice)
@@ -970,8 +972,9 @@ namespace Sensor.Forms
                 f.ShowDialog();
                 // Forms shown with ShowDialog are not disposed when they close.
                 f.Dispose();
-                deviceToolStripComboBox.SelectedIndex = deviceToolStripComboBox.Items.IndexOf(lastSelectedDevice);
+                deviceToolStripComboBox.SelectedIndex = deviceToolStripComboBox.FindStringExact(lastSelectedDevice);
             }
+            choosingDevice = false;
             if (deviceToolStripComboBox.SelectedItem != null)
             {
                 lastSelectedDevice = deviceToolStripComboBox.SelectedItem.ToString();

@@ -216,7 +216,7 @@ namespace Sensor.Forms
 
         private static string CreateTitle(ResultItem item)
         {
-            return string.Format("{0:T}   {1} / {2}   {3:N1} ms", item.DateTime, item.MatchedType, item.TargetType, item.ExecutionTime / 1000d);
+            return string.Format("{0:T}   {1} / {2}   {3:N1} ms", item.DateTime, item.MatchedType, item.TargetType, item.ExecutionTime);
         }
 
         private TreeNode CreateNode(ResultItem item)

@@ -134,7 +134,8 @@ namespace Sensor.Forms.ProcessCommunication
                 // neue MGS
                 oldSensor = false;
                 // An interface node is created only on its first supported protocol, so interfaces
-                // without one never appear. Tree order follows the dictionaries, not the rows.
+                // without one never appear. Tree order follows the dictionaries, not the rows. The
+                // Unknown pair is the deactivate node above.
                 foreach (var ifKey in interfaceControls.Keys)
                 {
                     TreeNode interfaceNode = null;
@@ -143,7 +144,8 @@ namespace Sensor.Forms.ProcessCommunication
                         for (int i = 0; i < temp.Length / 2; i++)
                         {
                             if (temp[i, 0] == (int)ifKey
-                                && temp[i, 1] == (int)proKey)
+                                && temp[i, 1] == (int)proKey
+                                && !(ifKey == SensorGlobal.InterfaceTypes.Unknown && proKey == SensorGlobal.ProtocolTypes.Unknown))
                             {
                                 if (interfaceNode == null)
                                 {
