@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net;
 using System.Windows.Forms;
 using Foundation.Windows.Forms;
@@ -105,6 +106,23 @@ namespace Tests.Editors
 
             form = Open(0, 2);
             Assert.NotNull(EditorSession.Find<Control>(form, "interfacePanel").Controls[0] as InterfaceUnknownControl);
+        }
+
+        /// <summary>
+        /// The Unknown pair that the device lists is the deactivate node alone, which switches the
+        /// process communication off.
+        /// </summary>
+        [Fact]
+        public void TheUnknownPairIsTheDeactivateNodeThatSwitchesTheCommunicationOff()
+        {
+            ProcessCommunicationForm form = Open(1, 2);
+            TreeView tree = EditorSession.Find<TreeView>(form, "treeView");
+            Assert.DoesNotContain(tree.Nodes.Cast<TreeNode>(), node => node.Tag is InterfaceUnknownControl);
+
+            tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(node => node.Tag == null);
+            Ok(form);
+            Assert.False(Sensor.CommunicationEnabled);
+            Assert.Equal(SensorGlobal.InterfaceTypes.Unknown, Sensor.InterfaceType);
         }
 
         [Fact]

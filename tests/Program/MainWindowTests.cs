@@ -105,22 +105,53 @@ namespace Tests.Setup
             ProgramSession.Run(session =>
             {
                 int dialogs = 0;
-                session.On<AddNetworkDeviceForm>(form =>
+                bool add = false;
+                session.Dialog = open =>
                 {
-                    // Under Mono the list's refresh selects the Add entry once more; that second
-                    // dialog is cancelled.
-                    if (dialogs++ > 0)
+                    AddNetworkDeviceForm form = open as AddNetworkDeviceForm;
+                    if (form != null)
                     {
-                        ProgramSession.Press(form, "cancelButton");
-                        return;
+                        // Only the first dialog of a choice adds; one that opens again is cancelled.
+                        dialogs++;
+                        form.DeviceName = "Manual entry";
+                        form.IPAddressBytes = IPAddress.Loopback.GetAddressBytes();
+                        ProgramSession.Press(form, add ? "okButton" : "cancelButton");
+                        add = false;
+                        return true;
                     }
-                    form.DeviceName = "Manual entry";
-                    form.IPAddressBytes = IPAddress.Loopback.GetAddressBytes();
-                    ProgramSession.Press(form, "okButton");
-                });
+                    if (open is NetworkDevicesManager)
+                    {
+                        // Deletes the added device, and the list is refreshed as its timer does.
+                        ListView list = ToolSession_Field<ListView>(open, "listView");
+                        foreach (ListViewItem item in list.Items)
+                            item.Selected = item.Text.StartsWith("Manual entry");
+                        ToolSession_Call(open, "deleteNetworkDevices", null, EventArgs.Empty);
+                        ToolSession_Call(session.ConnectToolStrip, "UpdatedeviceToolStripComboBox");
+                        ProgramSession.Press(open, "closeButton");
+                        return true;
+                    }
+                    return false;
+                };
+                object simulator = session.Device("Sensor stand-in 1.0.0");
+                session.Devices.SelectedItem = simulator;
                 session.Devices.SelectedItem = session.Device(Sensor.Properties.Resources.AddDevice);
-                session.Dialog = null;
+                Assert.Equal(1, dialogs);
+                Assert.Equal(simulator.ToString(), session.Devices.SelectedItem.ToString());
 
+                // Each choice opens its dialog once; the device manager gives back the earlier choice.
+                add = true;
+                session.Devices.SelectedItem = session.Device(Sensor.Properties.Resources.AddDevice);
+                Assert.Equal(2, dialogs);
+                Assert.StartsWith("Manual entry", session.Devices.SelectedItem.ToString());
+                session.Devices.SelectedItem = simulator;
+                session.Devices.SelectedItem = session.Device(Sensor.Properties.Resources.ManageDevice);
+                Assert.Equal(2, dialogs);
+                Assert.Equal(simulator.ToString(), session.Devices.SelectedItem.ToString());
+
+                add = true;
+                session.Devices.SelectedItem = session.Device(Sensor.Properties.Resources.AddDevice);
+                Assert.Equal(3, dialogs);
+                session.Dialog = null;
                 session.Connect(session.Device("Manual entry"));
 
                 Assert.True(session.SessionController.IsOnline);

@@ -95,6 +95,7 @@ namespace Tests.Tools
                 TreeView tree = ToolSession.Field<TreeView>(results, "resultTreeView");
                 Assert.Equal(2, tree.Nodes.Count);
                 Assert.Equal("First", tree.Nodes[0].Nodes[0].Text);
+                Assert.EndsWith(string.Format("{0:N1} ms", session.SessionController.ConnectedSensor.ActiveProgram.CycleTime), tree.Nodes[0].Text);
                 Assert.NotNull(session.ViewerForm.viewControl.Image);
 
                 results.Menu_ClearHistory();
@@ -278,6 +279,37 @@ namespace Tests.Tools
                 Assert.Equal(2, counts[0].Quantity);
                 Assert.Equal(-1, results.BatchTestResult);
                 Assert.True(session.SessionController.ConnectedSensor.CaptureEnabled);
+                int[] times = results.Results.Select(r => r.ExecutionTime).ToArray();
+                Assert.Equal(string.Format("{0:N1} / {1:N1} / {2:N1} ms", times.Min(), times.Average(), times.Max()), ToolSession.Field<Label>(batch, "durationValueLabel").Text);
+            }
+        }
+
+        [Fact]
+        public void TheResultsWindowSetsTheTargetTypeOfARangeOfResults()
+        {
+            using (ToolSession session = new ToolSession())
+            {
+                Program program = session.SessionController.ConnectedSensor.ActiveProgram;
+                program.SortCount = 2;
+                program.Commit();
+                StoreGoodBadGood(session);
+                ResultControl results = session.ResultsForm.resultControl;
+                Timer filler = new Timer { Interval = 50 };
+                filler.Tick += delegate
+                {
+                    SetTargetTypeForm form = Application.OpenForms.OfType<SetTargetTypeForm>().FirstOrDefault(f => f.Visible);
+                    if (form == null) return;
+                    filler.Stop();
+                    form.To = 2;
+                    form.TypeIndex = 1;
+                    ToolSession.Field<Button>(form, "okButton").PerformClick();
+                };
+                filler.Start();
+
+                ToolSession.Field<ToolStripMenuItem>(results, "setTargetTypeToolStripMenuItem").PerformClick();
+
+                Assert.Equal(new[] { 1, 1, 0 }, results.Results.Select(r => r.TargetType));
+                Assert.Contains("0 / 1", ToolSession.Field<TreeView>(results, "resultTreeView").Nodes[2].Text);
             }
         }
 
