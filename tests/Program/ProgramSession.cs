@@ -192,6 +192,9 @@ namespace Tests.Setup
             {
                 if (FilePath != null)
                     Controls(open).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = FilePath;
+                // Mono's file view makes the folder's thumbnails on a thread that waits for this one, and
+                // closing the dialog before they are done deadlocks: they are let finish first.
+                Pump(500);
                 accept.PerformClick();
                 // Tried again on the next tick if it is not done yet.
                 handled.Remove(open);
