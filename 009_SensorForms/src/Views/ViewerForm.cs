@@ -51,7 +51,6 @@ namespace Sensor.Forms.Views
 			// 
 			// viewControl
 			// 
-			this.viewControl.AutoScroll = true;
 			this.viewControl.BackColor = System.Drawing.SystemColors.Control;
 			this.viewControl.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.viewControl.Image = null;
