@@ -539,8 +539,8 @@ namespace SensorStandIn
 					if (onRoot || link == null) return code(command, 1);
 					test(program, onFunction ? node : null, link);
 					return code(command, 0);
-				case 17: // Capture
-					if (integer(root, 0x4010) != 0) capture();
+				case 17: // Capture: asked for, it captures even with capturing off (tests do not).
+					capture();
 					return code(command, 0);
 				case 18: // AutoShutter
 					if (!onProgram) return code(command, 1);

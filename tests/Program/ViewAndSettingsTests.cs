@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Foundation.IO;
 using Sensor.Forms;
 using Sensor.Forms.Views;
+using Sensor.Model;
 using Xunit;
 using View = Sensor.Forms.Views.View;
 
@@ -32,6 +35,44 @@ namespace Tests.Setup
                 Assert.Contains(view.ToolStripList, strip => strip.Name == "connectToolStrip" && strip.Visible);
                 Assert.False(view.EditAllowed);
             }
+        }
+
+        [Fact]
+        public void EachShippedViewShowsItsStripsAndTheViewersBottomBarAtTheDefaultWindowSize()
+        {
+            Sensor.Properties.Settings.Default.WindowSize = (Size)Default("WindowSize");
+            foreach (string name in new[] { "Standard", "Monitoring", "Calibration" })
+                ProgramSession.Run(session =>
+                {
+                    ToolStripPanel strips = session.Field<ToolStripPanel>("topToolStripPanel");
+                    foreach (ToolStripData strip in session.ActiveView.ToolStripList)
+                        Assert.True(strips.ClientRectangle.Contains(ToolStripManager.FindToolStrip(strip.Name).Bounds), name + ": " + strip.Name);
+                    ViewerForm viewer = session.Field<ViewerForm>("viewerForm");
+                    Control[] bar = viewer.viewControl.Controls.Cast<Control>().Where(c => c.Anchor == (AnchorStyles.Bottom | AnchorStyles.Left)).ToArray();
+                    Assert.False(viewer.HorizontalScroll.Visible || viewer.VerticalScroll.Visible, name);
+                    Assert.All(bar, c => Assert.True(viewer.viewControl.ClientRectangle.Contains(c.Bounds), name + ": " + c.Name));
+                }, true, "--view=" + name);
+        }
+
+        [Fact]
+        public void TheCalibrationViewsCaptureTakesANewImageThoughCapturingIsOff()
+        {
+            ProgramSession.Run(session =>
+            {
+                session.Connect();
+                SensorGlobal sensor = session.SessionController.ConnectedSensor;
+                // A black image on the sensor, as Image > Load puts it there.
+                sensor.Image = new Sensor.Core.ImageTransform(sensor.CameraInfo.Size).Process(new Bitmap(640, 480));
+                sensor.Commit();
+                sensor.Properties["Sensor.Core.Image"].NeedsUpdate = true;
+                sensor.Update();
+                Assert.Equal(0, sensor.Image.GetPixel(320, 240).R);
+
+                session.Click("captureImageToolStripButton");
+
+                Assert.False(sensor.CaptureEnabled);
+                Assert.NotEqual(0, sensor.Image.GetPixel(320, 240).R);
+            }, true, "--view=Calibration");
         }
 
         [Fact]
