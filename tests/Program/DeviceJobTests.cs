@@ -229,7 +229,7 @@ namespace Tests.Setup
                 session.Click("aboutToolStripMenuItem");
                 Assert.Contains(session.Messages, m => m.StartsWith("PreferencesForm"));
                 Assert.Contains(session.Messages, m => m.StartsWith("AboutForm"));
-                // Without the help file next to the program the help item is off.
+                // The help files stand next to SensorSetup.exe, not next to the test runner, so the help item is off.
                 Assert.False(session.Field<ToolStripItem>("helpToolStripMenuItem").Enabled);
             });
         }
