@@ -162,8 +162,9 @@ namespace SensorStandIn
 			}
 			if (only == null)
 			{
+				// The program's cycle time in microseconds (the results window shows it in ms).
 				push(link, target, new KeyValuePair<short, Value>(0x21, new Int32Value(result)), new KeyValuePair<short, Value>(0x22, new Int32Value(result)),
-					new KeyValuePair<short, Value>(0x23, new Int32Value((int)Math.Max(1, watch.ElapsedMilliseconds))), new KeyValuePair<short, Value>(inCycle, new Int32Value(0)));
+					new KeyValuePair<short, Value>(0x23, new Int32Value((int)Math.Max(1, watch.Elapsed.Ticks / 10))), new KeyValuePair<short, Value>(inCycle, new Int32Value(0)));
 			}
 		}
 
@@ -202,9 +203,9 @@ namespace SensorStandIn
 					put(f, 0x101, count * number(root, 0x5043) * number(root, 0x5044));
 					return within(f, count);
 				}
-				case 2: // BrightnessPercentage: pixels at or above the threshold.
+				case 2: // BrightnessPercentage: pixels at or above the threshold, in thousandths of a percent.
 				{
-					double percent = 100.0 * s.Histogram.Skip(Math.Max(0, integer(f, 0x5100))).Sum() / s.Count;
+					double percent = 100000.0 * s.Histogram.Skip(Math.Max(0, integer(f, 0x5100))).Sum() / s.Count;
 					put(f, 0x100, percent);
 					return within(f, percent);
 				}
@@ -270,7 +271,7 @@ namespace SensorStandIn
 		private int edges(Node f, Scan s)
 		{
 			int[][] left = s.Rows.Where(r => r[3] >= 0).ToArray(), both = left.Where(r => r[4] >= 0).ToArray();
-			double percent = s.Rows.Count == 0 ? 0 : 100.0 * left.Length / s.Rows.Count;
+			double percent = s.Rows.Count == 0 ? 0 : 100000.0 * left.Length / s.Rows.Count;
 			put(f, 0x103, percent);
 			if (left.Length == 0) return (int)0x100;
 			double[] widths = both.Select(r => (double)(r[4] - r[3])).ToArray();
@@ -331,7 +332,7 @@ namespace SensorStandIn
 						break;
 					}
 					double[] radii = widths.Select(w => w / 2).ToArray();
-					put(f, 0x104, radius);
+					put(f, 0x104, radius * number(root, 0x5043));
 					f.P[0x107] = point(both.First(r => r[4] - r[3] == widths.Min()), 3);
 					f.P[0x108] = point(both.First(r => r[4] - r[3] == widths.Max()), 3);
 					result = range(f, radii, 0x5160, 0x5161);
@@ -346,9 +347,10 @@ namespace SensorStandIn
 			return new PointValue(new Point(row[column], row[0]));
 		}
 
-		/// <summary>Mean, minimum and maximum to 0x100..0x102; bad when the mean leaves a range that is set.</summary>
+		/// <summary>Mean, minimum and maximum distance (in mm, by the calibration) to 0x100..0x102; bad when the mean leaves a range that is set.</summary>
 		private int range(Node f, double[] values, short minimum, short maximum)
 		{
+			values = values.Select(v => v * number(root, 0x5043)).ToArray();
 			put(f, 0x100, values.Average());
 			put(f, 0x101, values.Min());
 			put(f, 0x102, values.Max());
@@ -501,9 +503,9 @@ namespace SensorStandIn
 			if (area.Count > 0 && f.Kind <= 3)
 			{
 				measure(f, area);
-				double value = number(f, 0x100), margin = f.Kind == 1 ? Math.Max(1, value / 10) : 10;
+				double value = number(f, 0x100), margin = f.Kind == 1 ? Math.Max(1, value / 10) : f.Kind == 2 ? 10000 : 10;
 				put(f, 0x5110, Math.Max(0, value - margin));
-				put(f, 0x5111, value + margin);
+				put(f, 0x5111, f.Kind == 2 ? Math.Min(100000, value + margin) : value + margin);
 				response.Affected = new List<short> { 0x5110, 0x5111 };
 			}
 			else if (area.Count > 0 && f.Kind > 4 && f.Kind != Universal)

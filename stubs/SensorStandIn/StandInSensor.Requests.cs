@@ -61,18 +61,24 @@ namespace SensorStandIn
 			"5,6,7,8,9,10,11,13,14,15 5137:11",
 			"2045 50:4 51:4 60:11 61:11 62:11 63:11 64:11 5050:11 5051:11 5052:11 5053:11 5054:11 5055:11 5056:11 5057:11 5058:11 5059:11");
 
-		// Initial Int32 values, same layout: capacities, shutter range, I/O counts (8 Sercos modules at
-		// most), IP settings (127.0.0.1/255.0.0.0, static), RS232 at 9600 baud, image transfer, and the
-		// parameters of new functions.
+		// Initial Int32 values, same layout: capacities, shutter range, I/O counts (one sort output, one
+		// analog output of 0..10000 in 1000 steps, a keypad, output 1 as a possible lighting output, 8
+		// Sercos modules at most), process communication deactivated (-1/-1), IP settings
+		// (127.0.0.1/255.0.0.0, static), RS232 at 9600 baud, image transfer, and the parameters of new
+		// programs (two types: no type and type 1) and functions (percentages in thousandths, a
+		// measurement type that their editors offer).
 		private static readonly Dictionary<int, Dictionary<short, int>> defaults = table(
-			"-1 4:1 23:1 24:1 30:10 31:16 35:64 36:65536 37:1000 38:10000 3A:10 3C:10 3D:8 3E:32 3F:1 40:1 50:1 7B:8 80:1 81:1 E0:2 E1:4 E5:1 4008:1 4010:1 4012:1 4021:-1 4030:1000 4050:3 4051:2130706433 4052:-16777216 52:2130706433 53:-16777216 5052:9600 5060:1 51A1:1",
-			"0 5010:1000",
+			"-1 1:1 4:1 6:1 8:10000 9:1000 A:1 23:1 24:1 30:10 31:16 35:64 36:65536 37:1000 38:10000 3A:10 3C:10 3D:8 3E:32 3F:1 40:1 50:1 7B:8 80:1 81:1 E0:2 E1:4 E3:1 E5:1 4008:1 4010:1 4012:1 4021:-1 4030:1000 4050:3 4051:2130706433 4052:-16777216 52:2130706433 53:-16777216 5052:9600 5053:-1 5054:-1 5060:1 51A1:1",
+			"0 5010:1000 5030:2",
 			"-2 2:1 1001:1 5030:1",
 			"1 5100:255 5101:128 5111:307200",
-			"2 5100:128 5111:100",
+			"2 5100:128 5111:100000",
 			"3 5111:255",
 			"4 5105:70",
-			"5,6,7,8,9,10,11,13,14,15 200:10 5120:1 5121:30 5122:1 5124:50");
+			"5,6,7,8,9,10,11,13,14,15 200:10 5120:1 5121:30 5122:1 5124:50000",
+			"8 5140:2",
+			"11,14 5150:2",
+			"13 5150:4");
 
 		// The default area of a new function by the element type it needs: Int16 type, flags, fields.
 		private static readonly Dictionary<int, short[]> areas = new Dictionary<int, short[]>
@@ -377,6 +383,14 @@ namespace SensorStandIn
 			return unpack(pack(program));
 		}
 
+		/// <summary>A program as it is saved: its "unsaved changes" flags (0x4020, 0x2000 on each function) cleared.</summary>
+		private static Node unmodified(Node program)
+		{
+			program.P[0x4020] = new Int32Value(0);
+			foreach (Node function in program.Children.Values) function.P[0x2000] = new Int32Value(0);
+			return program;
+		}
+
 		private short nextProgramKey()
 		{
 			return (short)(Math.Max(saved.Keys.DefaultIfEmpty((short)0).Max(), active == null ? (short)0 : active.Key) + 1);
@@ -603,7 +617,7 @@ namespace SensorStandIn
 					bool saveCopy = ((SaveProgramRequest)request).SaveCopy;
 					if ((saveCopy || !saved.ContainsKey(active.Key)) && saved.Count >= integer(root, 0x30)) return code(command, (int)SaveProgramResponse.ErrorCodes.MaximumNumberOfProgramsReached, active.Key);
 					if (saveCopy) active.Key = nextProgramKey();
-					saved[active.Key] = copy(active);
+					saved[active.Key] = unmodified(copy(active));
 					if (!plcIds.ContainsKey(active.Key)) plcIds[active.Key] = active.Key;
 					return code(command, 0, active.Key);
 				}
@@ -637,7 +651,7 @@ namespace SensorStandIn
 					else
 					{
 						if (!saved.ContainsKey(uploaded.Key) && saved.Count >= integer(root, 0x30)) return code(command, (int)UploadProgramResponse.ErrorCodes.MaximumNumberOfProgramsReached);
-						saved[uploaded.Key] = uploaded;
+						saved[uploaded.Key] = unmodified(uploaded);
 						if (!plcIds.ContainsKey(uploaded.Key)) plcIds[uploaded.Key] = uploaded.Key;
 					}
 					return code(command, 0, uploaded.Key);
