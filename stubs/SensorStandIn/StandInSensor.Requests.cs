@@ -63,12 +63,12 @@ namespace SensorStandIn
 
 		// Initial Int32 values, same layout: capacities, shutter range, I/O counts (one sort output, one
 		// analog output of 0..10000 in 1000 steps, a keypad, output 1 as a possible lighting output, 8
-		// Sercos modules at most), process communication deactivated (-1/-1), IP settings
-		// (127.0.0.1/255.0.0.0, static), RS232 at 9600 baud, image transfer, and the parameters of new
-		// programs (two types: no type and type 1) and functions (percentages in thousandths, a
-		// measurement type that their editors offer).
+		// Sercos modules at most), a ready pulse of 1 ms (in µs), process communication deactivated
+		// (-1/-1), IP settings (127.0.0.1/255.0.0.0, static), RS232 at 9600 baud, image transfer, and the
+		// parameters of new programs (two types: no type and type 1) and functions (percentages in
+		// thousandths, a measurement type that their editors offer).
 		private static readonly Dictionary<int, Dictionary<short, int>> defaults = table(
-			"-1 1:1 4:1 6:1 8:10000 9:1000 A:1 23:1 24:1 30:10 31:16 35:64 36:65536 37:1000 38:10000 3A:10 3C:10 3D:8 3E:32 3F:1 40:1 50:1 7B:8 80:1 81:1 E0:2 E1:4 E3:1 E5:1 4008:1 4010:1 4012:1 4021:-1 4030:1000 4050:3 4051:2130706433 4052:-16777216 52:2130706433 53:-16777216 5052:9600 5053:-1 5054:-1 5060:1 51A1:1",
+			"-1 1:1 4:1 6:1 8:10000 9:1000 A:1 23:1 24:1 30:10 31:16 35:64 36:65536 37:1000 38:10000 3A:10 3C:10 3D:8 3E:32 3F:1 40:1 50:1 7B:8 80:1 81:1 E0:2 E1:4 E3:1 E5:1 4008:1 4010:1 4012:1 4021:-1 4030:1000 4050:3 4051:2130706433 4052:-16777216 52:2130706433 53:-16777216 5021:1000 5052:9600 5053:-1 5054:-1 5060:1 51A1:1",
 			"0 5010:1000 5030:2",
 			"-2 2:1 1001:1 5030:1",
 			"1 5100:255 5101:128 5111:307200",
