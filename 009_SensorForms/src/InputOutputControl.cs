@@ -150,7 +150,21 @@ namespace Sensor.Forms
             editor.Minimum = minimum;
             editor.Maximum = Math.Max(minimum, maximum);
             editor.Value = Math.Max(editor.Minimum, Math.Min(editor.Maximum, value));
+            editor.Leave += numericUpDown_Leave;
             return editor;
+        }
+
+        /// <summary>
+        /// Mono's NumericUpDown counts the first change typed after it set its own text to the
+        /// same text as no edit, and leaving it with Tab then keeps the number on screen without
+        /// setting Value; the typed number is taken here.
+        /// </summary>
+        private static void numericUpDown_Leave(object sender, EventArgs e)
+        {
+            NumericUpDown editor = (NumericUpDown)sender;
+            decimal typed;
+            if (decimal.TryParse(editor.Text, out typed))
+                editor.Value = Math.Max(editor.Minimum, Math.Min(editor.Maximum, typed));
         }
 
         private static CheckBox CreateCheckBox(int type, bool value, EventHandler handler)
@@ -301,6 +315,7 @@ namespace Sensor.Forms
             0,
             0});
             this.typeCountNumericUpDown.ValueChanged += new System.EventHandler(this.typeCountNumericUpDown_ValueChanged);
+            this.typeCountNumericUpDown.Leave += new System.EventHandler(numericUpDown_Leave);
             // 
             // sendValuesCheckBox
             // 

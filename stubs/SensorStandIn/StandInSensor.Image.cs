@@ -116,11 +116,11 @@ namespace SensorStandIn
 			return overlay;
 		}
 
-		/// <summary>Captures the scene with the active program's shutter (the default shutter gives the scene as it is).</summary>
+		/// <summary>Captures the scene with the sensor's shutter (the default shutter gives the scene as it is).</summary>
 		private void capture()
 		{
 			camera();
-			double gain = (double)integer(active, 0x5010) / integer(root, 0x37);
+			double gain = (double)integer(root, 0x4030) / integer(root, 0x37);
 			width = sceneSize.Width;
 			height = sceneSize.Height;
 			image = scene.Select(g => (byte)Math.Min(255, Math.Round(g * gain))).ToArray();

@@ -191,6 +191,9 @@ namespace SensorStandIn
 			Node program = newNode(key, 0);
 			program.P[0x4000] = new StringValue(name);
 			program.P[0x1001] = new Int32Value(firmwareVersion);
+			// The sensor's calibration is its recommended one, as in a program saved by the program.
+			program.P[0x5053] = root.P[0x5043];
+			program.P[0x5054] = root.P[0x5044];
 			program.Children[0] = newFunction(0, ZeroTracking, "Tracking");
 			return program;
 		}

@@ -86,6 +86,10 @@ namespace Tests.Setup
                 session.Click("addViewToolStripMenuItem");
                 Assert.Equal(name + " copy", session.ActiveView.Name);
                 Assert.True(session.ActiveView.EditAllowed && session.ActiveView.DeleteAllowed);
+                // Beside the grip of a user view every menu keeps its place on the menu strip.
+                MenuStrip menu = session.Field<MenuStrip>("menuStrip");
+                Assert.Equal(ToolStripGripStyle.Visible, menu.GripStyle);
+                Assert.All(menu.Items.Cast<ToolStripItem>().Where(item => item.Available), item => Assert.Equal(ToolStripItemPlacement.Main, item.Placement));
 
                 session.Click("saveViewToolStripMenuItem");
                 session.Answer = DialogResult.Yes;

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -51,14 +52,13 @@ namespace Tests.Tools
         /// </summary>
         private static void StoreGoodBadGood(ToolSession session)
         {
-            Program program = session.SessionController.ConnectedSensor.ActiveProgram;
+            // The camera window sets the shutter of the program and of the sensor, which captures.
+            EditableLogTrackBar shutter = ToolSession.Field<EditableLogTrackBar>(session.CameraForm.cameraParameterEditor, "shutterEditor");
             AddGrayValueTest(session, 100, 255);
             session.TestAll();
-            program.Shutter = 10;
-            program.Commit();
+            shutter.Value = 10;
             session.TestAll();
-            program.Shutter = 1000;
-            program.Commit();
+            shutter.Value = 1000;
             session.TestAll();
         }
 
@@ -153,15 +153,25 @@ namespace Tests.Tools
                 ControlInTable<CheckBox>(table, 4, 2).Checked = true;
                 ToolSession.Field<CheckBox>(io, "sendValuesCheckBox").Checked = true;
 
+                // A number typed into the Outputs column (the editor's text changes as a keystroke
+                // changes it) is sent when Tab moves on.
+                ToolSession.Activate(session.IOForm);
+                NumericUpDown pattern = ControlInTable<NumericUpDown>(table, 1, 2);
+                pattern.Focus();
+                pattern.Text = "1";
+                io.SelectNextControl(pattern, true, true, true, true);
+
                 Assert.Equal(4, table.RowCount);
                 ReadBack(program, "Sensor.Program.IO.Sort.ValidCount");
                 ReadBack(program, "Sensor.Program.IO.Sort.SaveResultsList");
                 ReadBack(program, "Sensor.Program.IO.Sort.SavePictureList");
                 ReadBack(program, "Sensor.Program.IO.Process.SendValues");
+                ReadBack(program, "Sensor.Program.IO.Sort.BitPatternList");
                 Assert.Equal(3, program.SortCount);
                 Assert.Equal(new[] { false, false, true }, program.SortSaveResults);
                 Assert.Equal(new[] { false, true, false }, program.SortSaveImage);
                 Assert.True(program.SendValues);
+                Assert.Equal(new[] { 0, 1, 0 }, program.SortBitPatterns);
             }
         }
 
@@ -253,6 +263,15 @@ namespace Tests.Tools
                 ReadBack(sensor.ActiveProgram, "Sensor.Program.ImagingSensor.LightingMode");
                 Assert.Equal(LightingMode.Live, sensor.ActiveProgram.LightingMode);
                 Assert.Equal(LightingMode.Live, sensor.LightingMode);
+
+                // Output 1 as a lighting output (Digital IO) adds its box, shown in full.
+                sensor.LightingOutputMask = 1;
+                sensor.Commit();
+                ToolSession.Pump(200);
+                FlowLayoutPanel main = ToolSession.Field<FlowLayoutPanel>(camera, "mainFlowLayoutPanel");
+                CheckBox output = ToolSession.Field<FlowLayoutPanel>(camera, "lightingFlowLayoutPanel").Controls.OfType<CheckBox>().Single();
+                Rectangle shown = main.RectangleToClient(output.RectangleToScreen(output.ClientRectangle));
+                Assert.True(main.ClientRectangle.Contains(shown), shown + " outside " + main.ClientRectangle);
             }
         }
 
