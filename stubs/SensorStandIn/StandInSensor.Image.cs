@@ -690,8 +690,7 @@ namespace SensorStandIn
 				for (int u = 0; u < pixels.Length; u++)
 				{
 					double du = u - (pixels.Length - 1) / 2.0;
-					int x = (int)Math.Round(centre.X + du * cos - dv * sin), y = (int)Math.Round(centre.Y + du * sin + dv * cos);
-					pixels[u] = image[Math.Max(0, Math.Min(height - 1, y)) * width + Math.Max(0, Math.Min(width - 1, x))];
+					pixels[u] = pixel(centre.X + du * cos - dv * sin, centre.Y + du * sin + dv * cos);
 					if (edge < 0 && u > 0 && isEdge(pixels[u] - pixels[u - 1], threshold, transition)) edge = u;
 				}
 				result.Rows.Add(new LineSegment(0, v, pixels));
@@ -701,6 +700,12 @@ namespace SensorStandIn
 				result.Points.Add(new PointF((float)(centre.X + de * cos - dv * sin), (float)(centre.Y + de * sin + dv * cos)));
 			}
 			return result;
+		}
+
+		/// <summary>The pixel nearest to x, y; outside the image the nearest one of its border.</summary>
+		private byte pixel(double x, double y)
+		{
+			return image[Math.Max(0, Math.Min(height - 1, (int)Math.Round(y))) * width + Math.Max(0, Math.Min(width - 1, (int)Math.Round(x)))];
 		}
 
 		/// <summary>
@@ -728,8 +733,7 @@ namespace SensorStandIn
 				for (int k = 0; k < pixels.Length; k++)
 				{
 					int r = area.Direction == ArrowDirection.outsideToInside ? radius - k : radius - area.RingWidth + k;
-					int x = (int)Math.Round(area.Location.X + r * Math.Cos(a)), y = (int)Math.Round(area.Location.Y + r * Math.Sin(a));
-					pixels[k] = image[Math.Max(0, Math.Min(height - 1, y)) * width + Math.Max(0, Math.Min(width - 1, x))];
+					pixels[k] = pixel(area.Location.X + r * Math.Cos(a), area.Location.Y + r * Math.Sin(a));
 					if (edge < 0 && k > 0 && isEdge(pixels[k] - pixels[k - 1], threshold, transition)) edge = r;
 				}
 				result.Rows.Add(new LineSegment(0, i, pixels));
