@@ -231,7 +231,9 @@ namespace Foundation.IO
             {
             OnClearing(System.EventArgs.Empty);
 
-            // The Edited subscriptions on the removed devices are not detached here.
+            // The Edited subscriptions on the removed devices are detached before the list is cleared.
+            foreach (NetworkDevice device in items)
+                if (device != null) device.Edited -= new System.EventHandler<System.EventArgs>(item_Edited);
             items.Clear();
 
             OnCleared(System.EventArgs.Empty);
@@ -299,6 +301,7 @@ namespace Foundation.IO
             // Items are compared with List.Remove, that is, by reference, because NetworkDevice
             // does not override Equals.
             bool result = items.Remove(item);
+            if (result && item != null) item.Edited -= new System.EventHandler<System.EventArgs>(item_Edited);
             
             if (result) OnRemoved(new NetworkDeviceEventArgs(item));
 
