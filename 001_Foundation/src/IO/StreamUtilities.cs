@@ -22,8 +22,8 @@ namespace Foundation.IO
             if (count < 0)
                 throw new System.ArgumentOutOfRangeException("count");
 
-            // This rejects offset == Length even when count is 0, so an empty buffer always fails.
-            if (offset >= buffer.Length)
+            // This rejects an offset past the end of the buffer; offset == Length is allowed when count is 0.
+            if (offset > buffer.Length)
                 {
                 string resourceFormat = Properties.Resources.ErrorOffsetArgumentTooLarge;
                 throw new System.ArgumentException(resourceFormat, "offset");
