@@ -35,7 +35,7 @@ namespace Foundation
 			if (manager == null) 
 			{
 				manager = new ResourceManager(selectedType);
-				managers[selectedType] = manager;
+				lock (managers.SyncRoot) managers[selectedType] = manager;
 			}
 			return manager;
 		}
