@@ -370,15 +370,14 @@ namespace Foundation.Forms {
         /// Every rule checked here is one that the drawing code relies on: a positive span avoids
         /// division by zero in the pixel maths, and a step no larger than the span keeps the grid
         /// increment (span / step) at least 1. For example, 0..100 with step 4 gives gridlines
-        /// every 25. A zero or negative step passes these checks and still reaches the division in
-        /// the grid loops.
+        /// every 25. A zero or negative step is rejected while the grid for that axis is drawn.
         /// </summary>
         private void CheckParameterSanity() {
             if (!(XStart < XStop)) throw new ArgumentOutOfRangeException("XStart/XStop");
             if (!(YStart < YStop)) throw new ArgumentOutOfRangeException("YStart/YStop");
 
-            if (XStep > (XStop - XStart)) throw new ArgumentOutOfRangeException("XStep");
-            if (YStep > (YStop - YStart)) throw new ArgumentOutOfRangeException("YStep");
+            if (XStep > (XStop - XStart) || (XDrawGrid && XStep <= 0)) throw new ArgumentOutOfRangeException("XStep");
+            if (YStep > (YStop - YStart) || (YDrawGrid && YStep <= 0)) throw new ArgumentOutOfRangeException("YStep");
 
             if (SetPoint > YStop || SetPoint < YStart) throw new ArgumentOutOfRangeException("SetPoint");
             if (SetPoint + SetPointPlus > YStop) throw new ArgumentOutOfRangeException("SetPointPlus");
