@@ -115,13 +115,17 @@ namespace Foundation.Forms {
 						return;						
 				}
 				int index  = _control.FindStringExact(name);
+				// The handler is detached around SetItemChecked so the programmatic check does
+				// not raise ItemCheck and write the property a second time.
+				_control.ItemCheck -= new ItemCheckEventHandler(CheckedListBoxItemCheck);
 				if (index != -1) {
-					// The handler is detached around SetItemChecked so the programmatic check does
-					// not raise ItemCheck and write the property a second time.
-					_control.ItemCheck -= new ItemCheckEventHandler(CheckedListBoxItemCheck);
 					_control.SetItemChecked(index, value);
-					_control.ItemCheck += new ItemCheckEventHandler(CheckedListBoxItemCheck);
 				}
+				for (int i = 0; i < _control.Items.Count; i++) {
+					if (i != index)
+						_control.SetItemChecked(i, this[_control.Items[i].ToString()]);
+				}
+				_control.ItemCheck += new ItemCheckEventHandler(CheckedListBoxItemCheck);
 			}
 		}
 
