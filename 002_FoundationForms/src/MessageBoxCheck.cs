@@ -11,7 +11,7 @@ namespace Foundation.Forms
         /// Imported by ordinal because the function has no exported name. When the call throws,
         /// Show falls back to a plain MessageBox.
         /// </summary>
-        [DllImport("shlwapi.dll", EntryPoint = "#185", ExactSpelling = true, PreserveSig = false)]
+        [DllImport("shlwapi.dll", EntryPoint = "#185", ExactSpelling = true, PreserveSig = true)]
         private static extern int SHMessageBoxCheck(
                 [In] IntPtr hwnd,
                 [In] string pszText,
