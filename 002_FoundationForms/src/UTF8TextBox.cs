@@ -64,7 +64,7 @@ namespace Foundation.Forms
                 this.myText = this.Text;
                 // Keeps 4 bytes in reserve. For example, a limit of 10 with "äb" gives 10 − 1 − 4
                 // = 5.
-                this.MaxLength = this.utf8MaxLength - (usedLength - this.Text.Length) - 4;
+                this.MaxLength = Math.Max(0, this.utf8MaxLength - (usedLength - this.Text.Length) - 4);
                 // Only accepted text reaches TextChanged handlers.
                 base.OnTextChanged(e);
             }
