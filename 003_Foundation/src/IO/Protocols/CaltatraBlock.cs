@@ -598,9 +598,12 @@ namespace Foundation.IO.Protocols
 			if(this.disposed)
 				throw new ObjectDisposedException(this.GetType().ToString());
 
-			// The XOR is taken over the whole buffer array, not only over the first BlockSize
-			// bytes.
-			return Foundation.IO.Protocols.Checksum.xor(this.buffer);
+			// The XOR is taken over the header and data bytes, up to the checksum byte.
+			byte result = 0;
+			int end = (int)(CaltatraBlock.Offset.Data) + (int)Length;
+			for(int i = 0; i < end; i++)
+				result ^= this.buffer[i];
+			return result;
 		}
 
 
