@@ -182,7 +182,11 @@ namespace Foundation.IO.Ports
          port.BaudRate	= baudRate;
          port.DataBits	= dataBits;
          port.Parity		= parity;
-         port.StopBits	= stopBits;
+         // SerialPort rejects StopBits.None, so "0" leaves the port's own stop bits setting in place.
+         if ( stopBits != StopBits.None )
+         {
+            port.StopBits	= stopBits;
+         }
          port.Handshake	= handshake;
       }
    }
