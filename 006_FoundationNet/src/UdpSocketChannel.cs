@@ -215,8 +215,8 @@ namespace Foundation.Net
       {
          if (!this.IsDisposed)
          {
-            // Only the connected case closes the client and clears the reference here; in
-            // broadcast mode the client is left untouched.
+            // Both modes close the client and clear the reference here; only the connected
+            // case traces the closed connection.
             if (this.config.Server != IPAddress.Broadcast.ToString())
             {
                 // The remote endpoint text is captured before Close, because the socket can no
@@ -227,6 +227,11 @@ namespace Foundation.Net
                 client = null;
 
                 Transport.TraceClose(string.Format("Connection to {0} closed.", endPoint));
+            }
+            else
+            {
+                client.Close();
+                client = null;
             }
          }
 
