@@ -1235,6 +1235,7 @@ namespace Sensor
             {
                 nonCalibrationCaptureEnable = sessionController.ConnectedSensor.CaptureEnabled;
                 sessionController.ConnectedSensor.CaptureEnabled = false;
+                sessionController.ConnectedSensor.Commit();
             }
             if (cameraForm != null) cameraForm.Enabled = true;
             if (trackingForm != null) trackingForm.Enabled = true;
@@ -1814,7 +1815,7 @@ namespace Sensor
                 tsd = new ToolStripData(toolStrip.Name, new Point(0, 0), true);
                 tsd.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
                 toolStrip.Tag = tsd;
-                activeView.ToolStripList.Add(tsd);
+                if (activeView.ToolStripList != null) activeView.ToolStripList.Add(tsd);
                 updateToolStrips();
                 // item.Checked is reset because updateToolStrips has already shown the strip. The
                 // Checked=false branch below joins it again at the same place, and the flip at the
