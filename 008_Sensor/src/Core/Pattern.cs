@@ -75,16 +75,15 @@ namespace Sensor.Core
             for (int y = 0; y < sourceHeight; ++y)
                 // for each row
             {
-                // Only whole bytes are unpacked; when the width is not a multiple of 8, the last
-                // pixels of each row stay 0.
-                for (int x = 0; x < sourceWidth / 8; ++x)
+                // Partial last bytes are unpacked too, but only up to the row width.
+                for (int x = 0; x < (sourceWidth + 7) / 8; ++x)
                     // for each byte (not pixel) in the row
                 {
                     byte bits = sourceBuffer[sourceIndex++];
 
                     // Bit 7 is the leftmost pixel in a 1bpp row, so bits are walked from high to
                     // low.
-                    for (int bit = 7; bit >= 0; --bit)
+                    for (int bit = 7; bit >= 0 && x * 8 + 7 - bit < sourceWidth; --bit)
                         // for each 1-bpp bit in the byte
                     {
                         // TestBit() is a utility function
@@ -96,7 +95,7 @@ namespace Sensor.Core
                 }
                 // adding extraneous pixel data for 32-bit stride aligment
                 // and making sure we start data of each row at right place in array:
-                sourceIndex += sourceStride - sourceWidth / 8;
+                sourceIndex += sourceStride - (sourceWidth + 7) / 8;
                 // Skips padding so each row starts at the next stride, e.g. width 30 with stride
                 // 32 skips 2 bytes.
                 destinationIndex += stride - width;
