@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using Foundation;
 
@@ -110,8 +111,8 @@ namespace Sensor.Core
             if(userID != compared.userID) return false;
             if(userLevel != compared.userLevel) return false;
             if(!userName.Equals(compared.userName)) return false;
-            // Compares the salt arrays by reference, not by content.
-            if(!salt.Equals(compared.salt)) return false;
+            // Compares the salt arrays by content.
+            if(compared.salt == null || !salt.SequenceEqual(compared.salt)) return false;
             if(hasPassword != compared.hasPassword) return false;
             if(size != compared.size) return false;
 
