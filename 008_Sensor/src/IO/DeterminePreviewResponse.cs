@@ -159,7 +159,7 @@ namespace Sensor.IO
 
         /// <summary>
         /// The writer takes the sample count from segmentsArray alone, so the other arrays need at
-        /// least that many entries. Unlike the reader, it writes no function error code.
+        /// least that many entries. Like the reader, it puts the function error code after the point lists.
         /// </summary>
         protected override void WriteData(BinaryWriter writer) {
             if (writer == null) {
@@ -197,6 +197,8 @@ namespace Sensor.IO
                     writer.Write(this.filteredEdgepointsArray[sampleIndex][pointIndex].X);
                     writer.Write(this.filteredEdgepointsArray[sampleIndex][pointIndex].Y);
                 }
+
+                writer.Write(this.functionErrorCodeArray[sampleIndex]);
             }
         }
     }
