@@ -59,9 +59,6 @@ namespace Sensor.IO
                 return;
             }
 
-            // This extra zero short is not read back by ReadData, so a written message does not
-            // round-trip through it.
-            writer.Write((short) 0);
             writer.Write((short) this.challenge.Length);
             writer.Write(this.challenge);
         }
