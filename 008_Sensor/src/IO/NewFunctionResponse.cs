@@ -43,7 +43,7 @@ namespace Sensor.IO
         }
 
         /// <summary>
-        /// Always writes the id, even on an error, so the layout differs from what ReadData reads.
+        /// Writes the id only on success, matching the layout that ReadData reads.
         /// </summary>
         protected override void WriteData(BinaryWriter writer) {
             if (writer == null) {
@@ -51,7 +51,9 @@ namespace Sensor.IO
             }
 
             writer.Write(this.ErrorCode);
-            writer.Write(this.FunctionID);
+            if (this.ErrorCode == Success) {
+                writer.Write(this.FunctionID);
+            }
         }
     }
 }
