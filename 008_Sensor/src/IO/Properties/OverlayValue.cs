@@ -130,7 +130,10 @@ namespace Sensor.IO.Properties
 							int read = 0;
 							while (read < bytes.Length)
 							{
-								read += reader.BaseStream.Read(bytes, read, bytes.Length - read);
+								int count = reader.BaseStream.Read(bytes, read, bytes.Length - read);
+								if (count <= 0)
+									throw new EndOfStreamException();
+								read += count;
 							}
 
 							Marshal.Copy(bytes, 0, ScanlineAddress(data, line), bytes.Length);
