@@ -201,8 +201,16 @@ namespace Sensor.IO.Properties
 					byte[] buffer = new byte[this.image.Width];
 					for(int i = 0; i<this.image.Height; i++)
 					{
-						for(int bytesRead = 0; bytesRead < buffer.Length; bytesRead += reader.BaseStream.Read(buffer, bytesRead, buffer.Length - bytesRead))
-						{}
+						for(int bytesRead = 0; bytesRead < buffer.Length; )
+						{
+							int n = reader.BaseStream.Read(buffer, bytesRead, buffer.Length - bytesRead);
+							if (n == 0)
+							{
+								this.image.UnlockBits(bitmapData);
+								throw new EndOfStreamException();
+							}
+							bytesRead += n;
+						}
 						Marshal.Copy(buffer, 0, this.ScanlineAddress(bitmapData, i), bitmapData.Width);
 					}
 
@@ -218,6 +226,7 @@ namespace Sensor.IO.Properties
 						jpegStream.WriteByte(nextByte);
 					}
 
+					jpegStream.Position = 0;
 					Image jpegImage = System.Drawing.Image.FromStream(jpegStream);
 
                     if ((jpegImage as Bitmap).PixelFormat == PixelFormat.Format8bppIndexed)
