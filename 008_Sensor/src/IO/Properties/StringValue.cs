@@ -118,7 +118,7 @@ namespace Sensor.IO.Properties
                     {
                         while ( ms.Position < ms.Length )
                         {
-                            s.Append(r.ReadChar());
+                            s.Append(r.ReadChars((int)(ms.Length - ms.Position)));
                         }
                     }
                     finally
