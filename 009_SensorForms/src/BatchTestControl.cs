@@ -220,7 +220,7 @@ namespace Sensor.Forms
 		}
 		protected override void LiveVideoStopped()
 		{
-			Enabled = true;
+			updateControlls();
 		}
 
 		protected override void CurrentUserLevelChanged()
