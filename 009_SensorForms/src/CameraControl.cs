@@ -177,16 +177,21 @@ namespace Sensor.Forms
             // The whole window stays disabled while the exposure adjusts and an image is taken.
             TopLevelControl.Enabled = false;
 
-            program.AutoShutter();
-            // Copying the result back lets ValueChanged store it on the device if it differs.
-            shutterEditor.Value = program.Shutter;
-            // A fresh image at the new exposure is taken before Captured is raised.
-            SessionController.ConnectedSensor.CaptureImage();
-            SessionController.ConnectedSensor.Update();
+            try
+            {
+                program.AutoShutter();
+                // Copying the result back lets ValueChanged store it on the device if it differs.
+                shutterEditor.Value = program.Shutter;
+                // A fresh image at the new exposure is taken before Captured is raised.
+                SessionController.ConnectedSensor.CaptureImage();
+                SessionController.ConnectedSensor.Update();
 
-            OnCaptured(EventArgs.Empty);
-
-            TopLevelControl.Enabled = true;
+                OnCaptured(EventArgs.Empty);
+            }
+            finally
+            {
+                TopLevelControl.Enabled = true;
+            }
         }
 
         protected virtual void UpdateControls()
