@@ -1405,7 +1405,19 @@ namespace Sensor.Forms
         private void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             bar.Close();
-            BackgroundResult = e.Result;
+            if (e.Error != null)
+            {
+                // A failed worker yields null for the response-returning workers and false for
+                // the bool-returning ones, so each caller reports its usual error.
+                bool returnsResponse = sender == ActivateBackgroundWorker || sender == SaveProgramBackgroundWorker
+                    || sender == UploadToFlashBackgroundWorker || sender == UploadToRamBackgroundWorker
+                    || sender == updateDeviceBackgroundWorker;
+                BackgroundResult = returnsResponse ? null : (object)false;
+            }
+            else
+            {
+                BackgroundResult = e.Result;
+            }
         }
 
         private void SaveBackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
