@@ -113,13 +113,13 @@ namespace Sensor.Forms.Functions
                                 // box alone. The user's text then stays exactly as typed, and the
                                 // box is not rewritten inside its own TextChanged.
                                 disableEvents = true;
-                                (function as CalibrationFieldOfView).FieldOfViewWidth = d;
-                                disableEvents = false;
+                                try { (function as CalibrationFieldOfView).FieldOfViewWidth = d; }
+                                finally { disableEvents = false; }
                                 break;
                             case "FieldOfViewHeightTextBox":
                                 disableEvents = true;
-                                (function as CalibrationFieldOfView).FieldOfViewHeight = d;
-                                disableEvents = false;
+                                try { (function as CalibrationFieldOfView).FieldOfViewHeight = d; }
+                                finally { disableEvents = false; }
                                 break;
                         }
                     }
