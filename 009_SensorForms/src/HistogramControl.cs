@@ -190,6 +190,9 @@ namespace Sensor.Forms
 
         private void histogramView_sliderValue1Changed(object sender, EventArgs e)
         {
+            // An unused lower slider must not be copied into the number field.
+            if (histogramView.SliderValue1 == -1)
+                return;
             // The lower slider is clamped to the upper one, unless the upper slider is unused
             // (-1).
             if (histogramView.SliderValue1 > histogramView.SliderValue2 && histogramView.SliderValue2 > -1)
