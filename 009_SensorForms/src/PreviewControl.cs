@@ -847,6 +847,10 @@ namespace Sensor.Forms
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                stopPreview();
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
