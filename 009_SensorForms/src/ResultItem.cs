@@ -19,6 +19,8 @@ namespace Sensor.Forms
 
         private bool deleteImageFile = true;
 
+        private static readonly Random nameRandom = new Random();
+
         public ResultItem()
         {
             functionResults = new List<FunctionResult>();
@@ -161,12 +163,14 @@ namespace Sensor.Forms
                     }
                     else
                     {
-                        Random rand = new Random();
 						// This assigns the field, not ImageFileName, so deleteImageFile stays as
 						// it was; a file saved here is deleted later only if that flag is still
 						// true. The random hex name keeps results sharing one workdir from
 						// overwriting each other's snapshots.
-						imageFileName = rand.Next().GetHashCode().ToString("X") + ".png";
+						lock (nameRandom)
+						{
+							imageFileName = nameRandom.Next().GetHashCode().ToString("X") + ".png";
+						}
                         try
                         {
                             Directory.CreateDirectory(workdir);
