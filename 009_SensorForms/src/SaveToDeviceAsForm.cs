@@ -39,7 +39,7 @@ namespace Sensor.Forms
         bool plcIdEnabled;
 
         public SaveToDeviceAsForm()
-            : this(null)
+            : this(new List<ProgramReference>())
         {
         }
 
@@ -298,7 +298,7 @@ namespace Sensor.Forms
                 if (Selection.PlcID == 0)
                 {
                     noPlcIdCheckBox.Checked = true;
-                    plcIdNumericUpDown.Value = plcID;
+                    plcIdNumericUpDown.Value = Math.Max(plcID, plcIdNumericUpDown.Minimum);
                 }
                 else 
                 {
