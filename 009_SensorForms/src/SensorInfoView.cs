@@ -37,7 +37,7 @@ namespace Sensor.Forms
 
           // Clears and disables the view for the outgoing sensor before switching to the new
           // controller.
-          if (sessionController.IsOnline) sensorDisconnectedToDo();
+          if (sessionController.IsOnline) { sessionController = null; sensorDisconnectedToDo(); }
           else Enabled = false;
         }
 
