@@ -208,7 +208,8 @@ namespace Sensor.Forms
         }
       }
       if ((!functionSet) && (TrackingComboBox.Items.Count > 0))
-          TrackingComboBox.SelectedIndex = 0;
+          TrackingComboBox.SelectedIndex = ((SessionController.ConnectedSensor.ActiveProgram != null) && SessionController.ConnectedSensor.ActiveProgram.HasTrackingFunction
+            && (SessionController.ConnectedSensor.ActiveProgram.TrackingFunction.TypeCode != Model.Functions.ZeroTracking.ZeroTrackingTypeCode)) ? -1 : 0;
 
       // The whole control is disabled while live video runs.
       Enabled = (!LiveVideoEnabled);
