@@ -377,7 +377,7 @@ namespace Sensor.Forms
       foreach (ITeachElement viewerTeachArea in viewerTeachAreaList)
       {
         if (args.TeachElement != viewerTeachArea)
-          break;
+          continue;
         // The cast requires the selected function to be a Correlation. The teach-area list is only
         // filled for functions whose TeachArea is not null. The tracking flag is false here, as in
         // functionSelectionChangedToDo.
@@ -1245,6 +1245,8 @@ namespace Sensor.Forms
     private void PostFunctionSearchAreaChanged(object e)
     {
       DisableViewerSearchArea();
+      if (SessionController.SelectedFunction == null)
+        return;
       EnableViewerSearchArea(GeometryConverter.ToViewer(SessionController.SelectedFunction.SearchArea, SessionController.SelectedFunction.Program.TrackingPosition, !SessionController.SelectedFunction.IsTracking));
     }
     private void functionTeachAreaChanged(object sender, EventArgs e)
@@ -1254,6 +1256,8 @@ namespace Sensor.Forms
     private void PostFunctionTeachAreaChanged(object e)
     {
       DisableViewerTeachArea();
+      if (!(SessionController.SelectedFunction is Correlation))
+        return;
       EnableViewerTeachArea(GeometryConverter.ToViewer(((Correlation)SessionController.SelectedFunction).TeachArea, SessionController.SelectedFunction.Program.TrackingPosition, false));
     }
 
