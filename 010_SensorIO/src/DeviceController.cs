@@ -125,6 +125,11 @@ namespace Sensor.IO
                 return;
 
             tcpTransport.RemoveDevices(Device.DeviceType.Hardcoded);
+            foreach (Device hybridDevice in tcpTransport.Devices)
+            {
+                if (hybridDevice.Type == Device.DeviceType.Hybrid)
+                    hybrid2dynamic(hybridDevice);
+            }
 
             if (networkDevices == null)
                 return;
@@ -245,7 +250,7 @@ namespace Sensor.IO
             NetworkDevice networkDevice = e.NetworkDevice;
             Device device = e.NetworkDevice.Tag as Device;
 
-            if (device == null)
+            if (device == null || networkDevice.IpAddress == null)
                 return;
 
             string deviceID;
