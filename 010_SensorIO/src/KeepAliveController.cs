@@ -37,7 +37,7 @@ namespace Sensor.IO
             idleTimer = new System.Threading.Timer(KeepAliveIdleTimerElapsed, this, System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
 
             idleTimeout = DefaultIdleTimeout;
-            // Starts disabled, although the designer default for Enabled is declared as true.
+            // Starts disabled, matching the designer default declared for Enabled.
             enabled = false;
 		}
         #endregion
@@ -55,7 +55,7 @@ namespace Sensor.IO
 
         [System.ComponentModel.Category("Behavior")]
         [System.ComponentModel.Description("Legt fest, ob KeepAlives gesendet werden.")]
-        [System.ComponentModel.DefaultValue(true)]
+        [System.ComponentModel.DefaultValue(false)]
         public bool Enabled
         {
             get { return enabled; }
@@ -129,6 +129,8 @@ namespace Sensor.IO
         {
             if( disposing && components != null) 
                 components.Dispose();
+            if (disposing)
+                idleTimer.Dispose();
             
             base.Dispose( disposing );
         }
