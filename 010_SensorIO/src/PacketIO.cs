@@ -49,9 +49,9 @@ namespace Sensor.IO
         #region destructor
         ~PacketIO()
         {
-            // The finalizer passes true, so managed cleanup and Close run on the finalizer thread
-            // as well.
-            Dispose(true);
+            // The finalizer passes false, so managed cleanup and Close run only on an explicit
+            // Dispose.
+            Dispose(false);
         }
         #endregion
 		#region properties
@@ -206,10 +206,10 @@ namespace Sensor.IO
 		#region protected and internal members
 		protected virtual void Dispose(bool disposing)
 		{
-            Close();
-
             if (disposing)
             {
+                Close();
+
                 // Dispose managed resources
                 if (receiver != null)
                 {
