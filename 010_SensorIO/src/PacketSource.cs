@@ -123,8 +123,10 @@ namespace Sensor.IO
 							// Note that the peek operation can block if a timeout
 							// is set because we have to wait for new data.
 							CaltatraBlock nextBlock = null;
-							if (this.blockQueue.Count > 0) {
-								nextBlock = blockQueue.Peek();
+							lock (this.QueueWriteLock) {
+								if (this.blockQueue.Count > 0) {
+									nextBlock = blockQueue.Peek();
+								}
 							}
 							// Don't block to wait for next block if some data has already been copied...
 							if (nextBlock == null) {
@@ -267,7 +269,9 @@ namespace Sensor.IO
 				// resets it once the queue drains; a miss throws TimeoutException.
 				if (this.blockAvailableEvent.WaitOne(timeout, false)) {
 					// Preview block status information.
-					block = blockQueue.Peek();
+					lock (this.QueueWriteLock) {
+						block = blockQueue.Peek();
+					}
 				}
 				else {
 					ThrowTimeout(timeout);
