@@ -84,8 +84,7 @@ namespace Sensor.IO
 		public AsyncRequestOperation Peek()
 		{
 			CheckDisposed();
-			// Peek, Contains and Clear do not take SyncRoot; Clear also leaves the ready handle
-			// set although the queue is empty.
+			// Peek and Contains do not take SyncRoot.
 			return this.queue.Peek();
 		}
 
@@ -98,7 +97,10 @@ namespace Sensor.IO
 		public void Clear()
 		{
 			CheckDisposed();
-			this.queue.Clear();
+			lock (SyncRoot) {
+				this.queue.Clear();
+				requestReadyWaitHandle.Reset();
+			}
 		}
 
 		public void Dispose()
