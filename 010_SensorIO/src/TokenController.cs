@@ -20,6 +20,7 @@ namespace Sensor.IO
 		private bool idleTimeoutElapsed;
 		private bool inRelease;
 		private bool enabled;
+		private readonly object releaseLock = new object();
 
 		private int idleTimeout;
 		private System.Threading.Timer idleTimer;
@@ -89,7 +90,7 @@ namespace Sensor.IO
 
 		[Category("Behavior"),
 		Description("Indicates if the token will be locked when available."),
-		DefaultValue(true)]
+		DefaultValue(false)]
 		public bool TokenLocked
 		{
 			get { return tokenLocked; }
@@ -203,7 +204,7 @@ namespace Sensor.IO
 
 		/// <summary>
 		/// Runs on a thread pool thread, concurrently with the other members; the flags are not
-		/// locked.
+		/// locked, apart from the release check.
 		/// </summary>
 		protected void TokenIdleTimerElapsed(object state)
 		{
@@ -220,7 +221,14 @@ namespace Sensor.IO
 		{
 			// inRelease blocks repeated events for the same token until TokenWasReleased,
 			// TokenHasArrived or Reset clears it; without a subscriber nothing is marked.
-			if (ReleaseToken != null && NeedsRelease && !InRelease && Enabled) {
+			bool release;
+			lock (releaseLock) {
+				release = ReleaseToken != null && NeedsRelease && !InRelease && Enabled;
+				if (release) {
+					inRelease = true;
+				}
+			}
+			if (release) {
 				OnReleaseToken(EventArgs.Empty);
 				ControlTrace.Source.TraceEvent(TraceEventType.Verbose, (int)ControlTrace.SourceEvent.LogTokenControlMarked, "Marked token for release.");
 			}
