@@ -76,9 +76,9 @@ namespace Sensor.Model.Functions {
 					+ ";" 
 					+ function.CycleTime;
 				foreach(string result in function.ResultNameList){
-					// The value uses the current culture, not a fixed one, so the decimal
-					// separator can differ between machines.
-					resultString += ";"+ function.ResultNameList.IndexOf(result)+";" + function.getResult(function.ResultNameList.IndexOf(result)); 
+					// The value uses the invariant culture, so the decimal separator is the same
+					// on all machines.
+					resultString += ";"+ function.ResultNameList.IndexOf(result)+";" + Convert.ToString(function.getResult(function.ResultNameList.IndexOf(result)), System.Globalization.CultureInfo.InvariantCulture); 
 				}
 				
 				return resultString;
