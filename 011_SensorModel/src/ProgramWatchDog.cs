@@ -70,6 +70,7 @@ namespace Sensor.Model
             {
                 args.Function.ModificationStateChanged += FunctionWasModified;                
             }
+            this.tracking = args.Function;
             DetectModification(this, EventArgs.Empty);
         }
     }
