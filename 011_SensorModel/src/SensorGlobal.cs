@@ -1348,6 +1348,7 @@ namespace Sensor.Model
             GraphicsNewMarkedImage.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceOver;
             GraphicsNewMarkedImage.DrawImageUnscaled(MonochromeOverlay, new Point(0, 0));
             GraphicsNewMarkedImage.Dispose();
+            MonochromeOverlay.Dispose();
 
             return NewMarkedImage;
         }
