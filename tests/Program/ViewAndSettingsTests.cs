@@ -61,6 +61,10 @@ namespace Tests.Setup
             {
                 session.Connect();
                 SensorGlobal sensor = session.SessionController.ConnectedSensor;
+                // Connecting in this view turns capturing off on the sensor itself.
+                sensor.Properties["Sensor.Core.ImagingSensor.CaptureEnabled"].NeedsUpdate = true;
+                sensor.Update();
+                Assert.False(sensor.CaptureEnabled);
                 // A black image on the sensor, as Image > Load puts it there.
                 sensor.Image = new Sensor.Core.ImageTransform(sensor.CameraInfo.Size).Process(new Bitmap(640, 480));
                 sensor.Commit();
