@@ -41,7 +41,7 @@ namespace Tests.Setup
             Directory.CreateDirectory(Folder);
             // The simulator entry, as the program's build places it next to the program.
             string simulator = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "simulator");
-            foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../009_SensorForms/bin/Debug/simulator")))
+            foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../SensorSetup/bin/Debug/simulator")))
                 File.Copy(file, Path.Combine(simulator, Path.GetFileName(file)), true);
             File.WriteAllText(Path.Combine(Folder, "sensor.cfg"), "GUISensorName = \"" + DeviceName + "\"\n");
             if (standIn)
