@@ -2,7 +2,6 @@ using System;
 using System.IO.Ports;
 using Foundation.IO;
 using Foundation.IO.Ports;
-using F = Foundation;
 
 namespace Foundation.IO.Ports
 {

@@ -1,5 +1,4 @@
 using System;
-using FIO = System.IO;
 
 namespace Sensor.IO
 {

@@ -1,4 +1,3 @@
-using FIO = System.IO;
 
 namespace Sensor.IO
 {

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using system = System;
 
 namespace Foundation.IO.Ports
 {

@@ -1,5 +1,4 @@
 using System;
-using system = global::System;
 using System.Net;
 
 namespace Foundation.IO.Ports

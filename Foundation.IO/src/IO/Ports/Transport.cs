@@ -2,7 +2,6 @@ using Foundation.Collections;
 using Foundation.Diagnostics;
 using System;
 using System.Collections.Generic;
-using system = global::System;
 
 using System.Diagnostics;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using system = global::System;
 
 namespace Foundation.IO.Ports
 {

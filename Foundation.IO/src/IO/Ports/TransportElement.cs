@@ -1,5 +1,4 @@
 using System.Configuration;
-using system = global::System;
 
 namespace Foundation.IO.Ports
 {

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Configuration;
 using System.Diagnostics;
 using System.IO;
-using system = global::System;
 
 namespace Foundation.IO.Ports
 {

@@ -3,7 +3,6 @@ using System.IO;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Diagnostics;
-using SecsSecurity = System.Security.Permissions;
 using System.Runtime.InteropServices;
 using Sensor.Core;
 
