@@ -630,24 +630,12 @@ namespace SensorStandIn
 			GeometryElement area = ((GeometryElementValue)get(f, 0x5010)).Value;
 			List<Strip> samples = area is MeasureCircleRingSegmentElement ? new List<Strip> { ring(f, (MeasureCircleRingSegmentElement)area) } : strips(f, area);
 			int result = integer(f, 0x11);
-			return new Reply(0, DeterminePreviewRequest.DeterminePreviewCommand, delegate(BinaryWriter w)
-			{
-				w.Write((short)0);
-				w.Write((short)samples.Count);
-				foreach (Strip sample in samples)
-				{
-					w.Write(sample.Rows.Count);
-					foreach (LineSegment row in sample.Rows) row.WriteThrough(w);
-					w.Write(sample.Edges.Count);
-					foreach (Point edge in sample.Edges)
-					{
-						w.Write(edge.X);
-						w.Write(edge.Y);
-					}
-					w.Write(0);
-					w.Write(result);
-				}
-			});
+			DeterminePreviewResponse response = new DeterminePreviewResponse();
+			response.SegmentsArray = samples.Select(sample => sample.Rows).ToArray();
+			response.UsedEdgepointsArray = samples.Select(sample => sample.Edges).ToArray();
+			response.FilteredEdgepointsArray = samples.Select(sample => new List<Point>()).ToArray();
+			response.FunctionErrorCodeArray = samples.Select(sample => result).ToArray();
+			return response;
 		}
 
 		/// <summary>

@@ -682,12 +682,7 @@ namespace SensorStandIn
 					byte[] challenge = new byte[16];
 					random.GetBytes(challenge);
 					link.Challenge = challenge;
-					return new Reply(0, command, delegate(BinaryWriter w)
-					{
-						w.Write((short)0);
-						w.Write((short)challenge.Length);
-						w.Write(challenge);
-					});
+					return new GetAuthChallengeResponse { Challenge = challenge };
 				}
 				case 227: // Authenticate
 				{
