@@ -35,13 +35,13 @@ namespace Foundation.Mathematics
 		{
 			// This is the cross product of the two direction vectors; zero means the lines are
 			// parallel or a vector is zero, and null is returned.
-			double bunbo = this.Vector.Y * line2.Vector.X - line2.Vector.Y * this.Vector.X;
-			if (bunbo == 0) return null;
+			double denominator = this.Vector.Y * line2.Vector.X - line2.Vector.Y * this.Vector.X;
+			if (denominator == 0) return null;
 			
 			// a is the parameter along this line, so the intersection is Point + a * Vector. For a
 			// line from (0,0) along (1,0) and a second line from (2,-1) along (0,1), a is 2,
 			// giving (2,0).
-			a = (line2.Point.Y * line2.Vector.X + this.Point.X * line2.Vector.Y - line2.Point.X * line2.Vector.Y - this.Point.Y * line2.Vector.X) / bunbo; // this.Point.X * line2.Vector.Y - this.Point.Y * line2.Vector.X - line2.Point.X * line2.Vector.Y + line2.Point.Y * line2.Vector.X
+			a = (line2.Point.Y * line2.Vector.X + this.Point.X * line2.Vector.Y - line2.Point.X * line2.Vector.Y - this.Point.Y * line2.Vector.X) / denominator; // this.Point.X * line2.Vector.Y - this.Point.Y * line2.Vector.X - line2.Point.X * line2.Vector.Y + line2.Point.Y * line2.Vector.X
 			// Only this line's parameter is used, so the second line is treated as unbounded
 			// whatever its type.
 			double intersectionX = this.Point.X + a * this.Vector.X;

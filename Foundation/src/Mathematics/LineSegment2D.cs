@@ -16,10 +16,10 @@ namespace Foundation.Mathematics
 
 		public override Point2D CalculateIntersectionPoint(Line2D line2, ref double a)
 		{
-			double bunbo = this.Vector.Y * line2.Vector.X - line2.Vector.Y * this.Vector.X;
-			if (bunbo == 0) return null;
+			double denominator = this.Vector.Y * line2.Vector.X - line2.Vector.Y * this.Vector.X;
+			if (denominator == 0) return null;
 
-			a = (line2.Point.Y * line2.Vector.X + this.Point.X * line2.Vector.Y - line2.Point.X * line2.Vector.Y - this.Point.Y * line2.Vector.X) / bunbo; // a s.t. {0 <= a <= 1}
+			a = (line2.Point.Y * line2.Vector.X + this.Point.X * line2.Vector.Y - line2.Point.X * line2.Vector.Y - this.Point.Y * line2.Vector.X) / denominator; // a s.t. {0 <= a <= 1}
 			// Only this segment is bounded here; the other line is not clipped.
 			if (a < 0d || a > 1d) return null;
 			double intersectionX = this.Point.X + a * this.Vector.X;
@@ -30,17 +30,17 @@ namespace Foundation.Mathematics
 		public Point2D CalculateIntersectionPoint(Ray2D ray2)
 		{
 			double a = 0;
-			double bunbo = 0;
-			// The name bunbo is reused here to receive the ray parameter b.
-			return CalculateIntersectionPoint(ray2, ref a, ref bunbo);
+			double b = 0;
+			// b receives the ray parameter.
+			return CalculateIntersectionPoint(ray2, ref a, ref b);
 		}
 
 		public Point2D CalculateIntersectionPoint(Ray2D ray2, ref double a, ref double b)
 		{
-			double temp = this.Vector.X * ray2.Vector.Y - this.Vector.Y * ray2.Vector.X;
-			if (temp == 0) return null;
+			double denominator = this.Vector.X * ray2.Vector.Y - this.Vector.Y * ray2.Vector.X;
+			if (denominator == 0) return null;
 
-			a = (this.Point.Y * ray2.Vector.X - ray2.Point.Y * ray2.Vector.X - this.Point.X * ray2.Vector.Y + ray2.Point.X * ray2.Vector.Y) / temp; // a s.t. {0 <= a <= 1}
+			a = (this.Point.Y * ray2.Vector.X - ray2.Point.Y * ray2.Vector.X - this.Point.X * ray2.Vector.Y + ray2.Point.X * ray2.Vector.Y) / denominator; // a s.t. {0 <= a <= 1}
 			// b is solved from whichever ray component is non-zero, to avoid division by zero; a
 			// zero ray vector gives null.
 			if (ray2.Vector.Y != 0)

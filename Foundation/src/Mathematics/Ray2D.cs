@@ -8,10 +8,10 @@ namespace Foundation.Mathematics
 
 		public override Point2D CalculateIntersectionPoint(Line2D line2, ref double a)
 		{
-			double bunbo = this.Vector.Y * line2.Vector.X - line2.Vector.Y * this.Vector.X;
-			if (bunbo == 0) return null;
+			double denominator = this.Vector.Y * line2.Vector.X - line2.Vector.Y * this.Vector.X;
+			if (denominator == 0) return null;
 
-			a = (line2.Point.Y * line2.Vector.X + this.Point.X * line2.Vector.Y - line2.Point.X * line2.Vector.Y - this.Point.Y * line2.Vector.X) / bunbo; // a s.t. {a >= 0}
+			a = (line2.Point.Y * line2.Vector.X + this.Point.X * line2.Vector.Y - line2.Point.X * line2.Vector.Y - this.Point.Y * line2.Vector.X) / denominator; // a s.t. {a >= 0}
 			// A negative a lies behind the ray's origin, so it is rejected; the other line stays
 			// unbounded.
 			if (a < 0) return null;
