@@ -90,25 +90,25 @@ namespace Sensor.Core
       {
          if (other is EllipseRingSegmentElement)
          {
-            EllipseRingSegmentElement msrternOther = (EllipseRingSegmentElement)other;
+            EllipseRingSegmentElement otherElement = (EllipseRingSegmentElement)other;
 
-            if (this.ByteLength != msrternOther.ByteLength)
+            if (this.ByteLength != otherElement.ByteLength)
             { return false; }
-            if (this.Flags != msrternOther.Flags)
+            if (this.Flags != otherElement.Flags)
             { return false; }
-            if (!this.Location.Equals(msrternOther.Location))
+            if (!this.Location.Equals(otherElement.Location))
             { return false; }
-            if (!this.Size.Equals(msrternOther.Size))
+            if (!this.Size.Equals(otherElement.Size))
             { return false; }
-            if (this.TypeCode != msrternOther.TypeCode)
+            if (this.TypeCode != otherElement.TypeCode)
             { return false; }
-            if (this.TypeName != msrternOther.TypeName)
+            if (this.TypeName != otherElement.TypeName)
             { return false; }
-            if (this.RingWidth != msrternOther.RingWidth)
+            if (this.RingWidth != otherElement.RingWidth)
             { return false; }
-            if (this.SegmentEnd != msrternOther.SegmentEnd)
+            if (this.SegmentEnd != otherElement.SegmentEnd)
             { return false; }
-            if (this.SegmentStart != msrternOther.SegmentStart)
+            if (this.SegmentStart != otherElement.SegmentStart)
             { return false; }
             return true;
          }
