@@ -198,7 +198,7 @@ namespace Sensor.Forms
         private void RegenerateListViewItems()
         {
             // The previous selection is found again by Key after the items are rebuilt.
-            short currentMeterIdentifier = HasSelection ? Selection.Key : Sensor.IO.DomainID.NoDomain;
+            short selectedProgramKey = HasSelection ? Selection.Key : Sensor.IO.DomainID.NoDomain;
 
             this.programListView.BeginUpdate();
             this.programListView.Items.Clear();
@@ -207,7 +207,7 @@ namespace Sensor.Forms
             {
                 ListViewItem item = this.CreateProgramListViewItem(program);
                 
-                if (program.Key == currentMeterIdentifier)
+                if (program.Key == selectedProgramKey)
                 {
                     item.Selected = true;
                 }
