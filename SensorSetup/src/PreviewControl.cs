@@ -478,8 +478,8 @@ namespace Sensor.Forms
             {
                 trackingAngle = program.TrackingPosition.Rotation;
             }
-            int tempr = element.SegmentStart + trackingAngle + element.Location.Rotation;
-            int tempb = element.SegmentEnd + trackingAngle + element.Location.Rotation;
+            int startCentidegrees = element.SegmentStart + trackingAngle + element.Location.Rotation;
+            int endCentidegrees = element.SegmentEnd + trackingAngle + element.Location.Rotation;
 
             Position absolute = GeometryConverter.ToAbsolute(element.Location, program.TrackingPosition, !function.IsTracking);
             int x = absolute.X;
@@ -487,8 +487,8 @@ namespace Sensor.Forms
 
             // Angles here are in hundredths of a degree, so 9000 gives π/2. Both angles are then
             // folded into [−π, π).
-            double startAngle = (tempr * Math.PI) / 18000;
-            double endAngle = (tempb * Math.PI) / 18000;
+            double startAngle = (startCentidegrees * Math.PI) / 18000;
+            double endAngle = (endCentidegrees * Math.PI) / 18000;
             while (startAngle < -Math.PI)
                 startAngle += (2 * Math.PI);
             while (startAngle >= Math.PI)
@@ -542,7 +542,7 @@ namespace Sensor.Forms
                 int segmenty = -element.Size.Width;
                 while (segmenty <= element.Size.Width)
                 {
-                    int dis = (int)Math.Round(Math.Sqrt(segmenty * segmenty + segmentx * segmentx));
+                    int radius = (int)Math.Round(Math.Sqrt(segmenty * segmenty + segmentx * segmentx));
                     double rad;
                     // Atan2 gives +π straight left of the centre; forcing −π keeps that column
                     // inside the [−π, π) range of the start angle.
@@ -585,14 +585,14 @@ namespace Sensor.Forms
 
                         // Starting at π means an entry is taken only if it is closer than half a
                         // turn; otherwise position2 stays 0.
-                        double dis2 = Math.PI;
+                        double closestAngleDifference = Math.PI;
                         int position2 = 0;
                         for (int i = index; i < angleList.Count && i <= index + 2 * index1; i++)
                         {
-                            double temp = Math.Abs(rad - angleList[i]);
-                            if (temp < dis2)
+                            double angleDifference = Math.Abs(rad - angleList[i]);
+                            if (angleDifference < closestAngleDifference)
                             {
-                                dis2 = temp;
+                                closestAngleDifference = angleDifference;
                                 position2 = i;
                             }
                         }
@@ -605,11 +605,11 @@ namespace Sensor.Forms
                         // gives 5 and 15.
                         if (element.Direction == Sensor.Core.ArrowDirection.insideToOutside)
                         {
-                            position = dis - (element.Size.Width - element.RingWidth);
+                            position = radius - (element.Size.Width - element.RingWidth);
                         }
                         else
                         {
-                            position = element.Size.Width - dis;
+                            position = element.Size.Width - radius;
                         }
 
                         int position3;
@@ -1047,8 +1047,8 @@ namespace Sensor.Forms
                     // S+3 (mod 8), which face against the walk, the one nearest the circle becomes
                     // the stop point, so the walk goes all the way round.
                     int direction = (m_StartDirection + 21) % 8;
-                    int error = 0;
-                    int dis = int.MaxValue;
+                    int bestDirection = 0;
+                    int smallestError = int.MaxValue;
 
                     int valueX = 2 * (m_startx - m_mx);
                     int valueY = 2 * (m_starty - m_my);
@@ -1059,16 +1059,16 @@ namespace Sensor.Forms
                         if (fx < 0)
                             fx *= (-1);
 
-                        if (fx < dis)
+                        if (fx < smallestError)
                         {
-                            dis = fx;
-                            error = i;
+                            smallestError = fx;
+                            bestDirection = i;
                         }
                     }
 
                     // calculate direction
-                    m_stopx = m_startx + WalkOffsets[error, 0];
-                    m_stopy = m_starty + WalkOffsets[error, 1];
+                    m_stopx = m_startx + WalkOffsets[bestDirection, 0];
+                    m_stopy = m_starty + WalkOffsets[bestDirection, 1];
 
                     if (m_stopx == m_startx)
                     {
