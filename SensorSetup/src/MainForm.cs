@@ -2566,7 +2566,7 @@ namespace Sensor
             bool resetVisible = false;
             bool update = false;
             bool updateVisible = false;
-            bool sslog = false;
+            bool hasUpdateLog = false;
 
             if (sessionController == null || sessionController.ConnectedSensor == null)
             {
@@ -2620,7 +2620,7 @@ namespace Sensor
                 updateVisible = sessionController.ConnectedSensor.DeviceUpdateSupported;
                 // Saving the log is possible only when the device has reported a non-empty update
                 // log.
-                sslog = !String.IsNullOrEmpty(sessionController.ConnectedSensor.DeviceUpdateLog);
+                hasUpdateLog = !String.IsNullOrEmpty(sessionController.ConnectedSensor.DeviceUpdateLog);
             }
 
             deviceToolStripMenuItem.Enabled = device;
@@ -2645,7 +2645,7 @@ namespace Sensor
             updateDeviceToolStripMenuItem.Visible = updateVisible;
             updateDeviceToolStripMenuItem.Enabled = update;
             saveUpdateLogToolStripMenuItem.Visible = updateVisible;
-            saveUpdateLogToolStripMenuItem.Enabled = sslog;
+            saveUpdateLogToolStripMenuItem.Enabled = hasUpdateLog;
 
             if (sessionController != null && sessionController.ConnectedSensor != null)
             {
@@ -2725,8 +2725,8 @@ namespace Sensor
             bool saveImage = false;
             bool captureImage = false;
             bool liveVideo = false;
-            bool disableImageC = false;
-            bool liveVideoC = false;
+            bool disableImageCapturing = false;
+            bool liveVideoChecked = false;
 
             if (sessionController == null || sessionController.ConnectedSensor == null)
             {
@@ -2735,7 +2735,7 @@ namespace Sensor
             {
                 imageMenu = true;
                 liveVideo = sessionController.ConnectedSensor.CurrentUserLevel >= UserLevelActive;
-                liveVideoC = true;
+                liveVideoChecked = true;
             }
             else if (monitoring)
             {
@@ -2756,7 +2756,7 @@ namespace Sensor
                 saveImage = sessionController.ConnectedSensor.CurrentUserLevel >= UserLevelAdmin;
                 captureImage = sessionController.ConnectedSensor.CurrentUserLevel >= UserLevelActive;
                 liveVideo = sessionController.ConnectedSensor.CurrentUserLevel >= UserLevelActive;
-                disableImageC = sessionController.ConnectedSensor.CurrentUserLevel >= UserLevelAdmin;
+                disableImageCapturing = sessionController.ConnectedSensor.CurrentUserLevel >= UserLevelAdmin;
             }
 
             imageToolStripMenuItem.Enabled = imageMenu;
@@ -2764,8 +2764,8 @@ namespace Sensor
             saveImageToolStripMenuItem.Enabled = saveImage;
             captureImageToolStripMenuItem.Enabled = captureImage;
             liveVideoToolStripMenuItem.Enabled = liveVideo;
-            disableImageCapturingToolStripMenuItem.Enabled = disableImageC;
-            liveVideoToolStripMenuItem.Checked = liveVideoC;
+            disableImageCapturingToolStripMenuItem.Enabled = disableImageCapturing;
+            liveVideoToolStripMenuItem.Checked = liveVideoChecked;
         }
 
         private void disableImageCapturingToolStripMenuItem_Click(object sender, EventArgs e)
