@@ -86,8 +86,8 @@ namespace Foundation.Forms
                 luminousBrush = new SolidBrush(Color.Black);
 
             // The housing covers the base more when off (alpha 72) than when on (alpha 56).
-            int cola = Powered ? 56 : 72;
-            Color c = Color.FromArgb(cola, HousingColor);
+            int alpha = Powered ? 56 : 72;
+            Color c = Color.FromArgb(alpha, HousingColor);
             Brush housingBrush = new SolidBrush(c);
 
             GraphicsPath path = new GraphicsPath();
