@@ -424,11 +424,11 @@ namespace Sensor.Model.Functions {
             switch (line.Length) {
                 case 2:
                     string name = Resources.ResultNameDistance;
-                    string fat = Resources.ResultDistanceFormat;
+                    string distanceFormat = Resources.ResultDistanceFormat;
                     // Each field is parsed on its own, so one bad field only turns its own entry
                     // into ParseError.
                     try {
-                        list[name] = string.Format(fat, float.Parse(line[0], provider));
+                        list[name] = string.Format(distanceFormat, float.Parse(line[0], provider));
                     } catch {
                         list[name] = Resources.ParseError;
                     }
@@ -443,15 +443,15 @@ namespace Sensor.Model.Functions {
                     break;
                 case 3:
                     name = Resources.ResultNameDistanceMin;
-                    fat = Resources.ResultDistanceFormat;
+                    distanceFormat = Resources.ResultDistanceFormat;
                     try {
-                        list[name] = string.Format(fat, float.Parse(line[0], provider));
+                        list[name] = string.Format(distanceFormat, float.Parse(line[0], provider));
                     } catch {
                         list[name] = Resources.ParseError;
                     }
                     name = Resources.ResultNameDistanceMax;
                     try {
-                        list[name] = string.Format(fat, float.Parse(line[1], provider));
+                        list[name] = string.Format(distanceFormat, float.Parse(line[1], provider));
                     } catch {
                         list[name] = Resources.ParseError;
                     }

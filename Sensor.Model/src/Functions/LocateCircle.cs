@@ -256,10 +256,10 @@ namespace Sensor.Model.Functions {
                 string name1 = Resources.ResultNamePositionY;
                 // PositionFormat takes two arguments: the absolute position in mm first, then the
                 // relative camera value.
-                string fat = Resources.PositionFormat;
+                string positionFormat = Resources.PositionFormat;
                 var function = this.Function as LocateCircle;
-                string value = string.Format(fat, function.ResultAbsolutePosition.X, function.ResultPositionX);
-                string value1 = string.Format(fat, function.ResultAbsolutePosition.Y, function.ResultPositionY);
+                string value = string.Format(positionFormat, function.ResultAbsolutePosition.X, function.ResultPositionX);
+                string value1 = string.Format(positionFormat, function.ResultAbsolutePosition.Y, function.ResultPositionY);
                 list[name] = value;
                 list[name1] = value1;
 
@@ -326,16 +326,16 @@ namespace Sensor.Model.Functions {
             if (lineCount == 5) {
                 string name = Resources.ResultNamePositionX;
                 string name1 = Resources.ResultNamePositionY;
-                string fat = Resources.PositionFormat;
+                string positionFormat = Resources.PositionFormat;
                 try {
                     // The absolute coordinate is inserted as the raw text from the line. Only the
                     // relative value is parsed, so a bad absolute field cannot raise a ParseError.
-                    list[name] = string.Format(fat, line[0], float.Parse(line[2], provider));
+                    list[name] = string.Format(positionFormat, line[0], float.Parse(line[2], provider));
                 } catch {
                     list[name] = Resources.ParseError;
                 }
                 try {
-                    list[name1] = string.Format(fat, line[1], float.Parse(line[3], provider));
+                    list[name1] = string.Format(positionFormat, line[1], float.Parse(line[3], provider));
                 } catch {
                     list[name1] = Resources.ParseError;
                 }
