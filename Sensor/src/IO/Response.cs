@@ -83,10 +83,10 @@ namespace Sensor.IO
         public static Response ReadThrough(System.IO.BinaryReader reader, bool receiveguid)
         {
             // The reply keeps the broadcast GUID unless one was received.
-            long gd = Device.BroadcastGUID;
+            long guid = Device.BroadcastGUID;
             if (receiveguid)
             {
-                gd = reader.ReadInt64();
+                guid = reader.ReadInt64();
             }
             
             short s = reader.ReadInt16();
@@ -105,7 +105,7 @@ namespace Sensor.IO
 
             if (receiveguid)
             {
-                r.guid = gd;
+                r.guid = guid;
                 r.ReceiveGUID = receiveguid;
             }
 
