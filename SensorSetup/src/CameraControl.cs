@@ -257,15 +257,15 @@ namespace Sensor.Forms
                 // outputs.
                 if ((visibleOutputs & SensorGlobal.LightingOutputBitValue) > 0)
                 {
-                    CheckBox lightningInterfaceBox = new CheckBox();
-                    lightningInterfaceBox.Tag = SensorGlobal.LightingOutputBitValue;
-                    lightningInterfaceBox.Text = Resources.LightingInterface;
-                    lightningInterfaceBox.Margin = new Padding(15, 0, 0, 0);
-                    lightningInterfaceBox.Checked = ((program.ActiveLightingMask & SensorGlobal.LightingOutputBitValue) > 0);
-                    lightningInterfaceBox.AutoSize = true;
-                    lightningInterfaceBox.CheckedChanged += lightingOutputsCheckBox_CheckedChanged;
-                    toolTip.SetToolTip(lightningInterfaceBox, toolTip.GetToolTip(lightingFlowLayoutPanel));
-                    lightingFlowLayoutPanel.Controls.Add(lightningInterfaceBox);
+                    CheckBox lightingInterfaceCheckBox = new CheckBox();
+                    lightingInterfaceCheckBox.Tag = SensorGlobal.LightingOutputBitValue;
+                    lightingInterfaceCheckBox.Text = Resources.LightingInterface;
+                    lightingInterfaceCheckBox.Margin = new Padding(15, 0, 0, 0);
+                    lightingInterfaceCheckBox.Checked = ((program.ActiveLightingMask & SensorGlobal.LightingOutputBitValue) > 0);
+                    lightingInterfaceCheckBox.AutoSize = true;
+                    lightingInterfaceCheckBox.CheckedChanged += lightingOutputsCheckBox_CheckedChanged;
+                    toolTip.SetToolTip(lightingInterfaceCheckBox, toolTip.GetToolTip(lightingFlowLayoutPanel));
+                    lightingFlowLayoutPanel.Controls.Add(lightingInterfaceCheckBox);
                 }
 
                 for (int i = 0; i < SessionController.ConnectedSensor.DigitalOutputCount; i++)
