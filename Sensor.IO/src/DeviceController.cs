@@ -217,16 +217,16 @@ namespace Sensor.IO
             {
                 // If another entry with the same GUID exists, this copy is dropped; otherwise the
                 // device falls back to a plain discovered device.
-                bool hybriedDeviceDoubled = false;
+                bool hybridDeviceDoubled = false;
                 foreach (Device hybridDevice in tcpTransport.Devices)
                 {
                     if (hybridDevice.GUID == device.GUID && hybridDevice != device)
                     {
-                        hybriedDeviceDoubled = true;
+                        hybridDeviceDoubled = true;
                         break;
                     }
                 }
-                if (hybriedDeviceDoubled)
+                if (hybridDeviceDoubled)
                 {
                     tcpTransport.Devices.Remove(device);
                 }
