@@ -74,7 +74,7 @@ namespace Foundation.IO
         /// <summary>
         /// Gets the endianness of the data read
         /// </summary>
-        public ByteOrder Datendianness
+        public ByteOrder DataByteOrder
             {
             // Reports the byte order that the converter was created with; it cannot change after
             // construction.
