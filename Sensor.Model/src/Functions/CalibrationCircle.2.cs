@@ -80,7 +80,7 @@ namespace Sensor.Model.Functions
         {
             get
             {
-                return (int)this.Properties["Sensor.Function.Calibration.Circle.Edge.Filter"].ValueAsInt32;
+                return this.Properties["Sensor.Function.Calibration.Circle.Edge.Filter"].ValueAsInt32;
             }
 
             set
@@ -96,7 +96,7 @@ namespace Sensor.Model.Functions
         {
             get
             {
-                return (int)this.Properties["Sensor.Function.Calibration.Circle.Edge.Filter.Max"].ValueAsInt32;
+                return this.Properties["Sensor.Function.Calibration.Circle.Edge.Filter.Max"].ValueAsInt32;
             }
         }
 
@@ -104,7 +104,7 @@ namespace Sensor.Model.Functions
         {
             get
             {
-                return (int)this.Properties["Sensor.Function.Calibration.Circle.Edge.Threshold"].ValueAsInt32;
+                return this.Properties["Sensor.Function.Calibration.Circle.Edge.Threshold"].ValueAsInt32;
             }
 
             set
@@ -130,7 +130,7 @@ namespace Sensor.Model.Functions
         {
             get
             {
-                return (int)this.Properties["Sensor.Function.Calibration.Circle.Edge.RequiredPercentage"].ValueAsInt32;
+                return this.Properties["Sensor.Function.Calibration.Circle.Edge.RequiredPercentage"].ValueAsInt32;
             }
 
             set
@@ -146,7 +146,7 @@ namespace Sensor.Model.Functions
         {
             get
             {
-                return Foundation.BoolConverter.ToBool((int)this.Properties["Sensor.Function.Calibration.Circle.Filter.OnlyFirst.Active"].ValueAsInt32);
+                return Foundation.BoolConverter.ToBool(this.Properties["Sensor.Function.Calibration.Circle.Filter.OnlyFirst.Active"].ValueAsInt32);
             }
 
             set
@@ -159,7 +159,7 @@ namespace Sensor.Model.Functions
         {
             get
             {
-                return Foundation.BoolConverter.ToBool((int)this.Properties["Sensor.Function.Calibration.Circle.Filter.Neighborhood.Active"].ValueAsInt32);
+                return Foundation.BoolConverter.ToBool(this.Properties["Sensor.Function.Calibration.Circle.Filter.Neighborhood.Active"].ValueAsInt32);
             }
 
             set
@@ -172,7 +172,7 @@ namespace Sensor.Model.Functions
         {
             get
             {
-                return Foundation.BoolConverter.ToBool((int)this.Properties["Sensor.Function.Calibration.Circle.Filter.ObjectDistance.Active"].ValueAsInt32);
+                return Foundation.BoolConverter.ToBool(this.Properties["Sensor.Function.Calibration.Circle.Filter.ObjectDistance.Active"].ValueAsInt32);
             }
 
             set
@@ -216,7 +216,7 @@ namespace Sensor.Model.Functions
         {
             get
             {
-                return (int)this.Properties["Sensor.Function.Calibration.Circle.Result.EdgePercantage"].ValueAsInt32;
+                return this.Properties["Sensor.Function.Calibration.Circle.Result.EdgePercantage"].ValueAsInt32;
             }
         }
 

@@ -93,7 +93,7 @@ namespace Sensor.Model.Functions
         {
             get
             {
-                return (int)this.Properties["Sensor.Function.Calibration.EdgePosition.Edge.Filter"].ValueAsInt32;
+                return this.Properties["Sensor.Function.Calibration.EdgePosition.Edge.Filter"].ValueAsInt32;
             }
 
             set
@@ -109,7 +109,7 @@ namespace Sensor.Model.Functions
         {
             get
             {
-                return (int)this.Properties["Sensor.Function.Calibration.EdgePosition.Edge.Filter.Max"].ValueAsInt32;
+                return this.Properties["Sensor.Function.Calibration.EdgePosition.Edge.Filter.Max"].ValueAsInt32;
             }
         }
 
@@ -117,7 +117,7 @@ namespace Sensor.Model.Functions
         {
             get
             {
-                return (int)this.Properties["Sensor.Function.Calibration.EdgePosition.Edge.Threshold"].ValueAsInt32;
+                return this.Properties["Sensor.Function.Calibration.EdgePosition.Edge.Threshold"].ValueAsInt32;
             }
 
             set
@@ -143,7 +143,7 @@ namespace Sensor.Model.Functions
         {
             get
             {
-                return (int)this.Properties["Sensor.Function.Calibration.EdgePosition.Edge.RequiredPercentage"].ValueAsInt32;
+                return this.Properties["Sensor.Function.Calibration.EdgePosition.Edge.RequiredPercentage"].ValueAsInt32;
             }
             set
             {
@@ -159,7 +159,7 @@ namespace Sensor.Model.Functions
         {
             get
             {
-                return Foundation.BoolConverter.ToBool((int)this.Properties["Sensor.Function.Calibration.EdgePosition.Filter.OnlyFirst.Active"].ValueAsInt32);
+                return Foundation.BoolConverter.ToBool(this.Properties["Sensor.Function.Calibration.EdgePosition.Filter.OnlyFirst.Active"].ValueAsInt32);
             }
 
             set
@@ -174,7 +174,7 @@ namespace Sensor.Model.Functions
         {
             get
             {
-                return Foundation.BoolConverter.ToBool((int)this.Properties["Sensor.Function.Calibration.EdgePosition.Filter.Neighborhood.Active"].ValueAsInt32);
+                return Foundation.BoolConverter.ToBool(this.Properties["Sensor.Function.Calibration.EdgePosition.Filter.Neighborhood.Active"].ValueAsInt32);
             }
 
             set
@@ -187,7 +187,7 @@ namespace Sensor.Model.Functions
         {
             get
             {
-                return Foundation.BoolConverter.ToBool((int)this.Properties["Sensor.Function.Calibration.EdgePosition.Filter.ObjectDistance.Active"].ValueAsInt32);
+                return Foundation.BoolConverter.ToBool(this.Properties["Sensor.Function.Calibration.EdgePosition.Filter.ObjectDistance.Active"].ValueAsInt32);
             }
 
             set
@@ -217,7 +217,7 @@ namespace Sensor.Model.Functions
         {
             get
             {
-                return (Point)this.Properties["Sensor.Function.Calibration.EdgePosition.Result.ExtremPoint"].ValueAsPoint;
+                return this.Properties["Sensor.Function.Calibration.EdgePosition.Result.ExtremPoint"].ValueAsPoint;
             }
         }
 
@@ -228,7 +228,7 @@ namespace Sensor.Model.Functions
         {
             get
             {
-                return (Int32)this.Properties["Sensor.Function.Calibration.EdgePosition.Result.EdgePercantage"].ValueAsInt32;
+                return this.Properties["Sensor.Function.Calibration.EdgePosition.Result.EdgePercantage"].ValueAsInt32;
             }
         }
 
