@@ -21,13 +21,13 @@ namespace Foundation.IO.Protocols
 		/// <summary>
 		/// StaticSize is the 3-byte header plus 1 checksum byte, which gives 4.
 		/// </summary>
-		public static readonly Int32 StaticSize = (int)(HeaderSize + sizeof(Byte));
+		public static readonly Int32 StaticSize = (HeaderSize + sizeof(Byte));
 
 		/// <summary>
 		/// A total of 65535 bytes fits the 16-bit size header, so MaximumDataSize is 65531.
 		/// </summary>
 		public static readonly Int32 MaximumSize = UInt16.MaxValue;
-		public static readonly Int32 MaximumDataSize = (int)(MaximumSize - StaticSize);
+		public static readonly Int32 MaximumDataSize = (MaximumSize - StaticSize);
 	
 		/// <summary>
 		/// Buffer containing the caltatra block.
@@ -401,7 +401,7 @@ namespace Foundation.IO.Protocols
 				offset, 
 				readLength);
 
-			this.Position += (int)readLength;
+			this.Position += readLength;
 			
 			return readLength;
 		}
