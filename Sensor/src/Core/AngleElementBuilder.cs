@@ -8,7 +8,7 @@ namespace Sensor.Core {
         /// Binds the angle type code to its builder for factory registration.
         /// </summary>
         public AngleElementBuilder()
-            : base((Int16)AngleElement.AngleTypeCode, Resources.AngleTypeName){
+            : base(AngleElement.AngleTypeCode, Resources.AngleTypeName){
         }
 
         public override GeometryElement BuildElement(){

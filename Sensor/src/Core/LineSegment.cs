@@ -134,10 +134,10 @@ namespace Sensor.Core
         {
             if (writer == null)
                 throw new ArgumentNullException("writer");
-            writer.Write((Int32)X);
-            writer.Write((Int32)Y);
+            writer.Write(X);
+            writer.Write(Y);
             // Length prefix lets ReadThrough know how many pixel bytes follow.
-            writer.Write((Int32)Pixels.Length);
+            writer.Write(Pixels.Length);
             writer.Write(Pixels);
         }
         #endregion

@@ -155,7 +155,7 @@ namespace Sensor.Core
             writer.Write((Int16)this.Location.X);
             writer.Write((Int16)this.Location.Y);
             writer.Write((Int16)this.Location.Rotation);
-            writer.Write((Int16)this.Offset);
+            writer.Write(this.Offset);
             writer.Write((Int16)this.Size1.Width);
             writer.Write((Int16)this.Size1.Height);
             // Written as the enum's numeric value, which ReadData decodes by comparing with -1.

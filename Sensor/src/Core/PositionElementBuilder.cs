@@ -8,7 +8,7 @@ namespace Sensor.Core {
         /// Binds the position type code to its builder for factory registration.
         /// </summary>
         public PositionElementBuilder()
-            : base((Int16)PositionElement.PositionTypeCode, Resources.PositionTypeName){
+            : base(PositionElement.PositionTypeCode, Resources.PositionTypeName){
         }
 
         public override GeometryElement BuildElement(){

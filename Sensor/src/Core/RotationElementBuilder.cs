@@ -8,7 +8,7 @@ namespace Sensor.Core {
         /// Binds the rotation type code to its builder for factory registration.
         /// </summary>
         public RotationElementBuilder()
-            : base((Int16)RotationElement.RotationTypeCode, Resources.RotationTypeName) {
+            : base(RotationElement.RotationTypeCode, Resources.RotationTypeName) {
         }
 
         public override GeometryElement BuildElement() {
