@@ -42,7 +42,7 @@ namespace Viewer.Services
         {
             // Raises the event on every set, even when the value is unchanged.
             set { x = value; OnPolygonPointChanged(new EventArgs()); }
-            get { return (double)x; }
+            get { return x; }
         }
 
         private double y;
