@@ -43,7 +43,7 @@ namespace Sensor.IO
                 else
                 {
                     // Clears only the SaveCopy bit and leaves any other bits as they are.
-                    flags &= (SaveParams)~SaveParams.SaveCopy;
+                    flags &= ~SaveParams.SaveCopy;
                 }
             }
         }
