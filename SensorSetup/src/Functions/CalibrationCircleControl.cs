@@ -71,7 +71,7 @@ namespace Sensor.Forms.Functions
             // Index holds the enum's integer value, set when the list is filled, so it maps
             // straight back to DistanceMeasurementType. Comparing before assigning keeps
             // UpdateFromData from triggering a commit when it selects the current item.
-            if ((DistanceMeasurementType)(function as CalibrationCircle).DistanceType != (DistanceMeasurementType)item.Index)
+            if ((function as CalibrationCircle).DistanceType != (DistanceMeasurementType)item.Index)
             {
                 (function as CalibrationCircle).DistanceType = (DistanceMeasurementType)item.Index;
                 function.Commit();
@@ -90,7 +90,7 @@ namespace Sensor.Forms.Functions
             switch (EdgeTransitionComboBox.SelectedIndex)
             {
                 case 0:
-                    if ((EdgeTransitionType)(function as CalibrationCircle).EdgeTransition != EdgeTransitionType.DarkToLight)
+                    if ((function as CalibrationCircle).EdgeTransition != EdgeTransitionType.DarkToLight)
                     {
                         (function as CalibrationCircle).EdgeTransition = EdgeTransitionType.DarkToLight;
                         function.Commit();
@@ -100,7 +100,7 @@ namespace Sensor.Forms.Functions
                     break;
 
                 case 1:
-                    if ((EdgeTransitionType)(function as CalibrationCircle).EdgeTransition != EdgeTransitionType.LightToDark)
+                    if ((function as CalibrationCircle).EdgeTransition != EdgeTransitionType.LightToDark)
                     {
                         (function as CalibrationCircle).EdgeTransition = EdgeTransitionType.LightToDark;
                         function.Commit();

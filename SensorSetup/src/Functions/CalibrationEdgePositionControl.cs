@@ -76,7 +76,7 @@ namespace Sensor.Forms.Functions
             // Index holds the enum's integer value, set when the list is filled, so it maps
             // straight back to DistanceMeasurementType. Comparing before assigning keeps
             // UpdateFromData from triggering a commit when it selects the current item.
-            if ((DistanceMeasurementType)(function as CalibrationEdgePosition).DistanceType != (DistanceMeasurementType)item.Index)
+            if ((function as CalibrationEdgePosition).DistanceType != (DistanceMeasurementType)item.Index)
             {
                 (function as CalibrationEdgePosition).DistanceType = (DistanceMeasurementType)item.Index;
                 function.Commit();
@@ -95,7 +95,7 @@ namespace Sensor.Forms.Functions
             switch (EdgeTransitionComboBox.SelectedIndex)
             {
                 case 0:
-                    if ((EdgeTransitionType)(function as CalibrationEdgePosition).EdgeTransition != EdgeTransitionType.DarkToLight)
+                    if ((function as CalibrationEdgePosition).EdgeTransition != EdgeTransitionType.DarkToLight)
                     {
                         (function as CalibrationEdgePosition).EdgeTransition = EdgeTransitionType.DarkToLight;
                         function.Commit();
@@ -105,7 +105,7 @@ namespace Sensor.Forms.Functions
                     break;
 
                 case 1:
-                    if ((EdgeTransitionType)(function as CalibrationEdgePosition).EdgeTransition != EdgeTransitionType.LightToDark)
+                    if ((function as CalibrationEdgePosition).EdgeTransition != EdgeTransitionType.LightToDark)
                     {
                         (function as CalibrationEdgePosition).EdgeTransition = EdgeTransitionType.LightToDark;
                         function.Commit();
