@@ -74,7 +74,7 @@ namespace Sensor.Forms
                     }
                     polygons.Add(pol);
                 }
-                ((Viewer.Drawing.Polygon)elem as Viewer.Drawing.Polygon).PolygonGroup = polygons;
+                ((Viewer.Drawing.Polygon)elem).PolygonGroup = polygons;
             }
             else if (element.TypeCode == Sensor.Core.AngleElement.AngleTypeCode)
             {
@@ -88,9 +88,9 @@ namespace Sensor.Forms
 
                 abs = GeometryConverter.ToAbsolute(((Sensor.Core.AngleElement)element).Location2, reference, tracked);
                 elem = new Viewer.Drawing.RectangleArrow(abs.X, abs.Y, ((Sensor.Core.AngleElement)element).Size2.Width / 2, ((Sensor.Core.AngleElement)element).Size2.Height / 2, abs.Rotation);
-                ((Viewer.Drawing.RectangleArrow)el as Viewer.Drawing.RectangleArrow).ConnectedTeachElement = elem;
-                ((Viewer.Drawing.RectangleArrow)el as Viewer.Drawing.RectangleArrow).ConnectionType = Viewer.Services.ConnectionTypes.Angle;
-                ((Viewer.Drawing.RectangleArrow)elem as Viewer.Drawing.RectangleArrow).ConnectedTeachElement = el;
+                el.ConnectedTeachElement = elem;
+                el.ConnectionType = Viewer.Services.ConnectionTypes.Angle;
+                ((Viewer.Drawing.RectangleArrow)elem).ConnectedTeachElement = el;
 
             }
             else if (element.TypeCode == Sensor.Core.LocateCornerElement.LocateCornerTypeCode)
@@ -105,9 +105,9 @@ namespace Sensor.Forms
                 abs = GeometryConverter.ToAbsolute(((Sensor.Core.LocateCornerElement)element).Location2, reference, tracked);
 
                 elem = new Viewer.Drawing.RectangleArrow(abs.X, abs.Y, ((Sensor.Core.LocateCornerElement)element).Size2.Width / 2, ((Sensor.Core.LocateCornerElement)element).Size2.Height / 2, abs.Rotation);
-                ((Viewer.Drawing.RectangleArrow)el as Viewer.Drawing.RectangleArrow).ConnectedTeachElement = elem;
-                ((Viewer.Drawing.RectangleArrow)el as Viewer.Drawing.RectangleArrow).ConnectionType = Viewer.Services.ConnectionTypes.Corner;
-                ((Viewer.Drawing.RectangleArrow)elem as Viewer.Drawing.RectangleArrow).ConnectedTeachElement = el;
+                el.ConnectedTeachElement = elem;
+                el.ConnectionType = Viewer.Services.ConnectionTypes.Corner;
+                ((Viewer.Drawing.RectangleArrow)elem).ConnectedTeachElement = el;
             }
             else if (element.TypeCode == Sensor.Core.CaliperElement.CaliperTypeCode)
             {
@@ -145,8 +145,8 @@ namespace Sensor.Forms
                 // The line gets a position and an angle but no size. ToSensor therefore writes no
                 // size for the line.
                 elem = new Viewer.Drawing.Line(abs.X, abs.Y, abs.Rotation);
-                ((Viewer.Drawing.RectangleArrow)el as Viewer.Drawing.RectangleArrow).ConnectedTeachElement = elem;
-                ((Viewer.Drawing.RectangleArrow)el as Viewer.Drawing.RectangleArrow).ConnectionType = Viewer.Services.ConnectionTypes.Angle;
+                el.ConnectedTeachElement = elem;
+                el.ConnectionType = Viewer.Services.ConnectionTypes.Angle;
                 elem.ConnectedTeachElement = el;
             }
             else if (element.TypeCode == Sensor.Core.PositionElement.PositionTypeCode)
@@ -216,9 +216,9 @@ namespace Sensor.Forms
             else if (element is Viewer.Drawing.EllipseRingSegment)
             {
                 result = new Sensor.Core.EllipseRingSegmentElement();
-                ((Sensor.Core.EllipseRingSegmentElement)result as Sensor.Core.EllipseRingSegmentElement).RingWidth = element.Width;
-                ((Sensor.Core.EllipseRingSegmentElement)result as Sensor.Core.EllipseRingSegmentElement).SegmentStart = element.Begin;
-                ((Sensor.Core.EllipseRingSegmentElement)result as Sensor.Core.EllipseRingSegmentElement).SegmentEnd = element.End;
+                ((Sensor.Core.EllipseRingSegmentElement)result).RingWidth = element.Width;
+                ((Sensor.Core.EllipseRingSegmentElement)result).SegmentStart = element.Begin;
+                ((Sensor.Core.EllipseRingSegmentElement)result).SegmentEnd = element.End;
                 result.Location = GeometryConverter.ToRelative(new Sensor.Core.Position(element.Center.X, element.Center.Y, element.Rotation), reference, tracked);
                 result.Size = new System.Drawing.Size(element.DeltaX * 2, element.DeltaY * 2);
             }
@@ -232,7 +232,7 @@ namespace Sensor.Forms
             else if (element is Viewer.Drawing.Polygon)
             {
                 result = new Sensor.Core.PolygonElement();
-                foreach (Viewer.Services.ObservableList<Viewer.Services.PolygonPoint> polygon in ((Viewer.Drawing.Polygon)element as Viewer.Drawing.Polygon).PolygonGroup)
+                foreach (Viewer.Services.ObservableList<Viewer.Services.PolygonPoint> polygon in ((Viewer.Drawing.Polygon)element).PolygonGroup)
                 {
                     List<Sensor.Core.PolygonPoint> pol = new List<Sensor.Core.PolygonPoint>();
                     foreach (Viewer.Services.PolygonPoint point in polygon)
@@ -244,7 +244,7 @@ namespace Sensor.Forms
                         poin.Point = new System.Drawing.PointF(rel.X, rel.Y);
                         pol.Add(poin);
                     }
-                    ((Sensor.Core.PolygonElement)result as Sensor.Core.PolygonElement).Polygons.Add(pol);
+                    ((Sensor.Core.PolygonElement)result).Polygons.Add(pol);
                 }
                 // Each polygon point is already stored relative to the reference. The element's
                 // own location and size are stored as well, from the viewer element's centre and
@@ -257,20 +257,20 @@ namespace Sensor.Forms
                 Viewer.Drawing.Caliper elem = element as Viewer.Drawing.Caliper;
                 result = new Sensor.Core.CaliperElement();
                 result.Location = GeometryConverter.ToRelative(new Sensor.Core.Position(element.Center.X, element.Center.Y, element.Rotation), reference, tracked);
-                ((Sensor.Core.CaliperElement)result as Sensor.Core.CaliperElement).Size1 = new System.Drawing.Size(elem.DeltaX1 * 2, elem.DeltaY1 * 2);
-                ((Sensor.Core.CaliperElement)result as Sensor.Core.CaliperElement).Size2 = new System.Drawing.Size(elem.DeltaX2 * 2, elem.DeltaY2 * 2);
-                ((Sensor.Core.CaliperElement)result as Sensor.Core.CaliperElement).Offset = (short)elem.Offset;
-                ((Sensor.Core.CaliperElement)result as Sensor.Core.CaliperElement).Direction1 = (Sensor.Core.ArrowDirection)elem.Direction1;
-                ((Sensor.Core.CaliperElement)result as Sensor.Core.CaliperElement).Direction2 = (Sensor.Core.ArrowDirection)elem.Direction2;
+                ((Sensor.Core.CaliperElement)result).Size1 = new System.Drawing.Size(elem.DeltaX1 * 2, elem.DeltaY1 * 2);
+                ((Sensor.Core.CaliperElement)result).Size2 = new System.Drawing.Size(elem.DeltaX2 * 2, elem.DeltaY2 * 2);
+                ((Sensor.Core.CaliperElement)result).Offset = (short)elem.Offset;
+                ((Sensor.Core.CaliperElement)result).Direction1 = (Sensor.Core.ArrowDirection)elem.Direction1;
+                ((Sensor.Core.CaliperElement)result).Direction2 = (Sensor.Core.ArrowDirection)elem.Direction2;
             }
             else if (element is Viewer.Drawing.EdgePosition)
             {
                 Viewer.Drawing.EdgePosition elem = element as Viewer.Drawing.EdgePosition;
                 result = new Sensor.Core.PositionElement();
                 result.Location = GeometryConverter.ToRelative(new Sensor.Core.Position(element.Center.X, element.Center.Y, element.Rotation), reference, tracked);
-                ((Sensor.Core.PositionElement)result as Sensor.Core.PositionElement).Size1 = new System.Drawing.Size(elem.DeltaX1 * 2, elem.DeltaY1 * 2);
-                ((Sensor.Core.PositionElement)result as Sensor.Core.PositionElement).Offset = (short)elem.Offset;
-                ((Sensor.Core.PositionElement)result as Sensor.Core.PositionElement).Direction1 = (Sensor.Core.ArrowDirection)elem.Direction1;
+                ((Sensor.Core.PositionElement)result).Size1 = new System.Drawing.Size(elem.DeltaX1 * 2, elem.DeltaY1 * 2);
+                ((Sensor.Core.PositionElement)result).Offset = (short)elem.Offset;
+                ((Sensor.Core.PositionElement)result).Direction1 = (Sensor.Core.ArrowDirection)elem.Direction1;
             }
             else if (element is Viewer.Drawing.RectangleArrow || element is Viewer.Drawing.Line || element is Viewer.Drawing.Ray)
             {
@@ -319,17 +319,17 @@ namespace Sensor.Forms
                     {
                         case Viewer.Services.ConnectionTypes.Angle:
                             result = new Sensor.Core.AngleElement();
-                            ((Sensor.Core.AngleElement)result as Sensor.Core.AngleElement).Location1 = GeometryConverter.ToRelative(new Sensor.Core.Position(arrow.Center.X, arrow.Center.Y, arrow.Rotation), reference, tracked);
-                            ((Sensor.Core.AngleElement)result as Sensor.Core.AngleElement).Size1 = new System.Drawing.Size(arrow.DeltaX * 2, arrow.DeltaY * 2);
-                            ((Sensor.Core.AngleElement)result as Sensor.Core.AngleElement).Location2 = GeometryConverter.ToRelative(new Sensor.Core.Position(connected.Center.X, connected.Center.Y, connected.Rotation), reference, tracked);
-                            ((Sensor.Core.AngleElement)result as Sensor.Core.AngleElement).Size2 = new System.Drawing.Size(connected.DeltaX * 2, connected.DeltaY * 2);
+                            ((Sensor.Core.AngleElement)result).Location1 = GeometryConverter.ToRelative(new Sensor.Core.Position(arrow.Center.X, arrow.Center.Y, arrow.Rotation), reference, tracked);
+                            ((Sensor.Core.AngleElement)result).Size1 = new System.Drawing.Size(arrow.DeltaX * 2, arrow.DeltaY * 2);
+                            ((Sensor.Core.AngleElement)result).Location2 = GeometryConverter.ToRelative(new Sensor.Core.Position(connected.Center.X, connected.Center.Y, connected.Rotation), reference, tracked);
+                            ((Sensor.Core.AngleElement)result).Size2 = new System.Drawing.Size(connected.DeltaX * 2, connected.DeltaY * 2);
                             break;
                         case Viewer.Services.ConnectionTypes.Corner:
                             result = new Sensor.Core.LocateCornerElement();
-                            ((Sensor.Core.LocateCornerElement)result as Sensor.Core.LocateCornerElement).Location1 = GeometryConverter.ToRelative(new Sensor.Core.Position(arrow.Center.X, arrow.Center.Y, arrow.Rotation), reference, tracked);
-                            ((Sensor.Core.LocateCornerElement)result as Sensor.Core.LocateCornerElement).Size1 = new System.Drawing.Size(arrow.DeltaX * 2, arrow.DeltaY * 2);
-                            ((Sensor.Core.LocateCornerElement)result as Sensor.Core.LocateCornerElement).Location2 = GeometryConverter.ToRelative(new Sensor.Core.Position(connected.Center.X, connected.Center.Y, connected.Rotation), reference, tracked);
-                            ((Sensor.Core.LocateCornerElement)result as Sensor.Core.LocateCornerElement).Size2 = new System.Drawing.Size(connected.DeltaX * 2, connected.DeltaY * 2);
+                            ((Sensor.Core.LocateCornerElement)result).Location1 = GeometryConverter.ToRelative(new Sensor.Core.Position(arrow.Center.X, arrow.Center.Y, arrow.Rotation), reference, tracked);
+                            ((Sensor.Core.LocateCornerElement)result).Size1 = new System.Drawing.Size(arrow.DeltaX * 2, arrow.DeltaY * 2);
+                            ((Sensor.Core.LocateCornerElement)result).Location2 = GeometryConverter.ToRelative(new Sensor.Core.Position(connected.Center.X, connected.Center.Y, connected.Rotation), reference, tracked);
+                            ((Sensor.Core.LocateCornerElement)result).Size2 = new System.Drawing.Size(connected.DeltaX * 2, connected.DeltaY * 2);
                             break;
                     }
                 }
@@ -341,9 +341,9 @@ namespace Sensor.Forms
                             // A line or ray partner contributes only its position and angle, as
                             // LineLocation.
                             result = new Sensor.Core.RotationElement();
-                            ((Sensor.Core.RotationElement)result as Sensor.Core.RotationElement).Location = GeometryConverter.ToRelative(new Sensor.Core.Position(arrow.Center.X, arrow.Center.Y, arrow.Rotation), reference, tracked);
-                            ((Sensor.Core.RotationElement)result as Sensor.Core.RotationElement).Size = new System.Drawing.Size(arrow.DeltaX * 2, arrow.DeltaY * 2);
-                            ((Sensor.Core.RotationElement)result as Sensor.Core.RotationElement).LineLocation = GeometryConverter.ToRelative(new Sensor.Core.Position(connected.Center.X, connected.Center.Y, connected.Rotation), reference, tracked);
+                            ((Sensor.Core.RotationElement)result).Location = GeometryConverter.ToRelative(new Sensor.Core.Position(arrow.Center.X, arrow.Center.Y, arrow.Rotation), reference, tracked);
+                            ((Sensor.Core.RotationElement)result).Size = new System.Drawing.Size(arrow.DeltaX * 2, arrow.DeltaY * 2);
+                            ((Sensor.Core.RotationElement)result).LineLocation = GeometryConverter.ToRelative(new Sensor.Core.Position(connected.Center.X, connected.Center.Y, connected.Rotation), reference, tracked);
                             break;
                     }
                 }
@@ -356,10 +356,10 @@ namespace Sensor.Forms
             else if (element is Viewer.Drawing.MeasureCircleRingSegment)
             {
                 result = new Sensor.Core.MeasureCircleRingSegmentElement();
-                ((Sensor.Core.MeasureCircleRingSegmentElement)result as Sensor.Core.MeasureCircleRingSegmentElement).RingWidth = element.Width;
-                ((Sensor.Core.MeasureCircleRingSegmentElement)result as Sensor.Core.MeasureCircleRingSegmentElement).SegmentStart = element.Begin;
-                ((Sensor.Core.MeasureCircleRingSegmentElement)result as Sensor.Core.MeasureCircleRingSegmentElement).SegmentEnd = element.End;
-                ((Sensor.Core.MeasureCircleRingSegmentElement)result as Sensor.Core.MeasureCircleRingSegmentElement).Direction = (Sensor.Core.ArrowDirection)(short)element.Direction1;
+                ((Sensor.Core.MeasureCircleRingSegmentElement)result).RingWidth = element.Width;
+                ((Sensor.Core.MeasureCircleRingSegmentElement)result).SegmentStart = element.Begin;
+                ((Sensor.Core.MeasureCircleRingSegmentElement)result).SegmentEnd = element.End;
+                ((Sensor.Core.MeasureCircleRingSegmentElement)result).Direction = (Sensor.Core.ArrowDirection)(short)element.Direction1;
                 result.Location = GeometryConverter.ToRelative(new Sensor.Core.Position(element.Center.X, element.Center.Y, element.Rotation), reference, tracked);
                 // Only DeltaX is used, for both dimensions, matching the unhalved width passed in
                 // ToViewer.
