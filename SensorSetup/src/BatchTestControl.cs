@@ -106,7 +106,7 @@ namespace Sensor.Forms
 		{
 			// The control is usable only with a sensor, a result list, at least one result and a
 			// user level of 30 or more.
-			bool canWorkValue = canWork() && resultCount > 0 && SessionController.ConnectedSensor.CurrentUserLevel >= 30;
+			bool canWorkValue = canWork() && resultCount > 0 && SessionController.ConnectedSensor.CurrentUserLevel >= (int)UserEntry.UserLevelType.ProcessEdit;
 			Enabled = canWorkValue;
 			if (canWorkValue)
 			{

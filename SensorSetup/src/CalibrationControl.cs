@@ -221,8 +221,8 @@ namespace Sensor.Forms
 			}
 
 			// Calibration needs user level 100 or more and no live video.
-			Enabled = LiveVideoEnabled == false && SessionController.ConnectedSensor.CurrentUserLevel >= 100;
-			functionPanel.Enabled = LiveVideoEnabled == false && SessionController.ConnectedSensor.CurrentUserLevel >= 100;
+			Enabled = LiveVideoEnabled == false && SessionController.ConnectedSensor.CurrentUserLevel >= (int)UserEntry.UserLevelType.Root;
+			functionPanel.Enabled = LiveVideoEnabled == false && SessionController.ConnectedSensor.CurrentUserLevel >= (int)UserEntry.UserLevelType.Root;
 		}
 
 		/// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
+using Sensor.Core;
 using Sensor.Model;
 using Sensor.Properties;
 
@@ -200,7 +201,7 @@ namespace Sensor.Forms
             // calibration program.
             if (SessionController == null || SessionController.ConnectedSensor == null || program == null || program.Key == SensorGlobal.CalibrationProgramKey &&
                 (!SessionController.ConnectedSensor.CalibrationAllowed ||
-                SessionController.ConnectedSensor.CurrentUserLevel < 100))
+                SessionController.ConnectedSensor.CurrentUserLevel < (int)UserEntry.UserLevelType.Root))
             {
                 Enabled = false;
                 return;
@@ -209,9 +210,9 @@ namespace Sensor.Forms
             Enabled = true;
 
             // Exposure needs level 30; lighting needs level 100.
-            bool enabled = SessionController.ConnectedSensor.CurrentUserLevel >= 30;
+            bool enabled = SessionController.ConnectedSensor.CurrentUserLevel >= (int)UserEntry.UserLevelType.ProcessEdit;
 
-            bool lightingEnabled = SessionController.ConnectedSensor.CurrentUserLevel >= 100;
+            bool lightingEnabled = SessionController.ConnectedSensor.CurrentUserLevel >= (int)UserEntry.UserLevelType.Root;
 
             shutterEditor.Enabled = enabled;
             shutterLabel.Enabled = enabled;

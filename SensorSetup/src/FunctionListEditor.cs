@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using Sensor.Core;
 using Sensor.Model;
 using Sensor.Model.Functions;
 using Sensor.Properties;
@@ -167,7 +168,7 @@ namespace Sensor.Forms
         private void UpdateControls()
         {
             Program program = ActiveProgram;
-            bool canEdit = program != null && !LiveVideoEnabled && SessionController.ConnectedSensor.CurrentUserLevel >= 30;
+            bool canEdit = program != null && !LiveVideoEnabled && SessionController.ConnectedSensor.CurrentUserLevel >= (int)UserEntry.UserLevelType.ProcessEdit;
             addButton.Enabled = canEdit && program.Functions.Count < SessionController.ConnectedSensor.MaximumFunctionCount;
             removeButton.Enabled = canEdit && selection != null;
             renameButton.Enabled = canEdit && selection != null;

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Sensor.Core;
 using Sensor.Model;
 using Sensor.Properties;
 
@@ -61,7 +62,7 @@ namespace Sensor.Forms
 
         private void UpdateControls()
         {
-            bool canEdit = ActiveProgram != null && !LiveVideoEnabled && SessionController.ConnectedSensor.CurrentUserLevel >= 30;
+            bool canEdit = ActiveProgram != null && !LiveVideoEnabled && SessionController.ConnectedSensor.CurrentUserLevel >= (int)UserEntry.UserLevelType.ProcessEdit;
             tableLayoutPanel.Enabled = canEdit;
             typeCountNumericUpDown.Enabled = canEdit;
             sendValuesCheckBox.Enabled = canEdit;

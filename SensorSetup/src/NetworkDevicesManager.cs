@@ -6,6 +6,7 @@ using System.Net;
 using System.Windows.Forms;
 using Foundation.IO;
 using Foundation.IO.Ports;
+using Sensor.Core;
 using Sensor.IO;
 using Sensor.Properties;
 
@@ -102,7 +103,7 @@ namespace Sensor.Forms
 					case Foundation.IO.Ports.Device.StatusType.Available:
 						// Below level 100 the device shows the key icon. At 100 or above, the user
 						// icon appears only while the GUI is connected.
-						if (device.NoAuthUserLevel >= 100)
+						if (device.NoAuthUserLevel >= (int)UserEntry.UserLevelType.Root)
 						{
 							if (device.GuiConnected)
 							{
@@ -122,7 +123,7 @@ namespace Sensor.Forms
 						}
 						break;
 					case Foundation.IO.Ports.Device.StatusType.RightServerWrongCredentials:
-						if (device.NoAuthUserLevel >= 100)
+						if (device.NoAuthUserLevel >= (int)UserEntry.UserLevelType.Root)
 						{
 							if (device.GuiConnected)
 							{

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Sensor.Core;
 using Sensor.IO;
 using Sensor.Model;
 using Sensor.Properties;
@@ -119,7 +120,7 @@ namespace Sensor.Forms
         private void UpdateControls()
         {
             bool canWork = commandController != null && SessionController != null && SessionController.ConnectedSensor != null
-                && SessionController.ConnectedSensor.CurrentUserLevel >= 30;
+                && SessionController.ConnectedSensor.CurrentUserLevel >= (int)UserEntry.UserLevelType.ProcessEdit;
             ProgramReference selected = Selection;
             bool hasSelection = canWork && selected != null;
 

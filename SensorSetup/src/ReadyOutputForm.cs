@@ -3,6 +3,7 @@ namespace Sensor.Forms
 	using System;
 	using System.Collections.Generic;
 	using System.Windows.Forms;
+	using Sensor.Core;
 	using Sensor.Model;
 	using Sensor.Properties;
 	using Sensor.Session;
@@ -126,7 +127,7 @@ namespace Sensor.Forms
 			}
 			
 			// Editing needs user level 100 or higher; below that the dialog is read-only.
-			bool isAdmin = sessionController.ConnectedSensor.CurrentUserLevel >= 100;
+			bool isAdmin = sessionController.ConnectedSensor.CurrentUserLevel >= (int)UserEntry.UserLevelType.Root;
 
 			settingsPanel.Enabled = isAdmin;
 			lightingFlowLayoutPanel.Enabled = isAdmin;

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 
 using Foundation.Forms;
+using Sensor.Core;
 using Sensor.Model;
 using Foundation;
 
@@ -185,11 +186,11 @@ namespace Sensor.Forms
     protected void UpdateControls()
     {
       if ((SessionController == null) || (SessionController.ConnectedSensor == null)) return;
-      if (SessionController.ConnectedSensor.CurrentUserLevel >= 100)
+      if (SessionController.ConnectedSensor.CurrentUserLevel >= (int)UserEntry.UserLevelType.Root)
         TrackingComboBox.Enabled = true;
       else TrackingComboBox.Enabled = false;
 
-      testButton.Enabled = ((SessionController.ConnectedSensor.ActiveProgram != null) && SessionController.ConnectedSensor.ActiveProgram.HasTrackingFunction && (SessionController.ConnectedSensor.CurrentUserLevel >= 30));
+      testButton.Enabled = ((SessionController.ConnectedSensor.ActiveProgram != null) && SessionController.ConnectedSensor.ActiveProgram.HasTrackingFunction && (SessionController.ConnectedSensor.CurrentUserLevel >= (int)UserEntry.UserLevelType.ProcessEdit));
 
       bool functionSet = false;
       if ((SessionController.ConnectedSensor.ActiveProgram != null) && SessionController.ConnectedSensor.ActiveProgram.HasTrackingFunction)
@@ -213,7 +214,7 @@ namespace Sensor.Forms
 
       // The whole control is disabled while live video runs.
       Enabled = (!LiveVideoEnabled);
-      if (functionPanel != null) functionPanel.Enabled = ((!LiveVideoEnabled) && (SessionController.ConnectedSensor.CurrentUserLevel >= 30));
+      if (functionPanel != null) functionPanel.Enabled = ((!LiveVideoEnabled) && (SessionController.ConnectedSensor.CurrentUserLevel >= (int)UserEntry.UserLevelType.ProcessEdit));
     }
 
     protected override void Dispose(bool disposing)

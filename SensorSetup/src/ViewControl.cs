@@ -1310,7 +1310,7 @@ namespace Sensor.Forms
       if (SessionController == null || SessionController.ConnectedSensor == null)
         return;
 
-      if (SessionController.ConnectedSensor.CurrentUserLevel >= 30)
+      if (SessionController.ConnectedSensor.CurrentUserLevel >= (int)UserEntry.UserLevelType.ProcessEdit)
         imageView.Enabled = true;
       else
         imageView.Enabled = false;

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Threading;
 using Foundation.IO.Ports;
 using Foundation.Threading;
+using Sensor.Core;
 using Sensor.IO;
 using Sensor.Model;
 using Sensor.Model.Functions;
@@ -512,10 +513,10 @@ namespace Sensor.Session
                         GUIVersionTest();
 
                         // authenticate the user
-                        if (connectedSensor.CurrentUserLevel < 10)
+                        if (connectedSensor.CurrentUserLevel < (int)UserEntry.UserLevelType.ReadOnly)
                         {
                             OnAuthenticate(EventArgs.Empty);
-                            if (connectedSensor.CurrentUserLevel < 10)
+                            if (connectedSensor.CurrentUserLevel < (int)UserEntry.UserLevelType.ReadOnly)
                             {
                                 throw new Exception(Resources.NotAuthenticatedError);
                             }
