@@ -163,25 +163,25 @@ namespace Sensor.Forms
             // own command's codes.
             switch (response.ErrorCode)
             {
-                case 0:
+                case (short)LoadProgramResponse.ErrorCodes.Ok:
                     TestCalibration();
                     return true;
-                case 2:
+                case (short)LoadProgramResponse.ErrorCodes.OutOfMemory:
                     ErrorBox.Show(Properties.Resources.OpenProgramErrorOutOfMemory);
                     return false;
                 case 3:
                     ErrorBox.Show(Properties.Resources.OpenProgramErrorInsufficientLicence);
                     return false;
-                case 4097:
+                case (short)LoadProgramResponse.ErrorCodes.ProgramDataError:
                     ErrorBox.Show(Properties.Resources.OpenProgramErrorProgramDataError);
                     return false;
-                case 4098:
+                case (short)LoadProgramResponse.ErrorCodes.ProgramDataVersion:
                     ErrorBox.Show(Properties.Resources.OpenProgramErrorProgramDataVersion);
                     return false;
-                case 4099:
+                case (short)LoadProgramResponse.ErrorCodes.ProgramUnsupported:
                     ErrorBox.Show(Properties.Resources.OpenProgramErrorProgramUnsupported);
                     return false;
-                case 4100:
+                case (short)LoadProgramResponse.ErrorCodes.ToManyFunctions:
                     ErrorBox.Show(Properties.Resources.OpenProgramErrorTooManyFunctions);
                     return false;
                 default:
@@ -282,18 +282,18 @@ namespace Sensor.Forms
             }
             switch ((response as NewProgramResponse).ErrorCode)
             {
-                case 0:
+                case (short)NewProgramResponse.ErrorCodes.Ok:
                     return true;
-                case 2:
+                case (short)NewProgramResponse.ErrorCodes.OutOfMemory:
                     ErrorBox.Show(Properties.Resources.NewProgramErrorOutOfMemory);
                     return false;
                 case 3:
                     ErrorBox.Show(Properties.Resources.NewProgramErrorInsufficientLicence);
                     return false;
-                case 4096:
+                case (short)NewProgramResponse.ErrorCodes.MaximumNumberOfProgramsReached:
                     ErrorBox.Show(Properties.Resources.NewProgramErrorMaximumNumberOfProgramsReached);
                     return false;
-                case 4097:
+                case (short)NewProgramResponse.ErrorCodes.InvalidName:
                     ErrorBox.Show(Properties.Resources.NewProgramErrorInvalidName);
                     return false;
                 default:
@@ -425,34 +425,34 @@ namespace Sensor.Forms
             }
             switch(response.ErrorCode)
             {
-                case 0:
+                case (short)UploadProgramResponse.ErrorCodes.Ok:
                     TestCalibration();
                     return true;
-                case 2:
+                case (short)UploadProgramResponse.ErrorCodes.OutOfMemory:
                     ErrorBox.Show(Properties.Resources.OpenProgramErrorOutOfMemory);
                     return false;
                 case 3:
                     ErrorBox.Show(Properties.Resources.OpenProgramErrorInsufficientLicence);
                     return false;
-                case 4097:
+                case (short)UploadProgramResponse.ErrorCodes.MaximumNumberOfProgramsReached:
                     ErrorBox.Show(Properties.Resources.OpenProgramErrorMaximumNumberOfProgramsReached);
                     return false;
-                case 4098:
+                case (short)UploadProgramResponse.ErrorCodes.FlashMemoryFull:
                     ErrorBox.Show(Properties.Resources.OpenProgramErrorFlashMemoryFull);
                     return false;
-                case 4099:
+                case (short)UploadProgramResponse.ErrorCodes.InvalidName:
                     ErrorBox.Show(Properties.Resources.OpenProgramErrorInvalidName); 
                     return false;
-                case 4100:
+                case (short)UploadProgramResponse.ErrorCodes.ProgramDataError:
                     ErrorBox.Show(Properties.Resources.OpenProgramErrorProgramDataError);
                     return false;
-                case 4101:
+                case (short)UploadProgramResponse.ErrorCodes.ProgramDataVersion:
                     ErrorBox.Show(Properties.Resources.OpenProgramErrorProgramDataVersion);
                     return false;
-                case 4102:
+                case (short)UploadProgramResponse.ErrorCodes.ProgramUnsupported:
                     ErrorBox.Show(Properties.Resources.OpenProgramErrorProgramUnsupported);
                     return false;
-                case 4103:
+                case (short)UploadProgramResponse.ErrorCodes.TooManyFunctions:
                     ErrorBox.Show(Properties.Resources.OpenProgramErrorTooManyFunctions);
                     return false;
                 default:
@@ -571,7 +571,7 @@ namespace Sensor.Forms
             short errCode = response.ErrorCode;
             switch (errCode)
             {
-                case 0:
+                case (short)UploadProgramResponse.ErrorCodes.Ok:
                     // The device reports the key it actually used. When the key was NoDomain, this
                     // is the newly assigned key, so the lookup below needs it rather than the
                     // requested key.
@@ -605,35 +605,35 @@ namespace Sensor.Forms
                     if (key == sessionController.ConnectedSensor.ActiveProgram.Key && program != null)
                     {
                         LoadProgramResponse loadResponse = ActivateProgramWithoutQuestion(program);
-                        if (loadResponse == null || loadResponse.IsDataValid == false || loadResponse.ErrorCode != 0)
+                        if (loadResponse == null || loadResponse.IsDataValid == false || loadResponse.ErrorCode != (short)LoadProgramResponse.ErrorCodes.Ok)
                             return false;
                     }
                     return true;
-                case 2:
+                case (short)UploadProgramResponse.ErrorCodes.OutOfMemory:
                     ErrorBox.Show(Properties.Resources.UploadProgramErrorOutOfMemory);
                     return false;
                 case 3:
                     ErrorBox.Show(Properties.Resources.UploadProgramErrorInsufficientLicence);
                     return false;
-                case 4097:
+                case (short)UploadProgramResponse.ErrorCodes.MaximumNumberOfProgramsReached:
                     ErrorBox.Show(Properties.Resources.UploadProgramErrorMaximumNumberOfProgramsReached);
                     return false;
-                case 4098:
+                case (short)UploadProgramResponse.ErrorCodes.FlashMemoryFull:
                     ErrorBox.Show(Properties.Resources.UploadProgramErrorFlashMemoryFull);
                     return false;
-                case 4099:
+                case (short)UploadProgramResponse.ErrorCodes.InvalidName:
                     ErrorBox.Show(Properties.Resources.UploadProgramErrorInvalidName);
                     return false;
-                case 4100:
+                case (short)UploadProgramResponse.ErrorCodes.ProgramDataError:
                     ErrorBox.Show(Properties.Resources.UploadProgramErrorProgramDataError);
                     return false;
-                case 4101:
+                case (short)UploadProgramResponse.ErrorCodes.ProgramDataVersion:
                     ErrorBox.Show(Properties.Resources.UploadProgramErrorProgramDataVersion);
                     return false;
-                case 4102:
+                case (short)UploadProgramResponse.ErrorCodes.ProgramUnsupported:
                     ErrorBox.Show(Properties.Resources.UploadProgramErrorProgramUnsupported);
                     return false;
-                case 4103:
+                case (short)UploadProgramResponse.ErrorCodes.TooManyFunctions:
                     ErrorBox.Show(Properties.Resources.UploadProgramErrorTooManyFunctions);
                     return false;
                 default:
@@ -744,21 +744,21 @@ namespace Sensor.Forms
             }
             switch (response.ErrorCode)
             {
-                case 0:
+                case (short)SaveProgramResponse.ErrorCodes.Ok:
                     return true;
-                case 2:
+                case (short)SaveProgramResponse.ErrorCodes.OutOfMemory:
                     ErrorBox.Show(Properties.Resources.SaveProgramErrorOutOfMemory);
                     return false;
                 case 3:
                     ErrorBox.Show(Properties.Resources.SaveProgramErrorInsufficientLicence);
                     return false;
-                case 4097:
+                case (short)SaveProgramResponse.ErrorCodes.ProgramDataError:
                     ErrorBox.Show(Properties.Resources.SaveProgramErrorProgramDataError);
                     return false;
-                case 4098:
+                case (short)SaveProgramResponse.ErrorCodes.MaximumNumberOfProgramsReached:
                     ErrorBox.Show(Properties.Resources.SaveProgramErrorMaximumNumberOfProgramsReached);
                     return false;
-                case 4099:
+                case (short)SaveProgramResponse.ErrorCodes.FlashMemoryFull:
                     ErrorBox.Show(Properties.Resources.SaveProgramErrorFlashMemoryFull);
                     return false;
                 default:
@@ -823,7 +823,7 @@ namespace Sensor.Forms
                 }
                 switch (saveResponse.ErrorCode)
                 {
-                    case 0:
+                    case (short)SaveProgramResponse.ErrorCodes.Ok:
 
                         // If the replaced program was the startup program, the new one takes that
                         // role.
@@ -834,19 +834,19 @@ namespace Sensor.Forms
                         Enable(true);
 
                         return true;
-                    case 2:
+                    case (short)SaveProgramResponse.ErrorCodes.OutOfMemory:
                         ErrorBox.Show(Properties.Resources.SaveProgramErrorOutOfMemory);
                         return false;
                     case 3:
                         ErrorBox.Show(Properties.Resources.SaveProgramErrorInsufficientLicence);
                         return false;
-                    case 4097:
+                    case (short)SaveProgramResponse.ErrorCodes.ProgramDataError:
                         ErrorBox.Show(Properties.Resources.SaveProgramErrorProgramDataError);
                         return false;
-                    case 4098:
+                    case (short)SaveProgramResponse.ErrorCodes.MaximumNumberOfProgramsReached:
                         ErrorBox.Show(Properties.Resources.SaveProgramErrorMaximumNumberOfProgramsReached);
                         return false;
-                    case 4099:
+                    case (short)SaveProgramResponse.ErrorCodes.FlashMemoryFull:
                         ErrorBox.Show(Properties.Resources.SaveProgramErrorFlashMemoryFull);
                         return false;
                     default:
@@ -928,9 +928,9 @@ namespace Sensor.Forms
             }
             switch ((response as RebootOnDisconnectResponse).ErrorCode)
             {
-                case 0:
+                case (short)RebootOnDisconnectResponse.ErrorCodes.Ok:
                     return true;
-                case 4096:
+                case (short)RebootOnDisconnectResponse.ErrorCodes.RebootUnsupported:
                     ErrorBox.Show(Properties.Resources.NoRebootOnDisconnect);
                     return false;
                 default:
@@ -1045,16 +1045,16 @@ namespace Sensor.Forms
                     ErrorBox.Show(Properties.Resources.LoginInternalError);
                     return false;
                 }
-                else if ((response as AuthenticateResponse).ErrorCode != 0 && (response as AuthenticateResponse).ErrorCode != 4098)
+                else if ((response as AuthenticateResponse).ErrorCode != (short)AuthenticateResponse.ErrorCodes.Ok && (response as AuthenticateResponse).ErrorCode != (short)AuthenticateResponse.ErrorCodes.WrongPassword)
                 {
                     ErrorBox.Show(Properties.Resources.LoginInternalError);
                     return false;
                 }
-                else if ((response as AuthenticateResponse).ErrorCode == 4098)
+                else if ((response as AuthenticateResponse).ErrorCode == (short)AuthenticateResponse.ErrorCodes.WrongPassword)
                 {
                     ErrorBox.Show(Properties.Resources.LoginPasswordError);
                 }
-            } while ((response as AuthenticateResponse).ErrorCode != 0);
+            } while ((response as AuthenticateResponse).ErrorCode != (short)AuthenticateResponse.ErrorCodes.Ok);
 
             return true;
         }
@@ -1109,13 +1109,14 @@ namespace Sensor.Forms
                 ErrorBox.Show(Properties.Resources.ChangePasswordInternalError);
                 return false;
             }
-            // Both 4097 and 4098 are reported to the user as a wrong password.
-            if ((response as ChangePasswordResponse).ErrorCode == 4098 || (response as ChangePasswordResponse).ErrorCode == 4097)
+            // Both PasswordRequired (4097) and WrongPassword (4098) are reported to the user as a
+            // wrong password.
+            if ((response as ChangePasswordResponse).ErrorCode == (short)ChangePasswordResponse.ErrorCodes.WrongPassword || (response as ChangePasswordResponse).ErrorCode == (short)ChangePasswordResponse.ErrorCodes.PasswordRequired)
             {
                 ErrorBox.Show(Properties.Resources.ChangePasswordPasswordError);
                 return false;
             }
-            else if ((response as ChangePasswordResponse).ErrorCode != 0)
+            else if ((response as ChangePasswordResponse).ErrorCode != (short)ChangePasswordResponse.ErrorCodes.Ok)
             {
                 ErrorBox.Show(Properties.Resources.ChangePasswordInternalError);
                 return false;
@@ -1152,12 +1153,12 @@ namespace Sensor.Forms
                 ErrorBox.Show(Properties.Resources.ChangeUserNameInternalError);
                 return false;
             }
-            if ((response as ChangeUserNameResponse).ErrorCode == 4098 || (response as ChangeUserNameResponse).ErrorCode == 4097)
+            if ((response as ChangeUserNameResponse).ErrorCode == (short)ChangeUserNameResponse.ErrorCodes.WrongPassword || (response as ChangeUserNameResponse).ErrorCode == (short)ChangeUserNameResponse.ErrorCodes.PasswordRequired)
             {
                 ErrorBox.Show(Properties.Resources.ChangeUserNamePasswordError);
                 return false;
             }
-            else if ((response as ChangeUserNameResponse).ErrorCode != 0)
+            else if ((response as ChangeUserNameResponse).ErrorCode != (short)ChangeUserNameResponse.ErrorCodes.Ok)
             {
                 ErrorBox.Show(Properties.Resources.ChangeUserNameInternalError);
                 return false;
@@ -1222,16 +1223,16 @@ namespace Sensor.Forms
             {
                 switch (updateresponse.ErrorCode)
                 {
-                    case 0:
+                    case (short)UpdateDeviceResponse.ErrorCodes.Ok:
                         return true;
                     // Codes 1, 2 and 4096 are shown with their number as internal errors. Unknown
                     // codes use a separate message that also includes the number.
-                    case 1:
-                    case 2:
-                    case 4096:
+                    case (short)UpdateDeviceResponse.ErrorCodes.DataError:
+                    case (short)UpdateDeviceResponse.ErrorCodes.OutOfMemory:
+                    case (short)UpdateDeviceResponse.ErrorCodes.SystemError:
                         ErrorBox.Show(string.Format(Properties.Resources.DeviceUpdateInternalErrorCode, updateresponse.ErrorCode));
                         return false;
-                    case 4097:
+                    case (short)UpdateDeviceResponse.ErrorCodes.UpdateUnsupported:
                         ErrorBox.Show(Properties.Resources.DeviceUpdateUnsupportedError);
                         return false;
                     default:
