@@ -151,16 +151,16 @@ namespace Sensor.Forms.Functions
 				case 3:
 					ErrorBox.Show(Properties.Resources.TeachErrorInsufficientLicence);
 					break;
-				case 0x1000:
+				case (short)TeachResponse.ErrorCodes.TeachAreaOutOfImage:
 					ErrorBox.Show(Properties.Resources.TeachErrorTeachAreaOutOfImage);
 					break;
-				case 0x1001:
+				case (short)TeachResponse.ErrorCodes.OutOfPatternMemory:
 					ErrorBox.Show(Properties.Resources.TeachErrorOutOfPatternMemory);
 					break;
-				case 0x1002:
+				case (short)TeachResponse.ErrorCodes.PatternSizeTooLarge:
 					ErrorBox.Show(Properties.Resources.TeachErrorPatternSizeTooLarge);
 					break;
-				case 0:
+				case (short)TeachResponse.ErrorCodes.Ok:
 					break;
 				default:
 					ErrorBox.Show(Properties.Resources.TeachError);
