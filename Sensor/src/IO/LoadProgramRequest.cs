@@ -14,7 +14,7 @@ namespace Sensor.IO
 
         public LoadProgramRequest(DomainID domain)
             : base(domain, LoadProgramCommand) {
-            this.programID = -1;
+            this.programID = DomainID.NoDomain;
         }
 
         public short ProgramID {

@@ -35,7 +35,7 @@ namespace Sensor.IO
         public NewProgramResponse(short status)
             : base(status, NewProgramRequest.NewProgramCommand) {
             this.errorCode = 0;
-            this.programID = -1;
+            this.programID = DomainID.NoDomain;
         }
 
         public short ErrorCode {
