@@ -565,8 +565,7 @@ namespace Foundation.Forms {
         private Rectangle CalculateDrawingArea(Size size) {
             int offsetX = 30;
             int offsetY = 16;
-            Rectangle rect = new Rectangle(offsetX, offsetY, size.Width - 2 * offsetX, size.Height - 2 * offsetY);
-            return rect;
+            return new Rectangle(offsetX, offsetY, size.Width - 2 * offsetX, size.Height - 2 * offsetY);
         }
 
         private bool initializing = false;

@@ -148,9 +148,7 @@ namespace Foundation
 			string formattingString = GetString(selectedType, key);
 			// If the key was not found, the key itself is used as the format string, so braces in
 			// the key are still parsed.
-			string formattedString = string.Format(provider, formattingString, arguments);
-			
-			return formattedString;
+			return string.Format(provider, formattingString, arguments);
 		}
 
 		#endregion

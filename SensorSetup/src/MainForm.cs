@@ -1865,8 +1865,7 @@ namespace Sensor
         {
             ToolStrip toolStrip = ts as ToolStrip;
             if (toolStrip == null) return null;
-            ToolStripData tsd = toolStrip.Tag as ToolStripData;
-            return tsd;
+            return toolStrip.Tag as ToolStripData;
         }
 
         /// <summary>

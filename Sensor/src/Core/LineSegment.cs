@@ -62,8 +62,7 @@ namespace Sensor.Core
                 return null;
             // ReadBytes can return fewer bytes at end of stream; the array is used as returned.
             byte[] pixels = reader.ReadBytes(length);
-            LineSegment result = new LineSegment(x, y, pixels);
-            return result;
+            return new LineSegment(x, y, pixels);
         }
         #endregion
 

@@ -57,8 +57,7 @@ namespace Sensor.Core
         /// <returns>The order vector. For a position, this holds a single zero, as it only contains one element.</returns>
         public override int[] OrderArray(Position reference, Boolean tracked) {
             // Single vector, so the order is always { 0 }.
-            int[] result = new int[1];
-            return result;
+            return new int[1];
         }
 
         /// <summary>
