@@ -546,7 +546,7 @@ namespace SensorStandIn
 				position != null ? new[] { box(new Position(position.Location.X + position.Offset, position.Location.Y, position.Location.Rotation), position.Size1, false) } :
 				angle != null ? new[] { box(angle.Location1, angle.Size1, false), box(angle.Location2, angle.Size2, false) } :
 				corner != null ? new[] { box(corner.Location1, corner.Size1, false), box(corner.Location2, corner.Size2, false) } :
-				new[] { box(area.Location, area.Size, area.TypeCode == 2 || area.TypeCode == 3) };
+				new[] { box(area.Location, area.Size, area.TypeCode == EllipseElement.EllipseTypeCode || area.TypeCode == EllipseRingSegmentElement.EllipseRingSegmentTypeCode) };
 			return (x, y) => parts.Any(part => part(x, y));
 		}
 

@@ -96,7 +96,7 @@ namespace SensorStandIn
 		// The element type of the search area of each function type (rectangle for the others).
 		private static readonly Dictionary<int, int> areaOf = new Dictionary<int, int>
 		{
-			{ 5, 5 }, { 10, 5 }, { 6, 6 }, { 7, 10 }, { 8, 7 }, { 11, 7 }, { 9, 8 }, { 13, 9 }, { 14, 9 }, { 15, 9 }, { 2047, 11 }
+			{ 5, 5 }, { 10, 5 }, { 6, 6 }, { 7, 10 }, { 8, 7 }, { 11, 7 }, { 9, 8 }, { 13, 9 }, { 14, 9 }, { 15, 9 }, { ZeroTracking, 11 }
 		};
 
 		private const int ZeroTracking = 2047;
