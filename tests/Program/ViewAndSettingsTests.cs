@@ -62,8 +62,7 @@ namespace Tests.Setup
                 session.Connect();
                 SensorGlobal sensor = session.SessionController.ConnectedSensor;
                 // Connecting in this view turns capturing off on the sensor itself.
-                sensor.Properties["Sensor.Core.ImagingSensor.CaptureEnabled"].NeedsUpdate = true;
-                sensor.Update();
+                Tests.Editors.EditorSession.Reread(sensor, "Sensor.Core.ImagingSensor.CaptureEnabled");
                 Assert.False(sensor.CaptureEnabled);
                 // A black image on the sensor, as Image > Load puts it there.
                 sensor.Image = new Sensor.Core.ImageTransform(sensor.CameraInfo.Size).Process(new Bitmap(640, 480));
