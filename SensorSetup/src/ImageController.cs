@@ -80,15 +80,15 @@ namespace Sensor.Forms
 				return;
 			}
 
-			if (image == null)
+			// A metafile is no bitmap and cannot be sent.
+			if (!(image is Bitmap))
 			{
 				ErrorBox.Show(Resources.UnsupportedImageFormat);
 				return;
 			}
 
 			this.Enable(false);
-			// Anything that is not 8-bit indexed is first converted to the camera size; a
-			// non-Bitmap image makes the cast null and this line throws.
+			// Anything that is not 8-bit indexed is first converted to the camera size.
 			if ((image as Bitmap).PixelFormat != PixelFormat.Format8bppIndexed)
 			{
 				sessionController.ConnectedSensor.Image =
@@ -172,36 +172,40 @@ namespace Sensor.Forms
 				sessionController.ConnectedSensor.Update();
 			}
 
-			if (includeOverlay)
+			// A failed save, with or without the overlay, shows the same message, and the format is
+			// restored and the form enabled below all the same.
+			try
 			{
-				if (viewControl == null)
+				if (includeOverlay)
 				{
-					// Without a view the sensor draws the overlay itself in semi-transparent blue
-					// (alpha 128).
-					sessionController.ConnectedSensor.GetImageWithOverlay(Color.FromArgb(128, Color.Blue)).
-						Save(saveImageFileDialog.FileName, format);
+					if (viewControl == null)
+					{
+						// Without a view the sensor draws the overlay itself in semi-transparent blue
+						// (alpha 128).
+						sessionController.ConnectedSensor.GetImageWithOverlay(Color.FromArgb(128, Color.Blue)).
+							Save(saveImageFileDialog.FileName, format);
+					}
+					else
+					{
+						// The view writes to the stream the dialog opens; the stream is closed after
+						// either outcome.
+						var stream = saveImageFileDialog.OpenFile();
+						// Mono's dialog gives no stream for a file it cannot open, where .NET's throws.
+						if (stream == null)
+							throw new System.IO.IOException();
+						if (!viewControl.SaveImage(stream, format))
+							ErrorBox.Show(Resources.SaveImageFailed);
+						stream.Close();
+					}
 				}
 				else
 				{
-					// The view writes to the stream the dialog opens; the stream is closed after
-					// either outcome.
-					var stream = saveImageFileDialog.OpenFile();
-					if (!viewControl.SaveImage(stream, format))
-						ErrorBox.Show(Resources.SaveImageFailed);
-					stream.Close();
-				}
-			}
-			else
-			{
-				// Only the plain save is guarded; overlay saves can throw out of this method.
-				try
-				{
 					sessionController.ConnectedSensor.Image.Save(saveImageFileDialog.FileName, format);
 				}
-				catch
-				{
-					ErrorBox.Show(Resources.SaveImageFailed);
-				}
+			}
+			catch
+			{
+				ErrorBox.Show(Resources.SaveImageFailed);
 			}
 
 			// restore the sensor image format

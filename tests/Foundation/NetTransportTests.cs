@@ -252,6 +252,31 @@ namespace Tests.Foundation
         }
 
         [Fact]
+        public void TheCheckOfAManualDeviceClosesItsSocket()
+        {
+            using (UdpClient sensor = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                int port = ((IPEndPoint)sensor.Client.LocalEndPoint).Port;
+                TcpClientTransport transport = new TcpClientTransport();
+                Device manual = new Device(transport, "bench", "127.0.0.1:" + port, "Bench", Device.DeviceType.manual);
+                transport.Devices.Add(manual);
+                sensor.Client.ReceiveTimeout = 5000;
+                transport.RefreshDevices();
+
+                IPEndPoint from = null;
+                sensor.Receive(ref from);
+                byte[] reply = DiscoveryReply(7, 0, false, "Bench");
+                sensor.Send(reply, reply.Length, from);
+                for (int i = 0; i < 50 && manual.Flag; i++)
+                    Thread.Sleep(100);
+
+                Assert.Equal(Device.StatusType.online, manual.Status);
+                // A socket still connected to the device stands in the table with the device's port as its remote one.
+                Assert.DoesNotContain(File.ReadAllLines("/proc/net/udp"), line => line.Contains("0100007F:" + port.ToString("X4") + " 01"));
+            }
+        }
+
+        [Fact]
         public void DiscoveryIgnoresRepliesThatBreakTheLayout()
         {
             TcpClientTransport transport = new TcpClientTransport();

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -326,6 +327,20 @@ namespace Tests.Model
             });
 
             Assert.True(run.Wait(10000), "stopping live video waits for ever");
+        }
+
+        [Fact]
+        public void TheMasterLockHoldsUntilTheOutermostUnlock()
+        {
+            Connect();
+            CommunicationsController io = (CommunicationsController)typeof(SessionController).GetField("ioController", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(session);
+            session.LockSensor();
+            // As the sensor's Lock and Unlock do while live video holds the lock.
+            session.LockSensor();
+            session.UnlockSensor();
+            Assert.True(io.MasterLock);
+            session.UnlockSensor();
+            Assert.False(io.MasterLock);
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Foundation.Forms;
 using Foundation.IO.Ports;
 using Foundation.Windows.Forms;
+using Sensor.Core;
 using Sensor.Forms;
 using Sensor.Model;
 using Xunit;
@@ -209,6 +210,30 @@ namespace Tests.Setup
                 Assert.True(File.Exists(saved));
                 session.Click("loadImageToolStripButton");
                 Assert.DoesNotContain(session.Messages, m => m.EndsWith(Error));
+
+                // A metafile (an empty EMF: its header and end record) is refused, and the window stays enabled.
+                string drawing = Path.Combine(session.Folder, "drawing.emf");
+                using (BinaryWriter emf = new BinaryWriter(File.Create(drawing)))
+                {
+                    foreach (int word in new[] { 1, 88, 0, 0, 99, 99, 0, 0, 2000, 2000, 0x464D4520, 0x10000, 108, 2, 1, 0, 0, 0, 1024, 768, 320, 240, 14, 20, 0, 16, 20 })
+                        emf.Write(word);
+                }
+                session.FilePath = drawing;
+                session.Click("loadImageToolStripButton");
+                Assert.Contains(session.Messages, m => m.EndsWith(Error));
+                Assert.True(session.Form.Enabled);
+                session.Messages.Clear();
+
+                // A JPEG sensor's image is saved as a bitmap with the overlay; a place that root too
+                // cannot write to fails the save, and the format and the window come back.
+                sensor.CurrentImageFormat = PictureFormat.JPEG;
+                sensor.Commit();
+                ToolSession.Field<SaveFileDialog>(session.Field<ImageController>("imageController"), "saveImageFileDialog").FilterIndex = 2;
+                session.FilePath = "/sys/kernel/saved.png";
+                session.Click("saveImageToolStripButton");
+                Assert.Contains(session.Messages, m => m.EndsWith(Error));
+                Assert.True(session.Form.Enabled);
+                Assert.Equal(PictureFormat.JPEG, sensor.CurrentImageFormat);
 
                 bool capturing = sensor.CaptureEnabled;
                 session.Click("disableImageCapturingToolStripButton");

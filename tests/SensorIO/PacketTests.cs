@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using Foundation.IO.Ports;
+using Foundation.IO.Protocols;
 using Foundation.Net;
 using Sensor.Core;
 using Sensor.IO;
@@ -49,6 +50,16 @@ namespace Tests.SensorIO
                 Thread.Sleep(200);
                 Assert.Empty(errors);
             }
+        }
+
+        [Fact]
+        public void ABlockSeeksBackFromItsEndAsStreamsDo()
+        {
+            CaltatraBlock block = new CaltatraBlock(1);
+            block.Write(new byte[] { 1, 2, 3, 4 }, 0, 4);
+
+            Assert.Equal(1, block.Seek(-3, SeekOrigin.End));
+            Assert.Equal(2, block.ReadByte());
         }
 
         [Fact]

@@ -177,7 +177,8 @@ namespace Foundation.Net
                     receivedData = client.Receive(ref from);
                 }
                 catch {
-                    // Returns without clearing Flag, so this device is not checked again.
+                    client.Close();
+                    d.Flag = false;
                     return;
                 }
 
@@ -189,6 +190,7 @@ namespace Foundation.Net
                     // case the result belongs to the old address and is thrown away.
                     if (d.ConnectionParameters != connectionParameter)
                     {
+                        client.Close();
                         d.Flag = false;
                         return;
                     }
@@ -203,6 +205,7 @@ namespace Foundation.Net
                 // only the dynamic fields stay as they were.
                 success = true;
             }
+            client.Close();
 
             if (success)
             {

@@ -43,6 +43,11 @@ namespace Sensor.Session
         /// </summary>
         private readonly Mutex sensorLock;
 
+        /// <summary>
+        ///  How often the thread that holds sensorLock has taken it; MasterLock is cleared only
+        ///  when the outermost lock is released.
+        /// </summary>
+        private int lockCount;
 
         /// <summary>
         ///  Information block about the sensor currently connected to.
@@ -432,6 +437,7 @@ namespace Sensor.Session
             // until no other thread holds it. The owning thread may call it again, and every call
             // must be matched by UnlockSensor on that same thread, or ReleaseMutex throws.
             sensorLock.WaitOne();
+            lockCount++;
             ioController.MasterLock = true;
         }
 
@@ -448,7 +454,8 @@ namespace Sensor.Session
         public void UnlockSensor()
         {
             // MasterLock is cleared before the mutex is released, the reverse of LockSensor.
-            ioController.MasterLock = false;
+            if (--lockCount == 0)
+                ioController.MasterLock = false;
             sensorLock.ReleaseMutex();
         }
 

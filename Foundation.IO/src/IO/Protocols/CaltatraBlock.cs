@@ -501,13 +501,11 @@ namespace Foundation.IO.Protocols
 					Position = offset;
 					break;
 
-				// The offset is subtracted, so a positive offset moves back from the end, unlike
-				// the usual Stream convention.
 				case SeekOrigin.End:
-					if(offset > Length)
+					if(Length + offset < 0)
 						throw new IOException();
 
-					Position = Length - offset;
+					Position = Length + offset;
 					break;
 
 				case SeekOrigin.Current:
